@@ -1,0 +1,35 @@
+using System;
+using Lucene.Net.Search;
+using System.Collections;
+using Lucene.Net.Index;
+
+namespace LORRIRIA
+{
+    // A filter that returns the bits of those documents containing the given term
+    internal sealed class TermContainsFilter : Filter
+    {
+        Term m_Term;
+
+        public TermContainsFilter(Term term) { m_Term = term; }
+
+        // construct a bit set of terms from the matching documents
+        [Obsolete]
+        public override BitArray Bits(IndexReader reader)
+        {
+            // One bit per document slot up to MaxDoc, so deleted slots stay false as long as
+            // Document(i) returns no field for them.
+            BitArray bits = new BitArray(reader.MaxDoc());
+            for (int i = 0; i < reader.MaxDoc(); i++)
+            {
+                Lucene.Net.Documents.Document doc = reader.Document(i);
+                string s = doc.Get(m_Term.Field());
+                if (s != null)
+                {
+                    // if  the term is contained, we set the flag to true.
+                    bits[i] = s.ToLower().Contains(m_Term.Text().ToLower());
+                }
+            }
+            return bits;
+        }
+    }
+}
