@@ -130,13 +130,13 @@ partial class ChangePasswordForm
         {
             if (this.newPassword.Text != this.confirmPassword.Text)
             {
-                MessageBox.Show(this, StringResources.ie(-1445230392), StringResources.ie(-1445230576), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(this, StringResources.GetString(-1445230392), StringResources.GetString(-1445230576), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 
             if (this.checkOldPassword.Text == this.newPassword.Text)
             {
-                MessageBox.Show(this, StringResources.ie(-1445230546), StringResources.ie(-1445230187), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(this, StringResources.GetString(-1445230546), StringResources.GetString(-1445230187), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                 return;
             }
 

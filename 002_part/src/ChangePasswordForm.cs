@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using ixvoTra.PolicyManager.Service;
+using Impact.ImpactWS;
 using ixvoTra.PolicyManager;
 
 /// <summary>Allows user to change password.</summary>
@@ -71,7 +71,7 @@ public sealed partial class ChangePasswordForm : Form
             return;
         }
 
-        MessageBox.Show(this, StringResources.ie(-1445230406), string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+        MessageBox.Show(this, StringResources.GetString(-1445230406), string.Empty, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
         // Setting DialogResult closes the modal dialog after the user acknowledges the message.
         this.DialogResult = DialogResult.OK;
     }
@@ -85,13 +85,13 @@ public sealed partial class ChangePasswordForm : Form
             return;
         }
 
-        MessageBox.Show(this, StringResources.ie(-1445230811), StringResources.ie(-1445230437), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        MessageBox.Show(this, StringResources.GetString(-1445230811), StringResources.GetString(-1445230437), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
 
     /// <summary>Shows a warning that the network is unavailable.</summary>
     private void DisplayNetworkError()
     {
-        MessageBox.Show(this, StringResources.ie(-1445228481), StringResources.ie(-1445228308), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+        MessageBox.Show(this, StringResources.GetString(-1445228481), StringResources.GetString(-1445228308), MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
     }
 
 

@@ -35,4 +35,11 @@ internal sealed class ResourceStrings {
     internal static void SetCulture(global::System.Globalization.CultureInfo value) {
         resourceCulture = value;
     }
+
+    /// <summary>
+    ///   Stand-in for the missing decoder of hidden strings: returns the id as decimal text.
+    /// </summary>
+    internal static string ResolveString(int id) {
+        return id.ToString();
+    }
 }

@@ -535,6 +535,10 @@ internal static partial class StringResources
      packed=1607054565+baseKey+salt;
      builder.Append((char)packed);
      stream=resourceAssembly.GetManifestResourceStream(builder.ToString());
+     if(stream==null)
+     {
+      return id.ToString();
+     }
      depth=1;
      stackTrace=new StackTrace(depth,false);
      state^=-1607039899-baseKey-salt|depth;
@@ -1170,6 +1174,7 @@ namespace ixvoTra.Common
     System.IO.MemoryStream archiveStream=new System.IO.MemoryStream();
     using(ICSharpCode.SharpZipLib.Zip.ZipFile zipFile=ICSharpCode.SharpZipLib.Zip.ZipFile.Create(archiveStream))
     {
+     zipFile.IsStreamOwner=false;
      foreach(string fileName in cslFilesList)
      {
       if(System.IO.File.Exists(fileName))

@@ -307,10 +307,10 @@ namespace ixvoTra.Common
 				frmSettings.InterprocessComm.SendPushNewSearchGroup();
 
 			// MESSAGE THE USER
-			if (Licensing.CurrentLicense.lsStatus == ImpactWS.LicenseStatus.STATUS_OK)
+			if (Licensing.CurrentLicense.lsStatus == Impact.ImpactWS.LicenseStatus.STATUS_OK)
 				SucessMessage = Strings.RegisteredTitle;
 			else
-				if (Licensing.CurrentLicense.lsStatus == ImpactWS.LicenseStatus.STATUS_FREE)
+				if (Licensing.CurrentLicense.lsStatus == Impact.ImpactWS.LicenseStatus.STATUS_FREE)
 					SucessMessage = String.Format(Strings.RegisteredOkFree, Licensing.CurrentLicense.sEnterprise, Licensing.CurrentLicense.aiLicenseUsage[1], Licensing.CurrentLicense.dtRenewalDate.ToString("dd-MMM-yyyy"));
 				else
 					SucessMessage = String.Format(Strings.NotActiveRegistered, Licensing.CurrentLicense.sEnterprise, Licensing.CurrentLicense.aiLicenseUsage[1], Licensing.CurrentLicense.dtRenewalDate.ToString("dd-MMM-yyyy"));

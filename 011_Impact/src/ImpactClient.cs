@@ -654,7 +654,7 @@ namespace Impact
         /// <summary>
         /// Getting WCF redirecting rules from Impact server.
         /// </summary>
-        public bool GetRulesXml(out string Result)
+        public bool GetRulesXml(ref string Result)
         {
             Result = null;
             try

@@ -74,7 +74,7 @@ namespace ixvoTra.Common.Controls
             }
         }
         [Category("Suggestion")]
-        [EditorAttribute(typeof(System.Windows.Forms.Design.StringCollectionEditor),
+        [EditorAttribute("System.Windows.Forms.Design.StringCollectionEditor, System.Design, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a",
 typeof(System.Drawing.Design.UITypeEditor))]
         public List<object> SuggestionList
         {

@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Starts one of the programs from bin/ with Mono: outlook 2003|2007|2010, dalvemex, registrator.
+set -euo pipefail
+cd "$(dirname "$0")"
+export MONO_IOMAP=all
+what=${1:-}; shift || true
+case "$what" in
+  outlook)     exec mono bin/VELDANIAOutlookServer.exe "$@" ;;
+  dalvemex)    exec mono bin/DalveMex.exe "$@" ;;
+  registrator) exec mono bin/Registrator.exe "$@" ;;
+  *) echo "usage: start.sh outlook 2003|2007|2010 [store] | dalvemex [args] | registrator [args]" >&2; exit 2 ;;
+esac
