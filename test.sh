@@ -10,7 +10,8 @@ dll=tests/ixvoTra.Tests/bin/Debug/ixvoTra.Tests.dll
 home=$(mktemp -d)
 xml="$home/results.xml"
 export MONO_IOMAP=all
-cmd=(env HOME="$home" XDG_CONFIG_HOME="$home/.config" XDG_DATA_HOME="$home/.local/share" TMPDIR="$home" mono "$runner" "$dll" -noappdomain -parallel none -xml "$xml")
+export LD_LIBRARY_PATH="$PWD/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
+cmd=(timeout 1800 env HOME="$home" XDG_CONFIG_HOME="$home/.config" XDG_DATA_HOME="$home/.local/share" TMPDIR="$home" mono "$runner" "$dll" -noappdomain -parallel none -xml "$xml" "$@")
 if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a "${cmd[@]}"); fi
 "${cmd[@]}"
 rc=$?

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ixvoTra.Common.WinApi;
+using WinApi;
 
 public sealed class WindowHelperForm : Form
 {

@@ -20,7 +20,7 @@ namespace ixvoTra.Common.Outlook
         bool TryProcessMessage(string MessageId);
         bool TryClearRulesList();
         bool ExportRulesToFile(string Filename);
-        bool DoesMessagePassesAnyRuleCriteria(Outlook.MailItem Message, bool SkipReceiveRules);
+        bool DoesMessagePassesAnyRuleCriteria(Outlook::MailItem Message, bool SkipReceiveRules);
         bool DisableRules(bool Backup);
         bool EnableRules();
     }

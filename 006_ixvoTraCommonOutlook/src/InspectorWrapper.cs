@@ -33,7 +33,7 @@ namespace ixvoTra.Common.Outlook {
             // An empty EntryID means an unsaved item; toolbar buttons are added only for saved
             // items, and only under Outlook.
             if (!string.IsNullOrEmpty(Item.EntryID)) {
-                if (OutlookAddin.Instance.OfficeKind == OfficeKind.Outlook) {
+                if (OutlookAddin.Instance.OfficeKind == OfficeSelection.Before2007) {
                     loadStandardExplorerCommandBar();
                     loadStandardExplorerCommandButtons();
                 }

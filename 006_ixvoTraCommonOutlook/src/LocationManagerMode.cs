@@ -6,6 +6,7 @@ namespace ixvoTra.Common.Outlook
     public enum LocationManagerMode
     {
         Filing,
+        Normal = Filing,
         DisabledFiling,
         FilingOnSend,
         RulesSelection,

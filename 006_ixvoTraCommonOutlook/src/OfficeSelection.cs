@@ -9,6 +9,7 @@ namespace ixvoTra.Common.Outlook
     {
         Before2007,
         Before2010,
-        EqualOrMoreThen2010
+        EqualOrMoreThen2010,
+        Unknown = Before2007
     }
 }

@@ -8,7 +8,6 @@ using System.Threading;
 using System.Windows.Forms;
 using LantaRix.OutlookStorage;
 using System.IO;
-using SDBProxy;
 using MessageBox = System.Windows.Forms.MessageBox;
 using Application = Microsoft.Office.Interop.Outlook.Application;
 using Exception = System.Exception;
@@ -33,7 +32,7 @@ namespace ixvoTra.Common.Outlook
         public static List<string> ProcessedTemplateFolderEmail = new List<string>();
         //внутренние данные
         private static Application Application_;
-        private static string sCSavedSubject;
+        internal static string sCSavedSubject;
         public static bool DontJumpOutlookWindow;
         public static bool bLinkItemVisible = false;
         public static List<string> lssExplorerFiles = new List<string>();
@@ -45,6 +44,7 @@ namespace ixvoTra.Common.Outlook
         private static readonly string regxEMAIL = @"<(\w+?:\/{2}[\w\.]+)\/EmailAddress=(?:[\w_\-\.]+)\/DirectoryName=<(?:.*?)>\/C=(?<UserTableID>\w+)\/O=\.{0,3}Contacts\/OU=[\w_\-]+\/CN=Recipients\/CN=(?:[\w_\-]+)>";
         private static readonly string regxEMAIL2 = @"{0}/DirectoryName=(.*?)/{}{}{}";
         public static bool BreakFiling = false;
+        public static readonly string mailFormat = @"^[\w\.\-+']+@[\w\-]+(\.[\w\-]+)+$";
         public static List<string> MessagesInRulesProcessing = new List<string>();
         private static List<SentFolderInfo> listAvailableSentFolders = null;
         private static Dictionary<string, string> dictSentItemsForFiling = null;
@@ -260,7 +260,7 @@ namespace ixvoTra.Common.Outlook
             // does not fail on the sender or subject text.
             foreach (char invalidChar in invalidChars)
                 filenameResult = filenameResult.Replace(invalidChar, '_');
-            filenameResult = Regex.Replace(filenameResult, @"[^" + new string(Path.GetInvalidFileNameChars()) + @"]", string.Empty, RegexOptions.CultureInvariant);
+            filenameResult = Regex.Replace(filenameResult, @"[" + new string(Path.GetInvalidFileNameChars()) + @"]", string.Empty, RegexOptions.CultureInvariant);
             return filenameResult;
         }
         /// <summary>
@@ -949,7 +949,7 @@ namespace ixvoTra.Common.Outlook
                         new Thread(
                             delegate()
                             {
-                                StartMessagesFiling(messages, userReference, locationPath, false, false, false, false, false, null);
+                                StartMessagesFiling(messages, locationPath, userReference, false, false, false, false, false, null);
                             });
                     thread.Start();
                     // The handler waits here for filing to finish, pumping messages every 25 ms so

@@ -7,7 +7,6 @@ using System.Drawing;
 using System.Text.RegularExpressions;
 using Microsoft.Office.Interop.Outlook;
 using Exception = System.Exception;
-using Impact.Dms;
 
 namespace ixvoTra.Common.Outlook
 {

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 using Exception = System.Exception;
-using Impact.Dms;
 
 namespace ixvoTra.Common.Outlook
 {

@@ -521,7 +521,7 @@ namespace ixvoTra.Common.Outlook
                     // next inspector that closes.
                     OutlookUtility.bShowDalvemexOnInspectorClosed = true; //Launch the DalveMex Search form on the currently open inspector form.
 
-                    Office.Inspector iSpector = OutlookUtility.Application.ActiveInspector( );
+                    Office::Inspector iSpector = OutlookUtility.Application.ActiveInspector( );
 
                     if ( iSpector != null )
                     {
@@ -761,7 +761,7 @@ namespace ixvoTra.Common.Outlook
             Name = "frmInterprocessAddin";
             Opacity = 0D;
             ShowInTaskbar = false;
-            Text = "DalveMex";
+            Text = "Interprocess_DalveMex_Server_2468246B03884E2D88535A439F53AA88";
             WindowState = System.Windows.Forms.FormWindowState.Minimized;
             Shown += ( sender, e ) => Hide( );
             ResumeLayout( false );

@@ -668,6 +668,7 @@ namespace ixvoTra.Common.Outlook
         private System.Windows.Forms.ToolTip tipLocations;
         private System.Windows.Forms.TextBox txtKeyword;
         private System.Windows.Forms.Button btnSelect;
+        private System.Windows.Forms.Button btnCancelSend;
         private System.Windows.Forms.PictureBox pbKeyword;
         private System.Windows.Forms.Button btnSettings;
         private System.Windows.Forms.Button btnRemove;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Threading;
 using System.Windows.Forms;
-using ixvoTra.Common.WinApi;
+using WinApi;
 using Impact;
 
 namespace ixvoTra.Common.Outlook

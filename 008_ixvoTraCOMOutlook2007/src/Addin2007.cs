@@ -153,7 +153,7 @@ namespace ixvoTra.COM.Outlook2007
         {
           return false;
         }
-        if(RulesModule.ProcessMessageUnsafe(mail_item))
+        if(!RulesModule.ProcessMessageUnsafe(mail_item))
         {
           return false;
         }
@@ -451,16 +451,13 @@ namespace ixvoTra.COM.Outlook2007
 
     private static Addin2007 _Instance;
     /// <summary>
-    /// Created on first access. Inspectors_NewInspector invalidates the ribbon of this shared
-    /// instance, not of the object handling the event.
+    /// The object Outlook created, kept by OnConnection. Inspectors_NewInspector invalidates its
+    /// ribbon.
     /// </summary>
     public static Addin2007 Instance
     {
       get
       {
-        if (_Instance == null)
-          _Instance = new Addin2007();
-
         return _Instance;
       }
     }

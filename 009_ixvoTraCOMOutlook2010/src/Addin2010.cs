@@ -15,7 +15,6 @@ using Exception = System.Exception;
 using ixvoTra.Common.Office;
 using System.Text.RegularExpressions;
 using Application = Microsoft.Office.Interop.Outlook.Application;
-using FolderStorageType = Impact.FolderStorageType;
 using Marshal = System.Runtime.InteropServices.Marshal;
 using Resources = ixvoTra.Common.Properties.Resources;
 
@@ -303,6 +302,41 @@ namespace ixvoTra.COM.Outlook2010
 
 		/// <summary>
 		/// Callback for the IDTExtensibility2 interface.  Called when the Add-in is
+		/// being loaded.
+		/// </summary>
+		public void OnConnection(object application, Extensibility.ext_ConnectMode ConnectMode, object AddInInst, ref Array custom)
+		{
+			try
+			{
+				// If addin already started then just return.
+				if (OutlookAddin.CheckAddinStarted()) return;
+
+				System.Windows.Forms.Application.EnableVisualStyles();
+				_application = (Application)application;
+				_addIn = AddInInst;
+				// The object Outlook created is the one Instance hands out.
+				_instance = this;
+
+				// Outlook 2010 and later are served by this add-in.
+				int iMajorVersion;
+				if (int.TryParse(_application.Version.Split('.')[0], out iMajorVersion) && iMajorVersion >= 14)
+				{
+					Tracer.MakeAddinLog();
+					_inspectors = _application.Inspectors;
+					_inspectors.NewInspector += _inspectors_NewInspector;
+					VerifyAccounts();
+					AddinSettings.Initialize();
+					OutlookAddin.Instance.Startup(_application, this);
+				}
+			}
+			catch (Exception ex)
+			{
+				ProcessException.DoProcess(ex);
+			}
+		}
+
+		/// <summary>
+		/// Callback for the IDTExtensibility2 interface.  Called when the Add-in is
 		/// being unloaded.
 		/// </summary>
 		public void OnDisconnection(Extensibility.ext_DisconnectMode DisconnectMode, ref Array custom)
@@ -345,6 +379,12 @@ namespace ixvoTra.COM.Outlook2010
 		#endregion
 
 		#region IFormRegionStartup Members
+
+		public void BeforeFormRegionShow(FormRegion FormRegion)
+		{
+			// The region only carries the "filed" icon and layout; it has nothing to set up.
+			_formRegion = FormRegion;
+		}
 
 		public object GetFormRegionStorage(string FormRegionName, object Item, int LCID,	OlFormRegionMode FormRegionMode, OlFormRegionSize FormRegionSize)
 		{
@@ -396,10 +436,7 @@ namespace ixvoTra.COM.Outlook2010
 		{
 			get
 			{
-				// Created on first access. This object's ribbon stays null until Ribbon_Load is
-				// called on it.
-				if (_instance == null)
-					_instance = new Addin2010();
+				// The object Outlook created, kept by OnConnection.
 				return _instance;
 			}
 		}

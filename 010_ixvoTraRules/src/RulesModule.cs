@@ -395,7 +395,7 @@ namespace ixvoTra.Rules
                     if (category.StartsWith("{STOP}"))
                         bStop = true;
                     else if (category.StartsWith("{path}"))
-                        strRemote = category.Substring(10);
+                        strRemote = category.Substring(6);
                 }
 
                 return true;
@@ -572,8 +572,8 @@ namespace ixvoTra.Rules
                 }
                 else if (cat.StartsWith("{path}"))
                 {
-                    // The destination is the text from character 10 of the category onward.
-                    PathString = cat.Substring(10);
+                    // The destination is the text from character 6 of the category onward.
+                    PathString = cat.Substring(6);
 
                     lsCategories.RemoveAt(i);
                 } else if (cat.StartsWith("[FILED] from: ")) {
@@ -1084,7 +1084,7 @@ namespace ixvoTra.Rules
                     {
                         bHasPath = true;
 
-                        string sCurrentPath = cat.Substring(10);
+                        string sCurrentPath = cat.Substring(6);
 
                         // The path comparison ignores case, so a path that differs only in case is
                         // left as it is.
@@ -1568,6 +1568,7 @@ namespace ixvoTra.Rules
 
         public static bool BackupRules()
         {
+            Directory.CreateDirectory(Path.GetDirectoryName(RulesBackupPath));
             return ExportRules(RulesBackupPath);
         }
 

@@ -36,7 +36,7 @@ internal sealed class DocumentSearcher
         // Document numbers are taken as 0..NumDocs()-1, which holds only while the index has no
         // deleted documents; with deletions, NumDocs is smaller than MaxDoc and some numbers in
         // the range are missing.
-        int iNumDoc = _owner.Reader.NumDocs();
+        int iNumDoc = _owner.Reader.NumDocs;
         for (int i = 0; i < iNumDoc; i++)
         {
             Document doc = _owner.Searcher.Doc(i);
@@ -61,7 +61,7 @@ internal sealed class DocumentSearcher
             // Paths already in the result are read once before the loop, so documents added during
             // this loop are not checked against each other.
             ClonableStringList filePaths = result.GetFilePaths();
-            int iNumDoc = _owner.Reader.NumDocs();
+            int iNumDoc = _owner.Reader.NumDocs;
             for (int i = 0; i < iNumDoc; i ++)
             {
                 // Marks the per-document work as a critical region so the host knows an abort here
@@ -115,7 +115,7 @@ internal sealed class DocumentSearcher
             // Wildcard and filtered queries can expand into very many clauses, so the global
             // clause limit is raised to avoid TooManyClauses; this setting is static and affects
             // every BooleanQuery in the process.
-            BooleanQuery.SetMaxClauseCount(268435455);
+            BooleanQuery.MaxClauseCount = 268435455;
             BooleanQuery mainQuery = new BooleanQuery();
             // Each filter in the dictionary adds a MUST clause, so all given filters have to match
             // together.
@@ -131,9 +131,9 @@ internal sealed class DocumentSearcher
                     // 20201231"; with fewer than two parts temp[1] throws and the whole search
                     // ends in the error handler.
                     string[] temp = dataFields[Keywords.sFileDate].Split(Keywords.sSpace.ToCharArray());
-                    Lucene.Net.Search.RangeQuery dateQuery = 
-                        new Lucene.Net.Search.RangeQuery(new Term(Keywords.sFileDate, temp[0]), new Term(Keywords.sFileDate, temp[1]), true);
-                    mainQuery.Add(dateQuery, BooleanClause.Occur.MUST);
+                    Lucene.Net.Search.TermRangeQuery dateQuery = 
+                        Lucene.Net.Search.TermRangeQuery.NewStringRange(Keywords.sFileDate, temp[0], temp[1], true, true);
+                    mainQuery.Add(dateQuery, Occur.MUST);
                 }
                 #endregion
                 #region build other query
@@ -145,7 +145,7 @@ internal sealed class DocumentSearcher
                     foreach (string fromName in temp)
                     {
                         Query fromNameQuery = CreateQuery(Keywords.sFromName, fromName);
-                        mainQuery.Add(fromNameQuery, BooleanClause.Occur.MUST);
+                        mainQuery.Add(fromNameQuery, Occur.MUST);
                     }
                 }
                 if (dataKeys.Contains(Keywords.sToName))
@@ -154,7 +154,7 @@ internal sealed class DocumentSearcher
                     foreach (string toName in temp)
                     {
                         Query toNameQuery = CreateQuery(Keywords.sToName, toName);
-                        mainQuery.Add(toNameQuery, BooleanClause.Occur.MUST);
+                        mainQuery.Add(toNameQuery, Occur.MUST);
                     }
                 }
                 if (dataKeys.Contains(Keywords.sSubject))
@@ -163,7 +163,7 @@ internal sealed class DocumentSearcher
                     foreach (string subject in temp)
                     {
                         Query subjectQuery = CreateQuery(Keywords.sSubject, subject);
-                        mainQuery.Add(subjectQuery, BooleanClause.Occur.MUST);
+                        mainQuery.Add(subjectQuery, Occur.MUST);
                     }
                 }
                 // The category value is not split on commas; it is matched as one term.
@@ -171,7 +171,7 @@ internal sealed class DocumentSearcher
                 {
                     string temp = dataFields[Keywords.sCategory];
                     Query catQuery = CreateQuery(Keywords.sCategory, temp);
-                    mainQuery.Add(catQuery, BooleanClause.Occur.MUST);
+                    mainQuery.Add(catQuery, Occur.MUST);
                 }
                 if (dataKeys.Contains(Keywords.sAttachmentName))
                 {
@@ -179,7 +179,7 @@ internal sealed class DocumentSearcher
                     foreach (string attrName in temp)
                     {
                         Query attrNameQuery = CreateQuery(Keywords.sAttachmentName, attrName);
-                        mainQuery.Add(attrNameQuery, BooleanClause.Occur.MUST);
+                        mainQuery.Add(attrNameQuery, Occur.MUST);
                     }
                 }
                 #endregion
@@ -226,12 +226,12 @@ internal sealed class DocumentSearcher
                             // Sender and recipient names are matched anywhere in the term (leading
                             // and trailing wildcard), while the other fields are matched by prefix
                             // only.
-                            boolQueryFromName.Add(new WildcardQuery(new Term(Keywords.sFromName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
-                            boolQueryAttrName.Add(new WildcardQuery(new Term(Keywords.sAttachmentName, lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
-                            boolQueryTitle.Add(new WildcardQuery(new Term(Keywords.sToName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
-                            boolQuerySubject.Add(new WildcardQuery(new Term(Keywords.sSubject, lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
-                            boolQueryAttrIndex.Add(new WildcardQuery(new Term(Keywords.sAttachmentIndex, lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
-                            boolQueryCategory.Add(new WildcardQuery(new Term(Keywords.sCategory, lowerCaseQueryStr + Keywords.sWildcard)), BooleanClause.Occur.SHOULD);
+                            boolQueryFromName.Add(new WildcardQuery(new Term(Keywords.sFromName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQueryAttrName.Add(new WildcardQuery(new Term(Keywords.sAttachmentName, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQueryTitle.Add(new WildcardQuery(new Term(Keywords.sToName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQuerySubject.Add(new WildcardQuery(new Term(Keywords.sSubject, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQueryAttrIndex.Add(new WildcardQuery(new Term(Keywords.sAttachmentIndex, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQueryCategory.Add(new WildcardQuery(new Term(Keywords.sCategory, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
                         }
                         else
                         {
@@ -244,45 +244,45 @@ internal sealed class DocumentSearcher
                             TermQuery subjectQry = new TermQuery(new Term(Keywords.sSubject, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery attrIndexQry = new TermQuery(new Term(Keywords.sAttachmentIndex, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery categoryQry = new TermQuery(new Term(Keywords.sCategory, lowerCaseQueryStr + Keywords.sWildcard));
-                            boolQueryFromName.Add(fromNameQry, BooleanClause.Occur.SHOULD);
-                            boolQueryAttrName.Add(attrNameQry, BooleanClause.Occur.SHOULD);
-                            boolQueryTitle.Add(titleQry, BooleanClause.Occur.SHOULD);
-                            boolQuerySubject.Add(subjectQry, BooleanClause.Occur.SHOULD);
-                            boolQueryAttrIndex.Add(attrIndexQry, BooleanClause.Occur.SHOULD);
-                            boolQueryCategory.Add(categoryQry, BooleanClause.Occur.SHOULD);
+                            boolQueryFromName.Add(fromNameQry, Occur.SHOULD);
+                            boolQueryAttrName.Add(attrNameQry, Occur.SHOULD);
+                            boolQueryTitle.Add(titleQry, Occur.SHOULD);
+                            boolQuerySubject.Add(subjectQry, Occur.SHOULD);
+                            boolQueryAttrIndex.Add(attrIndexQry, Occur.SHOULD);
+                            boolQueryCategory.Add(categoryQry, Occur.SHOULD);
                         }
                     }
                 }
 
                 // Each token may hit any field, and the combined free-text block is one MUST
                 // clause, so free text narrows whatever the dictionary filters allow.
-                localQuery.Add(boolQueryFromName, BooleanClause.Occur.SHOULD);
-                localQuery.Add(boolQueryAttrName, BooleanClause.Occur.SHOULD);
-                localQuery.Add(boolQueryTitle, BooleanClause.Occur.SHOULD);
-                localQuery.Add(boolQuerySubject, BooleanClause.Occur.SHOULD);
-                localQuery.Add(boolQueryAttrIndex, BooleanClause.Occur.SHOULD);
-                localQuery.Add(boolQueryCategory, BooleanClause.Occur.SHOULD);
-                mainQuery.Add(localQuery, BooleanClause.Occur.MUST);
+                localQuery.Add(boolQueryFromName, Occur.SHOULD);
+                localQuery.Add(boolQueryAttrName, Occur.SHOULD);
+                localQuery.Add(boolQueryTitle, Occur.SHOULD);
+                localQuery.Add(boolQuerySubject, Occur.SHOULD);
+                localQuery.Add(boolQueryAttrIndex, Occur.SHOULD);
+                localQuery.Add(boolQueryCategory, Occur.SHOULD);
+                mainQuery.Add(localQuery, Occur.MUST);
             }
             #endregion
             // An empty mainQuery, with no filters and no free text, is handed to the searcher as
             // it is.
-            Hits hits = _owner.Searcher.Search(mainQuery);
+            TopDocs hits = _owner.Searcher.Search(mainQuery, Math.Max(1, _owner.Searcher.IndexReader.MaxDoc));
             ClonableStringList resultFilePaths = result.GetFilePaths();
-            for (int i = 0; i < hits.Length(); i++)
+            for (int i = 0; i < hits.ScoreDocs.Length; i++)
             {
                 System.Threading.Thread.BeginCriticalRegion();
                 StrStrDic temp;
-                GetFields(hits.Doc(i), out temp);
+                GetFields(_owner.Searcher.Doc(hits.ScoreDocs[i].Doc), out temp);
                 if (!Configuration.LocalInstance.bSearchSubfolders)
                 {
                     // Here the folder comparison ignores case, so a location that differs from the
                     // stored path only in casing still matches.
                     if (temp.ContainsKey(Keywords.sFilePath) && temp[Keywords.sFilePath].ToLower() == _owner.Location.ToLower())
-                        result.Add(temp, hits.Score(i));
+                        result.Add(temp, hits.ScoreDocs[i].Score / Math.Max(1.0f, hits.MaxScore));
                 } else {
                     if (!resultFilePaths.Contains(Path.Combine(temp[Keywords.sFilePath], temp[Keywords.sFileName])))
-                        result.Add(temp, hits.Score(i));
+                        result.Add(temp, hits.ScoreDocs[i].Score / Math.Max(1.0f, hits.MaxScore));
                 }
                 System.Threading.Thread.EndCriticalRegion();
             }
@@ -292,7 +292,7 @@ internal sealed class DocumentSearcher
             {
                 // This critical region covers the whole scan rather than one document at a time.
                 System.Threading.Thread.BeginCriticalRegion();
-                int iNumDocs = _owner.Reader.NumDocs();
+                int iNumDocs = _owner.Reader.NumDocs;
                 for (int i = 0; i < iNumDocs; i++)
                 {
                     Document doc = _owner.Reader.Document(i);
@@ -336,10 +336,10 @@ internal sealed class DocumentSearcher
             // cannot be told apart, and the first hit is returned.
             string sFilename = System.IO.Path.GetFileName(sFilePath);
             TermQuery qry = new TermQuery(new Term(Keywords.sFileName, sFilename));
-            Hits hits = _owner.Searcher.Search(qry);
-            int iResLength = hits.Length();
+            TopDocs hits = _owner.Searcher.Search(qry, 1);
+            int iResLength = hits.TotalHits;
             if (iResLength > 0)
-                GetFields(hits.Doc(0), out outDataFields);
+                GetFields(_owner.Searcher.Doc(hits.ScoreDocs[0].Doc), out outDataFields);
             else
                 outDataFields = null;
         }

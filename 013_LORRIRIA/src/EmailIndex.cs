@@ -12,6 +12,7 @@ using Lucene.Net.Util;
 using Lucene.Net.Search;
 using Lucene.Net.Index;
 using ixvoTra.Common;
+using LORRIRIA;
 
 /// <summary>
 /// Holds the Lucene index for one shared folder: its storage path, writer, reader and searcher,
@@ -109,23 +110,24 @@ internal sealed class EmailIndex
             // already open.
             if (directory == null)
             {
-                // uses Lucene 2.9
+                // uses Lucene 4.8
                 directory = FSDirectory.Open(storageFolder);
             }
             if (IndexWriter == null)
             {
-                // uses Lucene 2.9
-                IndexWriter = new IndexWriter(directory, new StandardAnalyzer(Lucene.Net.Util.Version.LUCENE_29), IndexWriter.MaxFieldLength.UNLIMITED);
+                // uses Lucene 4.8
+                IndexWriter = new IndexWriter(directory, new IndexWriterConfig(LuceneVersion.LUCENE_48, new StandardAnalyzer(LuceneVersion.LUCENE_48)));
+                IndexWriter.Commit();
             }
             if (Reader == null)
             {
-                // uses Lucene 2.9
-                Reader = IndexReader.Open(directory, true);
+                // uses Lucene 4.8
+                Reader = DirectoryReader.Open(directory);
             }
             if (Searcher == null)
             {
-                // uses Lucene 2.9
-                Searcher = new IndexSearcher(directory, true);
+                // uses Lucene 4.8
+                Searcher = new IndexSearcher(DirectoryReader.Open(directory));
             }
         }
     }
@@ -134,10 +136,10 @@ internal sealed class EmailIndex
     {
         // Searcher and reader are closed before the writer, and the directory they all share is
         // closed last.
-        if (Searcher != null) { Searcher.Close(); Searcher = null; }
-        if (Reader != null) { Reader.Close(); Reader = null; }
-        if (IndexWriter != null) { IndexWriter.Close(); IndexWriter = null; }
-        if (directory != null) { directory.Close(); directory = null; }
+        if (Searcher != null) { Searcher.IndexReader.Dispose(); Searcher = null; }
+        if (Reader != null) { Reader.Dispose(); Reader = null; }
+        if (IndexWriter != null) { IndexWriter.Dispose(); IndexWriter = null; }
+        if (directory != null) { directory.Dispose(); directory = null; }
     }
 
     /// <summary>
@@ -174,15 +176,15 @@ internal sealed class EmailIndex
 
         // NumDocs is read again on every pass; each loop index is taken as a document number and
         // checked against the signature list.
-        for (int i = 0; i < Reader.NumDocs(); ++i)
+        for (int i = 0; i < Reader.NumDocs; ++i)
         {
             Document document = Reader.Document(i);
             // If the document signature is contained in the deletion list, delete it.
             if (Locations.Contains(document.Get(EL.SIGNATURE)))
-                Reader.DeleteDocument(i);
+                IndexWriter.DeleteDocuments(new Term(EL.SIGNATURE, document.Get(EL.SIGNATURE)));
         }
-        // Deletions made through the reader only reach the index when committed here.
-        Reader.Commit();
+        // Deletions made through the writer only reach the index when committed here.
+        IndexWriter.Commit();
     }
 
     void InitObject()
@@ -225,15 +227,15 @@ internal sealed class EmailIndex
                 // apply any previous changes to the index
                 IndexWriter.Commit();
                 // optimize the index
-                IndexWriter.Optimize();
+                IndexWriter.ForceMerge(1);
 
                 // renew the index reader and the index searcher
-                Reader.Close();
+                Reader.Dispose();
                 // A reader only sees commits made before it opened, so it is reopened after each
                 // commit for searches to see new and deleted documents.
-                Reader = IndexReader.Open(directory, true);
-                Searcher.Close();
-                Searcher = new IndexSearcher(directory, true);
+                Reader = DirectoryReader.Open(directory);
+                Searcher.IndexReader.Dispose();
+                Searcher = new IndexSearcher(DirectoryReader.Open(directory));
             }
         }
     }
@@ -247,7 +249,7 @@ internal sealed class EmailIndex
             // until Refresh runs.
             IndexWriter.DeleteAll();
             IndexWriter.Commit();
-            IndexWriter.Optimize();
+            IndexWriter.ForceMerge(1);
         }
     }
 
@@ -257,7 +259,7 @@ internal sealed class EmailIndex
     public static bool IndexExists(string sSourcePath)
     {
         string indexPath = CalcID(sSourcePath);
-        return IndexReader.IndexExists(indexPath);
+        return DirectoryReader.IndexExists(FSDirectory.Open(indexPath));
     }
 
     /// <summary>
@@ -270,18 +272,18 @@ internal sealed class EmailIndex
 
         // Opens its own searcher on the stored path, so it works without an open EmailIndex; only
         // the first hit's signature is returned.
-        IndexSearcher indexSearcher = new IndexSearcher(indexPath);
+        IndexSearcher indexSearcher = new IndexSearcher(DirectoryReader.Open(FSDirectory.Open(indexPath)));
         Term messageTerm = new Term(EL.MESSAGE_ID, sMessageID);
         TermQuery messageQuery = new TermQuery(messageTerm);
 
-        Hits hits = indexSearcher.Search(messageQuery);
-        int hitCount = hits.Length();
+        TopDocs hits = indexSearcher.Search(messageQuery, 1);
+        int hitCount = hits.TotalHits;
         if (hitCount > 0)
         {
-            Document document = hits.Doc(0);
+            Document document = indexSearcher.Doc(hits.ScoreDocs[0].Doc);
             sSignature = document.Get(EL.SIGNATURE);
         }
-        indexSearcher.Close();
+        indexSearcher.IndexReader.Dispose();
         return hitCount > 0;
     }
 

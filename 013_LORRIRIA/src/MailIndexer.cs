@@ -256,7 +256,7 @@ internal sealed class MailIndexer
                         m_Index.Refresh();
 
                     if (iNumFilesComplete % iFolderIndex == 0 || iNumFilesComplete == ih.m_FilesInQueue.Count)
-                        ih.m_Index.Settings.LastIndexedCallback(iNumFilesComplete, m_FilesInQueue.Count - 1, ih.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
+                        ih.m_Index.Settings.RaiseProgress(iNumFilesComplete, m_FilesInQueue.Count - 1, ih.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
                 }
                 // wait for new signal on eventwaithandle regarding new file(s) in queue
                 bLoop = _updateEvent.WaitOne(100);
@@ -380,7 +380,7 @@ internal sealed class MailIndexer
                 }
 
                 // only add to index when there are fields, to avoid errors on write
-                if (doc.GetFields().Count > 0)
+                if (doc.Fields.Count > 0)
                     m_Index.IndexWriter.AddDocument(doc);
             }
         }

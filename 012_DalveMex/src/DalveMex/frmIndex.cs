@@ -1979,7 +1979,7 @@ namespace DalveMex
 
 				// The message data is fetched by file name within the index of its location. With
 				// no data, the preview is left as it was.
-				_IndexMaster.GetMessageData(sIndexId, sAttPath, ref ssdTraits);
+				_IndexMaster.GetMessageData(sIndexId, sAttPath, out ssdTraits);
 				if (ssdTraits == null)
 				{
 					return;
@@ -2368,7 +2368,7 @@ namespace DalveMex
 					rtbSearch.Text = i.sFilter;
 				else
 				{
-					ctlLabelTag ctl = new ctlLabelTag(i.iId, i.sFilter, i.sText, _lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
+					ctlLabelTag ctl = new ctlLabelTag(i.Id, i.sFilter, i.sText, _lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
 					ctl.Parent = ccbFilters;
 					ctl.Tag = i.iType;
 					ctl.ClosedCallback += new LabelClosedCallback(RemoveFilterTag);
@@ -2388,8 +2388,8 @@ namespace DalveMex
 
 					ccbFilters.Refresh();
 					// _iTagIndex is kept above every restored id, so new tags never reuse an id.
-					if (i.iId >= _iTagIndex)
-						_iTagIndex = i.iId + 1;
+					if (i.Id >= _iTagIndex)
+						_iTagIndex = i.Id + 1;
 					_bSkipShownRefresh = true;
 				}
 			}
@@ -2779,7 +2779,7 @@ namespace DalveMex
 			Configuration.RefreshLocal();
 			string[] arNames = null;
 			bool[] arVisible = null;
-			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, ref arNames, ref arVisible);
+			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, out arNames, out arVisible);
 			// When the stored column layout is empty or has a gap, the grid's current layout is
 			// saved. The layout read before that is still the one applied.
 			if (arNames.Length == 0 || arVisible.Length == 0)

@@ -37,6 +37,10 @@ namespace DalveMex
 		    /// and nothing is sent.
 		    /// </summary>
 		    private readonly string _sServerWindowName = "Interprocess_DalveMex_Server_2468246B03884E2D88535A439F53AA88";
+		    /// <summary>
+		    /// This window's own title, by which other processes find it.
+		    /// </summary>
+		    public const string ClassCaption = "ZentaNor Smart Filer";
 		    IntPtr _hServerWindow;
 		    public IntPtr OutlookServerHWnd { get { return _hServerWindow; } private set { _hServerWindow = value; } }
 		    public bool IsOutlookReady { set; get; }
@@ -128,7 +132,7 @@ namespace DalveMex
 		            // Reload the local configuration before refreshing, so the refreshed locations
 		            // reflect what the add-in just wrote.
 		            ixvoTra.Common.Configuration.RefreshLocal();
-		            frmIndex.Instance.RefreshLocations(bRefreshFilesToo: true);
+		            frmIndex.Instance.RefreshLocations(Multiple: true);
 		
 		
 		            if (f.WindowState == FormWindowState.Minimized)
@@ -156,13 +160,13 @@ namespace DalveMex
 		            ixvoTra.Common.Tracer.LogInfo("From Outlook SendSyncConfig");
 		            Initialize();
 		            ixvoTra.Common.Configuration.RefreshLocal();
-		            frmIndex.Instance.RefreshLocations(bRefreshFilesToo: true);
+		            frmIndex.Instance.RefreshLocations(Multiple: true);
 		        }
 		        else if (m.Msg == 1033) // After filing or rights update reload data
 		        {
 		            ixvoTra.Common.Tracer.LogInfo("From Outlook SendRefreshRibbon");
 		            Initialize();
-		            frmIndex.Instance.RefreshLocations(bRefreshFilesToo: true);
+		            frmIndex.Instance.RefreshLocations(Multiple: true);
 		        }
 		        else if (m.Msg == 1036)
 		        {
@@ -242,7 +246,7 @@ namespace DalveMex
 		
 		            }
 		
-		            frmIndex.Instance.RefreshLocations(bRefreshFilesToo: true);
+		            frmIndex.Instance.RefreshLocations(Multiple: true);
 		        }
 		    }
 		    #endregion

@@ -12,20 +12,20 @@ namespace LORRIRIA
     {
         public EMailData() { }
 
-        public const string FDS_FILENAME = "filename";
+        public const string FDS_FILENAME = "Save";
         public const string FDS_LOCATION = "location";
-        public const string FDS_BODY = "body";
-        public const string FDS_SUBJECT = "subject";
+        public const string FDS_BODY = "Cont";
+        public const string FDS_SUBJECT = "Subject";
         public const string FDS_RECIPIENTS = "recipients";
         public const string FDS_ATTACHMENTS = "attachments";
         public const string FDS_FROM = "from";
         public const string FDS_CATEGORY = "category";
         public const string FDS_MESSAGEID = "messageid";
         public const string FDS_USERTAG = "usertag";
-        public const string FDS_ATTACHMENTSFILESCOUNT = "attachcnt";
-        public const string FDS_RECEIVED = "received";
+        public const string FDS_ATTACHMENTSFILESCOUNT = "IndexedDate";
+        public const string FDS_RECEIVED = "Date";
         public const string FDS_RECEIVED_CODE = "received_code";
-        public const string FDS_FOLDER = "folder";
+        public const string FDS_FOLDER = "Init";
         /// <summary>
         /// Floor for packed dates: PackDate raises anything earlier to this value before encoding.
         /// </summary>
@@ -220,7 +220,7 @@ namespace LORRIRIA
 
         public static DateTime UnpackDate(string sString)
         {
-            return DateField.StringToDate(sString);
+            return DateTools.StringToDate(sString);
         }
 
         /// <summary>
@@ -232,10 +232,10 @@ namespace LORRIRIA
             if (dtDate < DT_LUCENE_MINVALUE)
                 dtDate = DT_LUCENE_MINVALUE;
             if (dtDate > DateTime.MaxValue)
-                return DateField.DateToString(DateTime.MaxValue);
+                return DateTools.DateToString(DateTime.MaxValue, DateResolution.MILLISECOND);
             if (dtDate < DateTime.MinValue)
-                return DateField.DateToString(DateTime.MinValue);
-            return DateField.DateToString(dtDate);
+                return DateTools.DateToString(DateTime.MinValue, DateResolution.MILLISECOND);
+            return DateTools.DateToString(dtDate, DateResolution.MILLISECOND);
         }
     }
 }

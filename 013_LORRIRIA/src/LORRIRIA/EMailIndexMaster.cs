@@ -45,7 +45,7 @@ namespace LORRIRIA
                                     // SyncScan's result callback sets the event again when a scan
                                     // ends or fails. That is how the next queued index gets
                                     // processed.
-                                    lcm.Indexer.SyncScan(new EMailProgressCallback(lcm.Settings.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
+                                    lcm.Indexer.IndexMails(new EMailProgressCallback(lcm.Settings.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
                                     {
                                         switch (Stage)
                                         {
@@ -324,7 +324,7 @@ namespace LORRIRIA
                             // deletions on the same index.
                             lock(lcm.commitLock)
                             {
-                                lcm.Tracker.Search(sQuery, ssdFilter, sRes);
+                                lcm.Tracker.SearchWithFilters(sQuery, ssdFilter, sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -405,7 +405,7 @@ namespace LORRIRIA
 
                             lock (lcm.commitLock)
                             {
-                                lcm.Tracker.ListAllItems(sRes);
+                                lcm.Tracker.AddMatchingFolderResults(sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -501,7 +501,7 @@ namespace LORRIRIA
                 {
                     lock (lcm.commitLock)
                     {
-                        lcm.Tracker.GetMessageData(sFilename, out ssdData);
+                        lcm.Tracker.FindDocumentByPath(sFilename, out ssdData);
                     }
                 }
             }

@@ -23,7 +23,11 @@ namespace LORRIRIA
         /// <summary>
         /// Stage where the location is no longer accessible
         /// </summary>
-        LocationInaccessible
+        LocationInaccessible,
+        Scan = LocationScan,
+        Sync = UpdatingIndex,
+        Clean = Synchronization,
+        Error = LocationInaccessible
     }
 
     public delegate void ExceptionProcessor(Exception ex);

@@ -2,6 +2,7 @@ using System;
 using Lucene.Net.Search;
 using System.Collections;
 using Lucene.Net.Index;
+using Lucene.Net.Util;
 
 namespace LORRIRIA
 {
@@ -13,23 +14,23 @@ namespace LORRIRIA
         public TermContainsFilter(Term term) { m_Term = term; }
 
         // construct a bit set of terms from the matching documents
-        [Obsolete]
-        public override BitArray Bits(IndexReader reader)
+        public override DocIdSet GetDocIdSet(AtomicReaderContext context, IBits acceptDocs)
         {
+            AtomicReader reader = context.AtomicReader;
             // One bit per document slot up to MaxDoc, so deleted slots stay false as long as
             // Document(i) returns no field for them.
-            BitArray bits = new BitArray(reader.MaxDoc());
-            for (int i = 0; i < reader.MaxDoc(); i++)
+            FixedBitSet bits = new FixedBitSet(reader.MaxDoc);
+            for (int i = 0; i < reader.MaxDoc; i++)
             {
                 Lucene.Net.Documents.Document doc = reader.Document(i);
-                string s = doc.Get(m_Term.Field());
+                string s = doc.Get(m_Term.Field);
                 if (s != null)
                 {
                     // if  the term is contained, we set the flag to true.
-                    bits[i] = s.ToLower().Contains(m_Term.Text().ToLower());
+                    if (s.ToLower().Contains(m_Term.Text.ToLower())) bits.Set(i);
                 }
             }
-            return bits;
+            return BitsFilteredDocIdSet.Wrap(bits, acceptDocs);
         }
     }
 }

@@ -1,0 +1,53 @@
+namespace ixvoTra.COM.Outlook2007.Properties {
+    
+    
+    /// <summary>
+    /// The add-in's form region manifest and layout (Resources.resx).
+    /// </summary>
+    [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
+    [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
+    [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    internal class Resources {
+        
+        private static global::System.Resources.ResourceManager resourceMan;
+        
+        private static global::System.Globalization.CultureInfo resourceCulture;
+        
+        internal Resources() {
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Resources.ResourceManager ResourceManager {
+            get {
+                if (object.ReferenceEquals(resourceMan, null)) {
+                    global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager("ixvoTra.COM.Outlook2007.Properties.Resources", typeof(Resources).Assembly);
+                    resourceMan = temp;
+                }
+                return resourceMan;
+            }
+        }
+        
+        [global::System.ComponentModel.EditorBrowsableAttribute(global::System.ComponentModel.EditorBrowsableState.Advanced)]
+        internal static global::System.Globalization.CultureInfo Culture {
+            get {
+                return resourceCulture;
+            }
+            set {
+                resourceCulture = value;
+            }
+        }
+        
+        internal static byte[] ixvoTraFormRegionOfs {
+            get {
+                object obj = ResourceManager.GetObject("ixvoTraFormRegionOfs", resourceCulture);
+                return ((byte[])(obj));
+            }
+        }
+        
+        internal static string ixvoTraFormRegionXml {
+            get {
+                return ResourceManager.GetString("ixvoTraFormRegionXml", resourceCulture);
+            }
+        }
+    }
+}

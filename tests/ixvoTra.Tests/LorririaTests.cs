@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using ixvoTra.Common;
+using LORRIRIA;
+using Xunit;
+
+namespace ixvoTra.Tests
+{
+    // Indexes and searches .msg files through EMailIndexMaster the way frmIndex drives it.
+    [Collection("Index")]
+    public class LorririaTests
+    {
+        static readonly object oLock = new object();
+        static readonly List<string> lsSynced = new List<string>();
+        static readonly List<EMailScanStatistics> lsCleaned = new List<EMailScanStatistics>();
+        static readonly List<string> lsErrors = new List<string>();
+        static readonly List<SearchResult> lsResults = new List<SearchResult>();
+        static readonly AutoResetEvent evSearch = new AutoResetEvent(false);
+        static EMailIndexMaster im;
+
+        internal static void WriteMsg(string sPath, string sFromName, string sFromAddr, string sSubject, DateTime dtSent)
+        {
+            using (MsgKit.Email e = new MsgKit.Email(new MsgKit.Sender(sFromAddr, sFromName), sSubject, false))
+            {
+                e.Recipients.AddTo("carl@example.org", "Carl");
+                e.BodyText = "Body of " + sSubject;
+                e.SentOn = dtSent;
+                e.ReceivedOn = dtSent;
+                e.Save(sPath);
+            }
+        }
+
+        static EMailIndexMaster Master()
+        {
+            if (im == null)
+            {
+                EMailIndexMaster.ExProc = delegate (Exception ex) { lock (oLock) lsErrors.Add(ex.ToString()); };
+                im = EMailIndexMaster.Instance;
+                im.SignResultCallback(new EMailResultCallback(delegate (object sRet, LorririaStages msStage)
+                {
+                    // as frmIndex.OnSearchStatus
+                    lock (oLock)
+                    {
+                        if (msStage == LorririaStages.Sync) { im.Commit((string)sRet); lsSynced.Add((string)sRet); }
+                        if (msStage == LorririaStages.Clean)
+                        {
+                            EMailScanStatistics st = (EMailScanStatistics)sRet;
+                            im.RemoveMissedFiles(st.sIndexId, st.cslMissedFiles);
+                            lsCleaned.Add(st);
+                        }
+                        if (msStage == LorririaStages.Error) lsErrors.Add((string)sRet);
+                    }
+                }));
+                im.SignProgressCallback(delegate (int iCurrent, int iTotal, object oInfo, LorririaStages kind) { });
+                im.SearchResultsCallback += delegate (SearchResult r) { lock (oLock) lsResults.Add(r); };
+                im.SearchCompleteCallback += delegate () { evSearch.Set(); };
+            }
+            return im;
+        }
+
+        static bool WaitFor(Func<bool> f)
+        {
+            for (int i = 0; i < 600; i++)
+            {
+                lock (oLock) if (f()) return true;
+                Thread.Sleep(100);
+            }
+            return false;
+        }
+
+        static EMailScanStatistics Scan(string sIndexId)
+        {
+            int iCleaned, iSynced;
+            lock (oLock) { iCleaned = lsCleaned.Count; iSynced = lsSynced.Count; }
+            Master().SyncScan(sIndexId, false);
+            Assert.True(WaitFor(() => lsCleaned.Count > iCleaned), "scan ended " + string.Join("\n", lsErrors));
+            EMailScanStatistics st;
+            lock (oLock) st = lsCleaned[iCleaned];
+            if (st.iFilesIncoming > 0) Assert.True(WaitFor(() => lsSynced.Count > iSynced), "index updated");
+            return st;
+        }
+
+        static string Search(string sIndexId, string sText, StrStrDic ssdFilter)
+        {
+            lock (oLock) lsResults.Clear();
+            evSearch.Reset();
+            if (sText == null) Master().ListAllIndexedItems(sIndexId);
+            else Master().Search(sIndexId, sText, ssdFilter);
+            Assert.True(evSearch.WaitOne(30000), "search completed");
+            Thread.Sleep(100);
+            lock (oLock) return string.Join(",", lsResults.SelectMany(r => r.lsDocuments).Select(d => d.ssdDocumentFields["Save"]).OrderBy(s => s));
+        }
+
+        [Fact]
+        public void IndexesFindsAndFollowsChanges()
+        {
+            string sMails = Path.Combine(Path.GetTempPath(), "lorriria_mails");
+            Directory.CreateDirectory(Path.Combine(sMails, "Sub"));
+            WriteMsg(Path.Combine(sMails, "alpha.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10, 9, 0, 0));
+            WriteMsg(Path.Combine(sMails, "beta.msg"), "Bruno Diaz", "bruno@example.org", "Holiday plans", new DateTime(2020, 6, 15, 14, 30, 0));
+            WriteMsg(Path.Combine(sMails, "Sub", "gamma.msg"), "Cecile Ott", "cecile@example.org", "Server migration", new DateTime(2021, 11, 20, 18, 45, 0));
+            File.WriteAllText(Path.Combine(sMails, "notes.txt"), "not a mail");
+            Configuration.LocalInstance.Locations.Add(new LocationInfo() { sPath = sMails, bSearchEnabeled = true });
+
+            string sIndexId = Master().AttachIndex(sMails);
+            Assert.Equal(3, Scan(sIndexId).iFilesIncoming);
+            Assert.Equal("alpha.msg,beta.msg,gamma.msg", Search(sIndexId, null, null));
+            Assert.Equal("gamma.msg", Search(sIndexId, "migration", null));
+            Assert.Equal("beta.msg", Search(sIndexId, "bruno", null));
+            Assert.Equal("gamma.msg", Search(sIndexId, "", new StrStrDic() { { Keywords.sFromName, "cecile@example" } }));
+            string sRange = EMailData.PackDate(new DateTime(2020, 1, 1)) + Keywords.sSpace + EMailData.PackDate(DateTime.MaxValue);
+            Assert.Equal("beta.msg,gamma.msg", Search(sIndexId, "", new StrStrDic() { { Keywords.sFileDate, sRange } }));
+
+            WriteMsg(Path.Combine(sMails, "Sub", "delta.msg"), "Dora Fox", "dora@example.org", "Contract renewal", new DateTime(2022, 2, 2));
+            File.Delete(Path.Combine(sMails, "alpha.msg"));
+            EMailScanStatistics st = Scan(sIndexId);
+            Assert.Equal(1, st.iFilesIncoming);
+            Assert.Equal(1, st.iFilesMissed);
+            Assert.Equal("beta.msg,delta.msg,gamma.msg", Search(sIndexId, null, null));
+            Assert.Equal("", Search(sIndexId, "budget", null));
+        }
+
+        [Fact]
+        public void MissingFolderReportsItsErrorStage()
+        {
+            string sMissing = Path.Combine(Path.GetTempPath(), "no_such_location");
+            int iErrors;
+            lock (oLock) iErrors = lsErrors.Count;
+            Master().SyncScan(Master().AttachIndex(sMissing), false);
+            Assert.True(WaitFor(() => lsErrors.Count > iErrors && lsErrors[iErrors] == sMissing));
+        }
+    }
+}
