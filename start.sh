@@ -8,5 +8,6 @@ case "$what" in
   outlook)     exec mono bin/VELDANIAOutlookServer.exe "$@" ;;
   dalvemex)    exec mono bin/DalveMex.exe "$@" ;;
   registrator) exec mono bin/Registrator.exe "$@" ;;
-  *) echo "usage: start.sh outlook 2003|2007|2010 [store] | dalvemex [args] | registrator [args]" >&2; exit 2 ;;
+  example)     exec mono bin/PasswordDialogsExample.exe "$@" ;;
+  *) echo "usage: start.sh outlook 2003|2007|2010 [store] | dalvemex [args] | registrator [args] | example [/close]" >&2; exit 2 ;;
 esac

@@ -4,7 +4,7 @@ using System.Resources;
 
 [DebuggerNonUserCodeAttribute()]
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-internal sealed class ImageResources
+internal sealed partial class ImageResources
 {
 
     private static global::System.Resources.ResourceManager resourceMan;

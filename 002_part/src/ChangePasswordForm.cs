@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using Impact.ImpactWS;
-using ixvoTra.PolicyManager;
 
 /// <summary>Allows user to change password.</summary>
 public sealed partial class ChangePasswordForm : Form
@@ -21,9 +20,8 @@ public sealed partial class ChangePasswordForm : Form
         {
             try
             {
-                // Only a WebException gets the network message; any other error reaches e.Result,
-                // which rethrows it.
-                if (e.Error != null && e.Error is System.Net.WebException)
+                // A failed call gets the network message; e.Result would rethrow its error.
+                if (e.Error != null)
                 {
                     this.DisplayNetworkError();
                     return;

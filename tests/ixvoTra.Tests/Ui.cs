@@ -1,0 +1,62 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+
+namespace ixvoTra.Tests
+{
+    // Runs test code on an STA thread with a message loop, as the product's UI code expects, and
+    // answers the message boxes that the product shows on its error paths (ProcessException.DoProcess).
+    internal static class Ui
+    {
+        public static int iBoxesClosed;
+        static System.Threading.Timer tmrCloser;
+
+        public static void CloseMessageBoxes()
+        {
+            if (tmrCloser != null) return;
+            tmrCloser = new System.Threading.Timer(delegate (object o)
+            {
+                foreach (Form f in Application.OpenForms)
+                {
+                    Form frm = f;
+                    if (frm.GetType().FullName.Contains("MessageBox"))
+                    {
+                        Interlocked.Increment(ref iBoxesClosed);
+                        try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
+                        break;
+                    }
+                }
+            }, null, 300, 300);
+        }
+
+        // Runs a on its own STA thread with a message loop and rethrows what it threw.
+        public static void Run(Action a, int iTimeoutSeconds = 120)
+        {
+            CloseMessageBoxes();
+            Exception exThrown = null;
+            Thread t = new Thread(delegate ()
+            {
+                try { a(); }
+                catch (Exception ex) { exThrown = ex; }
+            });
+            t.SetApartmentState(ApartmentState.STA);
+            t.IsBackground = true;
+            t.Start();
+            if (!t.Join(iTimeoutSeconds * 1000)) throw new TimeoutException("UI code did not finish");
+            if (exThrown != null) throw new Exception("UI code failed", exThrown);
+        }
+
+        // Pumps the message loop of the calling thread until f is true or the time is out.
+        public static bool PumpUntil(Func<bool> f, int iSeconds = 60)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds);
+            while (DateTime.Now < dtEnd)
+            {
+                Application.DoEvents();
+                if (f()) return true;
+                Thread.Sleep(20);
+            }
+            return f();
+        }
+    }
+}
