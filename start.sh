@@ -3,9 +3,10 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+export PATH="$PWD/bin:$PATH"
 what=${1:-}; shift || true
 case "$what" in
-  outlook)     exec mono bin/VELDANIAOutlookServer.exe "$@" ;;
+  outlook)     exec bin/VELDANIAOutlookServer "$@" ;;
   dalvemex)    exec mono bin/DalveMex.exe "$@" ;;
   registrator) exec mono bin/Registrator.exe "$@" ;;
   example)     exec mono bin/PasswordDialogsExample.exe "$@" ;;
