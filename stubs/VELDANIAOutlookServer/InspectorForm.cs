@@ -35,9 +35,13 @@ namespace VELDANIAOutlookServer
             AddRow(tlpHeader, "Subject:", tbSubject);
             if (oMail.Sent)
                 AddRow(tlpHeader, "Sent:", ReadOnlyBox(oMail.SentOn.ToString("g")));
-            tbTo.Text = oMail.To;
-            tbSubject.Text = oMail.Subject;
-            tbBody.Text = oMail.Body.Replace("\r\n", "\n").Replace("\n", "\r\n");
+            ShowChanges();
+            // The add-in may change the open mail (e.g. a link mail it fills); the window follows.
+            Timer tmrChanges = new Timer();
+            tmrChanges.Interval = 500;
+            tmrChanges.Tick += delegate { ShowChanges(); };
+            tmrChanges.Start();
+            FormClosed += delegate { tmrChanges.Dispose(); };
             tbBody.Multiline = true;
             tbBody.ScrollBars = ScrollBars.Vertical;
             tbBody.Dock = DockStyle.Fill;
@@ -88,6 +92,18 @@ namespace VELDANIAOutlookServer
             {
                 MessageBox.Show(this, ex.Message, "VELDANIAOutlookServer");
             }
+        }
+
+        private string sShownTo, sShownSubject, sShownBody;
+
+        private void ShowChanges()
+        {
+            if (oMail.To != sShownTo)
+                tbTo.Text = sShownTo = oMail.To;
+            if (oMail.Subject != sShownSubject)
+                tbSubject.Text = sShownSubject = oMail.Subject;
+            if (oMail.Body != sShownBody)
+                tbBody.Text = (sShownBody = oMail.Body).Replace("\r\n", "\n").Replace("\n", "\r\n");
         }
 
         private static TextBox ReadOnlyBox(string sText)
