@@ -1,0 +1,204 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using DalveMex;
+using ixvoTra.Common;
+using LORRIRIA;
+using WinApi;
+using Xunit;
+
+namespace ixvoTra.Tests
+{
+    // DalveMex (issue 11): the search window driven as the program drives it; and the window
+    // messages between processes (issue 12): a running DalveMex takes "/NEW <folder>" from another one.
+    [Collection("Index")]
+    public class DalveMexTests
+    {
+        // DalveMex's hidden-name strings, as frmIndex reads them.
+        static string Mid(string sKey)
+        {
+            return (string)typeof(frmIndex).Assembly.GetType("DalveMex.Resources").GetProperty(sKey, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+        }
+
+        static void SaveLocations(params string[] arPaths)
+        {
+            Configuration.LocalInstance.Locations.Clear();
+            foreach (string sPath in arPaths)
+                Configuration.LocalInstance.Locations.Add(new LocationInfo() { sPath = sPath, bSearchEnabeled = true });
+            Configuration.LocalInstance.Save();
+        }
+
+        // As Launcher.Main: the hidden window the add-in talks to, then the search window (which reloads
+        // the saved configuration); shown as Application.Run shows it.
+        static frmIndex OpenSearchWindow()
+        {
+            new frmInterprocessDalveMex().Show();
+            frmIndex frm = new frmIndex();
+            frm.Show();
+            return frm;
+        }
+
+        // Closed as the user closes it: FormClosed disposes frmIndex, and its Dispose destroys the
+        // process-wide index master. The master has no way back from Destroy, so its singleton is
+        // dropped and later tests of the collection get a fresh one. frmIndex leaves its status timer
+        // running (its tick restarts it) and in DalveMex only the process end stops it; here its
+        // timers are disposed first and a tick under way is let finish.
+        static void CloseSearchWindow(frmIndex frm)
+        {
+            FilingTests.Field<System.Timers.Timer>(frm, "_tmrStatus").Dispose();
+            FilingTests.Field<System.Timers.Timer>(frm, "_tmrSearch").Dispose();
+            Ui.PumpUntil(() => false, 1);
+            frm.Close();
+            frmInterprocessDalveMex.Instance.Close();
+            Assert.True(frm.IsDisposed);
+            Assert.Null(frmIndex.Instance);
+            typeof(EMailIndexMaster).GetField("emim", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        }
+
+        // The add-in's search button (1026) shows the window with the saved locations; the user picks
+        // the location and types into the search box. The debounced search finds the location not
+        // indexed yet, the rescan it starts indexes it, and the search that follows reports its hits.
+        [Fact]
+        public void SearchBoxFindsMailsOfTheChosenLocation()
+        {
+            string sMails = FilingTests.NewFolder("dalvemex_search");
+            LorririaTests.WriteMsg(Path.Combine(sMails, "alpha.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            LorririaTests.WriteMsg(Path.Combine(sMails, "beta.msg"), "Bruno Diaz", "bruno@example.org", "Budget for the holidays", new DateTime(2020, 6, 15));
+            LorririaTests.WriteMsg(Path.Combine(sMails, "gamma.msg"), "Cecile Ott", "cecile@example.org", "Server migration", new DateTime(2021, 11, 20));
+            SaveLocations(sMails);
+
+            Ui.Run(delegate
+            {
+                frmIndex frm = OpenSearchWindow();
+                try
+                {
+                    WinApiProvider.SendMessage(frmInterprocessDalveMex.Instance.Handle, 1026, 0, 0);
+                    AutoCompleteComboBox ccbo = FilingTests.Field<AutoCompleteComboBox>(frm, "ccboLocations");
+                    Assert.Equal(2, ccbo.Items.Count);
+                    Assert.Equal(sMails, ((LocationInfo)ccbo.Items[1]).sPath);
+                    ccbo.SelectedIndex = 1;
+                    FilingTests.Field<RichTextBox>(frm, "rtbSearch").Text = "budget";
+
+                    ToolStripStatusLabel tsslCount = FilingTests.Field<ToolStripStatusLabel>(frm, "tsslMessageCount");
+                    string sTwoHits = Mid("mid000538") + 2 + Mid("mid000543");
+                    Assert.True(Ui.PumpUntil(() => tsslCount.Text == sTwoHits, 90), "result count: " + tsslCount.Text);
+                    Assert.True(EMailIndexMaster.IndexExists(sMails));
+                    Assert.Contains(EMailIndexMaster.Instance.GetLocationId(sMails), FilingTests.Field<List<string>>(frm, "_lsCommittedIndexIds"));
+                }
+                finally
+                {
+                    CloseSearchWindow(frm);
+                }
+            });
+        }
+
+        // The From button's prompt (answered as the user would) adds a sender tag; the search filter
+        // built from the tags holds that sender. Its key is a hidden name (mid000527), which
+        // DocumentSearcher does not know, so the searcher itself ignores it: accepted (hidden strings).
+        [Fact]
+        public void FromTagBecomesTheSenderFilter()
+        {
+            SaveLocations();
+            Ui.Run(delegate
+            {
+                frmIndex frm = OpenSearchWindow();
+                try
+                {
+                    FilingTests.WhenShown<frmInputText>(dlg =>
+                    {
+                        dlg.Controls["txtInput"].Text = "anna";
+                        ((Button)dlg.Controls["btnOK"]).PerformClick();
+                    });
+                    FilingTests.Field<Button>(frm, "btnFromFilter").PerformClick();
+
+                    ctlLabelTag ctl = FilingTests.Field<List<ctlLabelTag>>(frm, "_lsFilterTags").Single();
+                    Assert.Same(FilingTests.Field<FlowLayoutPanel>(frm, "ccbFilters"), ctl.Parent);
+                    StrStrDic ssdFilter = (StrStrDic)typeof(frmIndex).GetMethod("BuildFilter", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, null);
+                    Assert.Equal(new[] { Mid("mid000527") + "=anna" }, ssdFilter.Select(kv => kv.Key + "=" + kv.Value).ToArray());
+                }
+                finally
+                {
+                    CloseSearchWindow(frm);
+                }
+            });
+        }
+
+        // bin/ of the repository, where the build puts DalveMex.exe and the Outlook stand-in.
+        static string BinFolder()
+        {
+            DirectoryInfo di = new FileInfo(typeof(DalveMexTests).Assembly.Location).Directory;
+            while (di != null && !File.Exists(Path.Combine(Path.Combine(di.FullName, "bin"), "DalveMex.exe")))
+                di = di.Parent;
+            Assert.NotNull(di);
+            return Path.Combine(di.FullName, "bin");
+        }
+
+        // The process and all its descendants (parent ids read from /proc), children first.
+        static List<int> ProcessTree(int iPid)
+        {
+            List<int> lsTree = new List<int>();
+            foreach (string sDir in Directory.GetDirectories("/proc"))
+            {
+                int iChild;
+                if (!int.TryParse(Path.GetFileName(sDir), out iChild)) continue;
+                string sStat;
+                try { sStat = File.ReadAllText(Path.Combine(sDir, "stat")); }
+                catch (IOException) { continue; }
+                string[] arFields = sStat.Substring(sStat.LastIndexOf(')') + 2).Split(' ');
+                if (arFields[1] == iPid.ToString())
+                    lsTree.AddRange(ProcessTree(iChild));
+            }
+            lsTree.Add(iPid);
+            return lsTree;
+        }
+
+        static bool WaitFor(Func<bool> f, int iSeconds)
+        {
+            for (DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds); DateTime.Now < dtEnd; Thread.Sleep(200))
+                if (f()) return true;
+            return f();
+        }
+
+        // A DalveMex process (started without arguments, it starts the Outlook stand-in as its Launcher
+        // does) takes the "/NEW <folder>" message of a second instance: the Launcher's OutlookNewMail
+        // sends WM_COPYDATA 74/7 from this process, DalveMex's window adds the folder as a location and
+        // saves the shared locations file.
+        [Fact]
+        public void NewFolderArgumentReachesTheRunningDalveMex()
+        {
+            string sBin = BinFolder();
+            string sFolder = FilingTests.NewFolder("dalvemex_new");
+            SaveLocations();
+            Assert.Equal(IntPtr.Zero, WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption));
+
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(sBin, "DalveMex.exe") + "\"");
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = sBin;
+            psi.EnvironmentVariables["PATH"] = sBin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
+            Process pDalveMex = Process.Start(psi);
+            try
+            {
+                Assert.True(WaitFor(() => WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption) != IntPtr.Zero, 60), "DalveMex's window");
+                Thread thSecond = new Thread(() => typeof(Launcher).GetMethod("OutlookNewMail", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { sFolder }));
+                thSecond.IsBackground = true;
+                thSecond.Start();
+                Assert.True(WaitFor(() => File.Exists(Configuration.__sLocationsFullpath) && File.ReadAllText(Configuration.__sLocationsFullpath).Contains(sFolder), 90), "location saved");
+                Assert.True(thSecond.Join(30000), "message handled");
+            }
+            finally
+            {
+                foreach (int iPid in ProcessTree(pDalveMex.Id))
+                {
+                    try { Process.GetProcessById(iPid).Kill(); }
+                    catch (ArgumentException) { }
+                    catch (InvalidOperationException) { }
+                }
+            }
+        }
+    }
+}
