@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace ixvoTra.Common
@@ -8,7 +7,7 @@ namespace ixvoTra.Common
     /// Edits a filename template: the order of its parts and which of them are used. The result
     /// is ftFT after OK.
     /// </summary>
-    public class frmTemplate : Form
+    public class frmTemplate : frmOrderedChecks
     {
         /// <summary>
         /// Whether the short / long direction mark is in the file name; kept across openings and
@@ -19,25 +18,15 @@ namespace ixvoTra.Common
 
         public FilenameTemplate ftFT;
 
-        private Label lblHint;
-        private CheckedListBox clbItems;
-        private Button btnUp;
-        private Button btnDown;
-        private Button btnOK;
-        private Button btnCancel;
-
         public frmTemplate(FilenameTemplate Template)
+            : base("frmTemplate", "Filename template", "Check the parts of the file name and put them in order.", 110)
         {
             ftFT = Template ?? new FilenameTemplate();
-            InitializeComponent();
             foreach (FilenameTemplateItem ftiItem in ftFT)
             {
                 clbItems.Items.Add(new TemplateEntry(ftiItem.Clone() as FilenameTemplateItem), ftiItem.bActive);
             }
-            if (clbItems.Items.Count > 0)
-            {
-                clbItems.SelectedIndex = 0;
-            }
+            SelectFirst();
         }
 
         public static string GetItemName(TemplateConstantType tctType)
@@ -65,22 +54,7 @@ namespace ixvoTra.Common
             return ftOut;
         }
 
-        private void MoveSelected(int iStep)
-        {
-            int i = clbItems.SelectedIndex;
-            if (i < 0 || i + iStep < 0 || i + iStep >= clbItems.Items.Count)
-            {
-                return;
-            }
-            object oItem = clbItems.Items[i];
-            bool bChecked = clbItems.GetItemChecked(i);
-            clbItems.Items.RemoveAt(i);
-            clbItems.Items.Insert(i + iStep, oItem);
-            clbItems.SetItemChecked(i + iStep, bChecked);
-            clbItems.SelectedIndex = i + iStep;
-        }
-
-        private void OnOKClick(object sender, EventArgs e)
+        protected override void OnOKClick(object sender, EventArgs e)
         {
             ftFT = BuildTemplate();
             foreach (FilenameTemplateItem ftiItem in ftFT)
@@ -95,69 +69,6 @@ namespace ixvoTra.Common
                 }
             }
             DialogResult = DialogResult.OK;
-        }
-
-        private void InitializeComponent()
-        {
-            lblHint = new Label();
-            clbItems = new CheckedListBox();
-            btnUp = new Button();
-            btnDown = new Button();
-            btnOK = new Button();
-            btnCancel = new Button();
-            SuspendLayout();
-
-            lblHint.Location = new Point(12, 9);
-            lblHint.Size = new Size(296, 30);
-            lblHint.Text = "Check the parts of the file name and put them in order.";
-
-            clbItems.Location = new Point(12, 42);
-            clbItems.Size = new Size(210, 110);
-            clbItems.CheckOnClick = true;
-            clbItems.IntegralHeight = false;
-            clbItems.Name = "clbItems";
-
-            btnUp.Location = new Point(232, 42);
-            btnUp.Size = new Size(75, 23);
-            btnUp.Text = "Up";
-            btnUp.Name = "btnUp";
-            btnUp.Click += (object sender, EventArgs e) => { MoveSelected(-1); };
-
-            btnDown.Location = new Point(232, 71);
-            btnDown.Size = new Size(75, 23);
-            btnDown.Text = "Down";
-            btnDown.Name = "btnDown";
-            btnDown.Click += (object sender, EventArgs e) => { MoveSelected(1); };
-
-            btnOK.Location = new Point(152, 164);
-            btnOK.Size = new Size(75, 23);
-            btnOK.Text = "OK";
-            btnOK.Name = "btnOK";
-            btnOK.Click += new EventHandler(OnOKClick);
-
-            btnCancel.DialogResult = DialogResult.Cancel;
-            btnCancel.Location = new Point(233, 164);
-            btnCancel.Size = new Size(75, 23);
-            btnCancel.Text = "Cancel";
-            btnCancel.Name = "btnCancel";
-
-            AcceptButton = btnOK;
-            CancelButton = btnCancel;
-            ClientSize = new Size(320, 199);
-            Controls.Add(lblHint);
-            Controls.Add(clbItems);
-            Controls.Add(btnUp);
-            Controls.Add(btnDown);
-            Controls.Add(btnOK);
-            Controls.Add(btnCancel);
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            StartPosition = FormStartPosition.CenterParent;
-            Name = "frmTemplate";
-            Text = "Filename template";
-            ResumeLayout(false);
         }
 
         private sealed class TemplateEntry
