@@ -16,6 +16,6 @@ static class Program
             Console.WriteLine("RequestClose sent to host " + WindowHelperForm.GetInstance().GetHostWindowHandle() + " and shell " + WindowHelperForm.GetInstance().GetShellWindowHandle());
             return;
         }
-        Application.Run(new ChangePasswordForm());
+        new ChangePasswordForm().ShowDialog();
     }
 }

@@ -618,9 +618,8 @@ namespace ixvoTra.Common
                         // Turning off the resolver stops the reader from loading external DTDs or
                         // entities named in the file.
                         xtr.XmlResolver = null;
-                        // XmlSerializer wraps parse errors in InvalidOperationException, but this
-                        // inner catch handles every exception, so the outer handler that deletes
-                        // the file is reached only by what happens after the lock is released.
+                        // XmlSerializer wraps parse errors in InvalidOperationException, which this
+                        // inner catch lets through to the outer handler that deletes the file.
                         instance = deserializer.Deserialize(xtr) as Configuration;
                         if (instance == null)
                         {
@@ -644,7 +643,7 @@ namespace ixvoTra.Common
                         }
                         xtr.Close();
                     }
-                    catch (Exception ex)
+                    catch (Exception ex) when (!(ex is InvalidOperationException))
                     {
                         ProcessException.DoProcess(ex);
                     }

@@ -96,6 +96,9 @@ internal sealed class MailIndexer
     {
         try
         {
+            // The check and the take are one step under the lock: with one file left, two workers
+            // could otherwise both pass the check and the second read past the end of the queue.
+            lock (_syncObject)
             if (m_iCurrentIndex < m_FilesInQueue.Count)
             {
                 string sFilePath;
@@ -106,8 +109,7 @@ internal sealed class MailIndexer
                     sFilePath = m_FilesInQueue[m_iCurrentIndex];
                     Interlocked.Increment(ref m_iCurrentIndex);
                 }
-                // The signal is switched on or off outside the lock, so a worker can briefly see a
-                // stale state; a worker that misses the signal stops after its 100 ms wait.
+                // A worker that misses the signal stops after its 100 ms wait.
                 if (m_iCurrentIndex < m_FilesInQueue.Count)
                     _updateEvent.Set();
                 else

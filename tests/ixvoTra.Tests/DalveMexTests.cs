@@ -88,7 +88,9 @@ namespace ixvoTra.Tests
                     string sTwoHits = Mid("mid000538") + 2 + Mid("mid000543");
                     Assert.True(Ui.PumpUntil(() => tsslCount.Text == sTwoHits, 90), "result count: " + tsslCount.Text);
                     Assert.True(EMailIndexMaster.IndexExists(sMails));
-                    Assert.Contains(EMailIndexMaster.Instance.GetLocationId(sMails), FilingTests.Field<List<string>>(frm, "_lsCommittedIndexIds"));
+                    // The location's Sync stage may reach the window after the count shows.
+                    string sId = EMailIndexMaster.Instance.GetLocationId(sMails);
+                    Assert.True(Ui.PumpUntil(() => FilingTests.Field<List<string>>(frm, "_lsCommittedIndexIds").Contains(sId), 60), "index " + sId + " not committed");
                 }
                 finally
                 {
@@ -124,6 +126,35 @@ namespace ixvoTra.Tests
                 finally
                 {
                     CloseSearchWindow(frm);
+                }
+            });
+        }
+
+        // "/NEW <folder>" at DalveMex's first start: Launcher.Main handles the arguments when only its
+        // hidden window exists, before the search window; the folder is saved as a location, with no error.
+        [Fact]
+        public void NewFolderArgumentAtTheFirstStartIsSaved()
+        {
+            string sFolder = FilingTests.NewFolder("dalvemex_first");
+            SaveLocations();
+            Ui.Run(delegate
+            {
+                new frmInterprocessDalveMex().Show();
+                // What the window's message handler throws goes to its thread's handler.
+                Exception exThrown = null;
+                System.Threading.ThreadExceptionEventHandler teh = (o, e) => exThrown = e.Exception;
+                Application.ThreadException += teh;
+                try
+                {
+                    typeof(Launcher).GetMethod("ParameterCheck", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { "/NEW", sFolder } });
+                    Assert.Null(exThrown);
+                    Configuration.RefreshLocal();
+                    Assert.True(Configuration.LocalInstance.Locations.Contains(sFolder));
+                }
+                finally
+                {
+                    Application.ThreadException -= teh;
+                    frmInterprocessDalveMex.Instance.Close();
                 }
             });
         }

@@ -9,6 +9,8 @@ namespace ixvoTra.Tests
     internal static class Ui
     {
         public static int iBoxesClosed;
+        // The captions of the boxes closed, in order (ProcessException's caption names the exception's type).
+        public static readonly System.Collections.Generic.List<string> lsBoxCaptions = new System.Collections.Generic.List<string>();
         static System.Threading.Timer tmrCloser;
 
         public static void CloseMessageBoxes()
@@ -21,6 +23,7 @@ namespace ixvoTra.Tests
                     Form frm = f;
                     if (frm.GetType().FullName.Contains("MessageBox"))
                     {
+                        lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
                         Interlocked.Increment(ref iBoxesClosed);
                         try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
                         break;
@@ -44,6 +47,17 @@ namespace ixvoTra.Tests
             t.Start();
             if (!t.Join(iTimeoutSeconds * 1000)) throw new TimeoutException("UI code did not finish");
             if (exThrown != null) throw new Exception("UI code failed", exThrown);
+        }
+
+        // The captions of the boxes closed since there were iFrom of them.
+        public static string[] BoxesSince(int iFrom)
+        {
+            lock (lsBoxCaptions) return lsBoxCaptions.GetRange(iFrom, lsBoxCaptions.Count - iFrom).ToArray();
+        }
+
+        public static int BoxCount
+        {
+            get { lock (lsBoxCaptions) return lsBoxCaptions.Count; }
         }
 
         // Pumps the message loop of the calling thread until f is true or the time is out.

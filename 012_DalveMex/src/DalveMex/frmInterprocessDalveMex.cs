@@ -246,7 +246,8 @@ namespace DalveMex
 		
 		            }
 		
-		            frmIndex.Instance.RefreshLocations(Multiple: true);
+		            if (frmIndex.Instance != null)
+		                frmIndex.Instance.RefreshLocations(Multiple: true);
 		        }
 		    }
 		    #endregion
