@@ -24,12 +24,12 @@ namespace ixvoTra.Common.Outlook {
         }
 
         /// <summary>
-        /// File and search on the Standard bar; search and settings on the add-in's bar.
+        /// File, search and settings on the add-in's bar, which the licence check shows.
         /// </summary>
         private void loadStandardExplorerCommandButtons() {
-            AddinStartup.EnsureButton(olCmdBar2, ref btnReportFiling,
+            AddinStartup.EnsureButton(olCmdBar, ref btnReportFiling,
                 new ButtonInfo("File", "File this message", global::ixvoTra.Common.Properties.Resources.FiledIcon_x16, btnReportFiling_Click), false);
-            AddinStartup.EnsureButton(olCmdBar2, ref btnMakeSearch2,
+            AddinStartup.EnsureButton(olCmdBar, ref btnMakeSearch2,
                 new ButtonInfo("Search", "Search the filed messages", global::ixvoTra.Common.Properties.Resources.FilterVert_x16, btnMakeSearch_Click), false);
             AddinStartup.EnsureButton(olCmdBar, ref btnMakeSearch,
                 new ButtonInfo("Search", "Search the filed messages", global::ixvoTra.Common.Properties.Resources.FilterVert_x16, btnMakeSearch_Click), false);

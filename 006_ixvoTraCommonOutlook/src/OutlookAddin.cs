@@ -106,6 +106,8 @@ namespace ixvoTra.Common.Outlook
                 if (Configuration.LocalInstance.bShowDropPanel)
                     frmDrop.Show();
                 frmInterprocessAddin.Instance.Show();
+                frmSerial.SupportEmailCallback += OutlookUtility.MakeSupportEmail;
+                frmSerial.ActivationRequestCallback += OutlookUtility.MakeActivationRequestEmail;
 
                 Application.NewMailEx += OutlookUtility.OnItemReceived;
                 Application.ItemSend += Application_ItemSend;
@@ -153,6 +155,8 @@ namespace ixvoTra.Common.Outlook
                 StopFilingFoldersThread();
                 oApplication.NewMailEx -= OutlookUtility.OnItemReceived;
                 oApplication.ItemSend -= Application_ItemSend;
+                frmSerial.SupportEmailCallback -= OutlookUtility.MakeSupportEmail;
+                frmSerial.ActivationRequestCallback -= OutlookUtility.MakeActivationRequestEmail;
                 foreach (SentFolderInfo sfiSent in OutlookUtility.SentFolders)
                     sfiSent.FolderItems.ItemAdd -= OutlookUtility.SentFolder_ItemAdd;
                 OutlookUtility.SentFolders.Clear();
@@ -354,7 +358,10 @@ namespace ixvoTra.Common.Outlook
                     Thread.Sleep(500);
                 }
                 if (bStarted)
+                {
                     frmInterprocessAddin.Instance.SendReadyStatus();
+                    frmInterprocessAddin.Instance.SendSyncConfig();
+                }
             }
             catch (Exception ex)
             {

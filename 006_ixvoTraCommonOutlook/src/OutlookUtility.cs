@@ -934,7 +934,7 @@ namespace ixvoTra.Common.Outlook
                     // the delimiter into user reference and location path, in that order.
                     referenceString = referenceString.Split(new string[] { "ixvoTra_" }, StringSplitOptions.RemoveEmptyEntries)[0];
                     Tracer.LogInfo("Reference found: " + referenceString);
-                    string[] sesResults = referenceString.Split(new string[] { _ixvoTraUtility.__seFilerDelimiter }, StringSplitOptions.RemoveEmptyEntries);
+                    string[] sesResults = referenceString.Split(new string[] { _ixvoTraUtility.__seFilerDelimiter }, StringSplitOptions.None);
                     string userReference = null, locationPath = null;
                     if (sesResults.Length > 0)
                         userReference = sesResults[0];

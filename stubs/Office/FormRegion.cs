@@ -1,5 +1,5 @@
 // Stands in for Outlook's object model: the form-region interface an add-in implements (FormRegionStartup)
-// and the region object Outlook hands it. The host program shows no form regions.
+// and the region object Outlook hands it. The host program shows a region's title and icon, not its layout.
 namespace Microsoft.Office.Interop.Outlook
 {
     public interface FormRegionStartup
@@ -12,7 +12,7 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class FormRegion
     {
-        internal FormRegion()
+        public FormRegion()
         {
         }
     }

@@ -1,11 +1,13 @@
 // Stands in for the Outlook host program: the add-in's side of Outlook. Loads the add-in assembly by
 // reflection, creates the class named by its ProgId, drives IDTExtensibility2, asks it for its ribbon XML
-// (2007/2010) and calls the ribbon callbacks named there, as Outlook does through IDispatch.
+// (2007/2010) and calls the ribbon callbacks named there, as Outlook does through IDispatch; shows the
+// add-in's form region for the message class Outlook's registry holds for it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
 using System.Runtime.InteropServices;
+using System.Windows.Forms;
 using System.Xml;
 using Extensibility;
 using Microsoft.Office.Core;
@@ -22,6 +24,17 @@ namespace VELDANIAOutlookServer
         private object oAddin;
         private Array aCustom = new object[0];
 
+        // What the installer writes into Outlook's registry for the add-in's form region: the message class
+        // and the region name the add-in answers to.
+        private const string __sRegionMessageClass = "IPM.Note.ixvoTraAddin.Filed";
+        private static readonly Dictionary<string, string> dictRegionNames = new Dictionary<string, string>
+        {
+            { "2007", "ixvoTraAddinRegion2007" },
+            { "2010", "CustomMailFormRegion1" }
+        };
+        private const int __iLcid = 1033;
+        private readonly string sRegionName;
+
         public AddinHost(Outlook.Application Application, string sYear)
         {
             oApplication = Application;
@@ -29,6 +42,7 @@ namespace VELDANIAOutlookServer
             sAssemblyFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ixvoTra.Outlook" + sYear + ".dll");
             RibbonUI = new RibbonUI();
             Status = "no add-in";
+            dictRegionNames.TryGetValue(sYear, out sRegionName);
         }
 
         public string Status { get; private set; }
@@ -170,6 +184,59 @@ namespace VELDANIAOutlookServer
             if (sOnLoad.Length > 0)
                 Call(sOnLoad, RibbonUI);
             return oDocument;
+        }
+
+        /// <summary>
+        /// The add-in's form region for a mail of its class, as Outlook shows it in the inspector: the manifest,
+        /// the storage and the icon are asked for, BeforeFormRegionShow is called with the region, and the
+        /// manifest's title is shown with the icon. The layout (the storage) is a form made in Outlook's designer,
+        /// which is not shown. Null for a mail of any other class or when the add-in gives no region.
+        /// </summary>
+        public Control GetFormRegion(Outlook.MailItem oMail)
+        {
+            Outlook.FormRegionStartup oRegionAddin = oAddin as Outlook.FormRegionStartup;
+            if (oRegionAddin == null || sRegionName == null || oMail.MessageClass != __sRegionMessageClass)
+                return null;
+            try
+            {
+                XmlDocument oManifest = new XmlDocument();
+                oManifest.LoadXml(ReadText(oRegionAddin.GetFormRegionManifest(sRegionName, __iLcid)));
+                object oStorage = oRegionAddin.GetFormRegionStorage(sRegionName, oMail, __iLcid,
+                    Outlook.OlFormRegionMode.olFormRegionRead, Outlook.OlFormRegionSize.olFormRegionTypeSeparate);
+                if (oStorage == null)
+                    return null;
+                stdole.StdPicture oIcon = oRegionAddin.GetFormRegionIcon(sRegionName, __iLcid, Outlook.OlFormRegionIcon.olFormRegionIconDefault) as stdole.StdPicture;
+                oRegionAddin.BeforeFormRegionShow(new Outlook.FormRegion());
+
+                FlowLayoutPanel flpRegion = new FlowLayoutPanel();
+                flpRegion.Dock = DockStyle.Top;
+                flpRegion.AutoSize = true;
+                PictureBox pbIcon = new PictureBox();
+                pbIcon.SizeMode = PictureBoxSizeMode.AutoSize;
+                pbIcon.Image = oIcon == null ? null : oIcon.Image;
+                Label lblTitle = new Label();
+                lblTitle.AutoSize = true;
+                XmlNode xnTitle = oManifest.DocumentElement["title", oManifest.DocumentElement.NamespaceURI];
+                lblTitle.Text = xnTitle == null ? sRegionName : xnTitle.InnerText;
+                flpRegion.Controls.Add(pbIcon);
+                flpRegion.Controls.Add(lblTitle);
+                return flpRegion;
+            }
+            catch (Exception ex)
+            {
+                Log("form region " + sRegionName, ex);
+                return null;
+            }
+        }
+
+        /// <summary>A manifest as Outlook takes it: the XML text or a stream of it.</summary>
+        private static string ReadText(object oData)
+        {
+            Stream oStream = oData as Stream;
+            if (oStream == null)
+                return (string)oData;
+            using (StreamReader srText = new StreamReader(oStream))
+                return srText.ReadToEnd();
         }
 
         /// <summary>Calls a public method of the add-in by name (any case, as IDispatch does); null when it fails.</summary>

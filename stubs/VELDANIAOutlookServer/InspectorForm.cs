@@ -1,5 +1,5 @@
 // Stands in for the Outlook host program: an Inspector window showing one mail, with the add-in's
-// inspector buttons. A mail not sent yet can be edited and sent. Closing the window closes the Inspector.
+// inspector buttons and its form region. A mail not sent yet can be edited and sent. Closing the window closes the Inspector.
 using System;
 using System.Drawing;
 using System.Runtime.InteropServices;
@@ -48,6 +48,9 @@ namespace VELDANIAOutlookServer
             tbTo.ReadOnly = tbSubject.ReadOnly = tbBody.ReadOnly = oMail.Sent;
 
             Controls.Add(tbBody);
+            Control oRegion = Host.GetFormRegion(oMail);
+            if (oRegion != null)
+                Controls.Add(oRegion);
             Controls.Add(tlpHeader);
             if (Host.HasRibbon)
             {

@@ -46,7 +46,7 @@ namespace ixvoTra.Tests
             return li;
         }
 
-        static MailItem Receive(Application app, string sFromName, string sSubject, DateTime dtSent)
+        internal static MailItem Receive(Application app, string sFromName, string sSubject, DateTime dtSent)
         {
             string sMsg = Path.Combine(NewFolder("incoming"), "mail.msg");
             LorririaTests.WriteMsg(sMsg, sFromName, sFromName.ToLowerInvariant() + "@example.org", sSubject, dtSent);
@@ -76,11 +76,23 @@ namespace ixvoTra.Tests
 
         // Stands in for DalveMex's window (found by its title) on the test's thread, so the filing's
         // messages to DalveMex are taken at once instead of after the add-in's 5 s search for it.
-        internal static Form DalveMexWindow()
+        // It keeps the numbers of the messages it is sent.
+        internal static DalveMexStandIn DalveMexWindow()
         {
-            Form frm = new Form() { Text = frmInterprocessAddin.ADDIN_WINDOW_NAME, ShowInTaskbar = false };
+            DalveMexStandIn frm = new DalveMexStandIn() { Text = frmInterprocessAddin.ADDIN_WINDOW_NAME, ShowInTaskbar = false };
             frm.Handle.ToString();
             return frm;
+        }
+
+        internal class DalveMexStandIn : Form
+        {
+            public readonly List<int> lsMessages = new List<int>();
+
+            protected override void WndProc(ref Message m)
+            {
+                lsMessages.Add(m.Msg);
+                base.WndProc(ref m);
+            }
         }
 
         static void PickLocation(frmLocations frm, string sLocation, string sReference)
@@ -209,6 +221,18 @@ namespace ixvoTra.Tests
                     Assert.StartsWith("SENT-REF ", asFiles[0]);
                     Assert.Contains("Offer sent", asFiles[0]);
                     Assert.Equal(__sFiled, mSent.MessageClass);
+
+                    // A location chosen with the reference left empty keeps its place: no reference, nothing filed.
+                    int iBoxes = Ui.BoxCount;
+                    mNew = (MailItem)app.CreateItem(OlItemType.olMailItem);
+                    mNew.Subject = "Reply sent";
+                    mNew.To = "client@example.org";
+                    mNew.BillingInformation = _ixvoTraUtility.__seFilerDelimiter + sLocation;
+                    mNew.Send();
+                    OutlookUtility.SentFolder_ItemAdd(app.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail).Items.Cast<MailItem>().Single(x => x.Subject == "Reply sent"));
+                    Ui.PumpUntil(() => false, 1);
+                    Assert.Single(Directory.GetFiles(sLocation, "*.msg"));
+                    Assert.DoesNotContain(Ui.BoxesSince(iBoxes), s => s.Contains("NullReferenceException"));
                 }
             });
         }

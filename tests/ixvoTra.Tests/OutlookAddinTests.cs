@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -87,7 +88,7 @@ namespace ixvoTra.Tests
         {
             Ui.Run(delegate
             {
-                using (FilingTests.DalveMexWindow())
+                using (FilingTests.DalveMexStandIn frmDalveMex = FilingTests.DalveMexWindow())
                 {
                     Settings(false);
                     Outlook.Application app = new Outlook.Application("11.0.0.0", null);
@@ -104,6 +105,25 @@ namespace ixvoTra.Tests
                         Assert.Single(OutlookUtility.SentFolders);
                         CommandBar cbToolbar = app.ActiveExplorer().CommandBars["ixvoTra"];
                         Assert.Contains(cbToolbar.Controls.Cast<CommandBarControl>(), c => c.Caption == "File");
+                        // DalveMex is told to load the configuration (1030, its list of locations).
+                        Assert.True(Ui.PumpUntil(() => frmDalveMex.lsMessages.Contains(1030), 30), "no configuration sent");
+
+                        // Without a licence an opened mail shows none of the add-in's buttons.
+                        Outlook.MailItem oMail = FilingTests.Receive(app, "Anna Berg", "Opened mail", DateTime.Now);
+                        oMail.Display();
+                        Ui.PumpUntil(() => false, 1);
+                        Assert.DoesNotContain(app.ActiveInspector().CommandBars.Cast<CommandBar>(),
+                            cb => cb.Visible && cb.Controls.Cast<CommandBarControl>().Any(c => c.Visible && c.Caption == "File"));
+                        app.ActiveInspector().Close(Outlook.OlInspectorClose.olDiscard);
+
+                        // The licence dialog's support button sends the support mail through Outlook.
+                        frmSerial.Launch(null);
+                        Assert.True(Ui.PumpUntil(() => frmSerial.Instance.Visible, 30), "frmSerial was not shown");
+                        FilingTests.Field<Button>(frmSerial.Instance, "btnSend").PerformClick();
+                        Assert.Contains(app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail).Items.Cast<Outlook.MailItem>(),
+                            m => m.Subject.StartsWith("ixvoTra OutlookAddIn support: "));
+                        frmSerial.Instance.Dispose();
+                        typeof(frmSerial).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 
                         // The splash screen asks for the EULA until it is accepted; accepting it is saved.
                         Assert.True(Ui.PumpUntil(() => bSplashShown, 20), "no splash screen");
@@ -129,14 +149,17 @@ namespace ixvoTra.Tests
 
         // The ribbon's callbacks are called by name (IDispatch): each name in the XML must be a
         // method of the add-in taking what Outlook hands it.
-        static void CheckConnectionAndRibbons(IDTExtensibility2 addin, string sVersion, Func<object> fnInstance, params string[] asRibbonIds)
+        // The form region of a filed mail is asked for under the name Outlook's registry holds for it.
+        static void CheckConnectionAndRibbons(FilingTests.DalveMexStandIn frmDalveMex, IDTExtensibility2 addin, string sVersion, Func<object> fnInstance, string sRegionName, params string[] asRibbonIds)
         {
             Settings(true);
             Outlook.Application app = new Outlook.Application(sVersion, null);
             try
             {
+                frmDalveMex.lsMessages.Clear();
                 Connect(addin, app);
                 Assert.True(OutlookAddin.CheckAddinStarted());
+                Assert.True(Ui.PumpUntil(() => frmDalveMex.lsMessages.Contains(1030), 30), "no configuration sent");
                 Assert.Same(addin, fnInstance());
                 Dictionary<string, Type> dictCallbacks = new Dictionary<string, Type>()
                 {
@@ -160,6 +183,20 @@ namespace ixvoTra.Tests
                 }
                 Assert.True(string.IsNullOrEmpty(((IRibbonExtensibility)addin).GetCustomUI("Microsoft.Outlook.Contact")));
 
+                // As the Outlook stand-in opens a filed mail: manifest, storage, icon, then the region shown.
+                Outlook.FormRegionStartup frs = (Outlook.FormRegionStartup)addin;
+                Outlook.MailItem oFiled = (Outlook.MailItem)app.CreateItem(Outlook.OlItemType.olMailItem);
+                oFiled.MessageClass = "IPM.Note.ixvoTraAddin.Filed";
+                object oManifest = frs.GetFormRegionManifest(sRegionName, 1033);
+                XmlDocument xdRegion = new XmlDocument();
+                xdRegion.LoadXml(oManifest as string ?? new StreamReader((Stream)oManifest).ReadToEnd());
+                XmlElement xeRegion = xdRegion.DocumentElement;
+                Assert.Equal(sRegionName, xeRegion["name", xeRegion.NamespaceURI].InnerText);
+                Assert.Equal("ixvoTra", xeRegion["title", xeRegion.NamespaceURI].InnerText);
+                Assert.NotNull(frs.GetFormRegionStorage(sRegionName, oFiled, 1033, Outlook.OlFormRegionMode.olFormRegionRead, Outlook.OlFormRegionSize.olFormRegionTypeSeparate));
+                Assert.NotNull(((stdole.StdPicture)frs.GetFormRegionIcon(sRegionName, 1033, Outlook.OlFormRegionIcon.olFormRegionIconDefault)).Image);
+                frs.BeforeFormRegionShow(new Outlook.FormRegion());
+
                 Close(addin, app);
                 Assert.False(OutlookAddin.CheckAddinStarted());
             }
@@ -174,10 +211,10 @@ namespace ixvoTra.Tests
         {
             Ui.Run(delegate
             {
-                using (FilingTests.DalveMexWindow())
+                using (FilingTests.DalveMexStandIn frmDalveMex = FilingTests.DalveMexWindow())
                 {
-                    CheckConnectionAndRibbons(new Addin2007(), "12.0.0.0", () => Addin2007.Instance, "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read");
-                    CheckConnectionAndRibbons(new Addin2010(), "14.0.0.0", () => Addin2010.Instance, "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Inspector");
+                    CheckConnectionAndRibbons(frmDalveMex, new Addin2007(), "12.0.0.0", () => Addin2007.Instance, "ixvoTraAddinRegion2007", "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read");
+                    CheckConnectionAndRibbons(frmDalveMex, new Addin2010(), "14.0.0.0", () => Addin2010.Instance, "CustomMailFormRegion1", "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Inspector");
                 }
             });
         }
