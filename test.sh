@@ -8,6 +8,9 @@ bash build.sh || { echo "0 passed, 1 failed"; exit 1; }
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe)
 dll=tests/ixvoTra.Tests/bin/Debug/ixvoTra.Tests.dll
 home=$(mktemp -d)
+# Mono plays a sound with each message box; with no sound card its player never ends and keeps a
+# core busy. A null ALSA device lets the sounds end.
+printf 'pcm.!default { type null }\n' > "$home/.asoundrc"
 xml="$home/results.xml"
 export MONO_IOMAP=all
 export LD_LIBRARY_PATH="$PWD/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"

@@ -152,7 +152,9 @@ namespace ixvoTra.Tests
         // The form region of a filed mail is asked for under the name Outlook's registry holds for it.
         static void CheckConnectionAndRibbons(FilingTests.DalveMexStandIn frmDalveMex, IDTExtensibility2 addin, string sVersion, Func<object> fnInstance, string sRegionName, params string[] asRibbonIds)
         {
-            Settings(true);
+            // EULA not accepted: the licence check answers at once, and no background check shows its
+            // error box (the service's failure) while this thread pumps.
+            Settings(false);
             Outlook.Application app = new Outlook.Application(sVersion, null);
             try
             {
