@@ -96,19 +96,13 @@ internal sealed class MailIndexer
     {
         try
         {
-            // The check and the take are one step under the lock: with one file left, two workers
-            // could otherwise both pass the check and the second read past the end of the queue.
+            // The cursor is checked, read and advanced under the lock, so no two workers take the
+            // same file (with one file left, two could both pass a check made outside it).
             lock (_syncObject)
             if (m_iCurrentIndex < m_FilesInQueue.Count)
             {
-                string sFilePath;
-                // The cursor is read and advanced under the lock, so no two workers take the same
-                // file.
-                lock (_syncObject)
-                {
-                    sFilePath = m_FilesInQueue[m_iCurrentIndex];
-                    Interlocked.Increment(ref m_iCurrentIndex);
-                }
+                string sFilePath = m_FilesInQueue[m_iCurrentIndex];
+                Interlocked.Increment(ref m_iCurrentIndex);
                 // A worker that misses the signal stops after its 100 ms wait.
                 if (m_iCurrentIndex < m_FilesInQueue.Count)
                     _updateEvent.Set();
