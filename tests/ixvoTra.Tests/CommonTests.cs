@@ -165,18 +165,18 @@ namespace ixvoTra.Tests
                 frmSerial frm = frmSerial.Instance;
                 Assert.True(Ui.PumpUntil(() => frm.Visible, 30), "frmSerial was not shown");
 
-                int iBoxes = Ui.iBoxesClosed;
+                int iBoxes = Ui.BoxCount;
                 Find<TextBox>(frm, "txtSerial").Text = "ABCD-EFGH-IJKL";
                 Find<Button>(frm, "btnEnter").PerformClick();
-                Assert.True(Ui.iBoxesClosed > iBoxes, "no refusal shown for the serial");
+                Assert.True(Ui.BoxCount > iBoxes, "no refusal shown for the serial");
                 Assert.Null(Licensing.CurrentLicense);
                 Assert.False(frm.Visible);
 
                 frmSerial.Launch(null);
                 Assert.True(Ui.PumpUntil(() => frm.Visible, 30));
-                iBoxes = Ui.iBoxesClosed;
+                iBoxes = Ui.BoxCount;
                 Find<Button>(frm, "btnRegisterByIP").PerformClick();
-                Assert.True(Ui.iBoxesClosed > iBoxes, "no refusal shown for the IP");
+                Assert.True(Ui.BoxCount > iBoxes, "no refusal shown for the IP");
                 Assert.Null(Licensing.CurrentLicense);
                 Assert.False(frm.Visible);
 
@@ -184,9 +184,14 @@ namespace ixvoTra.Tests
                 // Form.Dispose lays out with GDI+ already shut down and the runner exits with an
                 // error. It is disposed on its own thread here and the singleton forgotten, as
                 // ~frmSerial does.
-                frm.Dispose();
-                typeof(frmSerial).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                DisposeSerial();
             });
+        }
+
+        internal static void DisposeSerial()
+        {
+            frmSerial.Instance.Dispose();
+            typeof(frmSerial).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         }
 
         [Fact]

@@ -188,13 +188,6 @@ namespace ixvoTra.Tests
             return lsTree;
         }
 
-        static bool WaitFor(Func<bool> f, int iSeconds)
-        {
-            for (DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds); DateTime.Now < dtEnd; Thread.Sleep(200))
-                if (f()) return true;
-            return f();
-        }
-
         // A DalveMex process (started without arguments, it starts the Outlook stand-in as its Launcher
         // does) takes the "/NEW <folder>" message of a second instance: the Launcher's OutlookNewMail
         // sends WM_COPYDATA 74/7 from this process, DalveMex's window adds the folder as a location and
@@ -214,11 +207,11 @@ namespace ixvoTra.Tests
             Process pDalveMex = Process.Start(psi);
             try
             {
-                Assert.True(WaitFor(() => WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption) != IntPtr.Zero, 60), "DalveMex's window");
+                Assert.True(Ui.WaitFor(() => WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption) != IntPtr.Zero, 60), "DalveMex's window");
                 Thread thSecond = new Thread(() => typeof(Launcher).GetMethod("OutlookNewMail", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { sFolder }));
                 thSecond.IsBackground = true;
                 thSecond.Start();
-                Assert.True(WaitFor(() => File.Exists(Configuration.__sLocationsFullpath) && File.ReadAllText(Configuration.__sLocationsFullpath).Contains(sFolder), 90), "location saved");
+                Assert.True(Ui.WaitFor(() => File.Exists(Configuration.__sLocationsFullpath) && File.ReadAllText(Configuration.__sLocationsFullpath).Contains(sFolder), 90), "location saved");
                 Assert.True(thSecond.Join(30000), "message handled");
             }
             finally

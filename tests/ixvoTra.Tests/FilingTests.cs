@@ -173,7 +173,7 @@ namespace ixvoTra.Tests
                 MailItem m = Receive(app, "Ivan", "Lost mail", new DateTime(2024, 5, 1, 12, 0, 0));
                 app.ActiveExplorer().Select(new[] { m });
 
-                int iBoxes = Ui.iBoxesClosed;
+                int iBoxes = Ui.BoxCount;
                 bool bStayedOpen = false;
                 WhenShown<frmLocations>(f =>
                 {
@@ -183,7 +183,7 @@ namespace ixvoTra.Tests
                 });
                 OutlookUtility.DoFiling(app.ActiveExplorer());
                 Assert.True(bStayedOpen);
-                Assert.True(Ui.iBoxesClosed > iBoxes, "no message about the location");
+                Assert.True(Ui.BoxCount > iBoxes, "no message about the location");
                 Assert.True(li.bNotAvailable);
 
                 MailFilingBatch batch = new MailFilingBatch();

@@ -19,16 +19,16 @@ namespace ixvoTra.Tests
                 Ui.Run(delegate
                 {
                     cfg.bUserAgreeWithEula = false;
-                    int iBoxes = Ui.iBoxesClosed;
+                    int iBoxes = Ui.BoxCount;
                     Assert.False(AddinStartup.CheckLicenseAndTrial());
-                    Assert.Equal(iBoxes, Ui.iBoxesClosed);
+                    Assert.Equal(iBoxes, Ui.BoxCount);
 
                     // accepted EULA: the licence is asked for and refused, then the remote
                     // configuration fetch fails; that error goes to the check's own catch (error
                     // box) and the check still says no
                     cfg.bUserAgreeWithEula = true;
                     Assert.False(AddinStartup.CheckLicenseAndTrial());
-                    Assert.True(Ui.iBoxesClosed > iBoxes, "the failed fetch was not reported");
+                    Assert.True(Ui.BoxCount > iBoxes, "the failed fetch was not reported");
                     Assert.Null(Licensing.CurrentLicense);
                 });
             }

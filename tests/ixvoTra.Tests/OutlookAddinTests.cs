@@ -122,8 +122,7 @@ namespace ixvoTra.Tests
                         FilingTests.Field<Button>(frmSerial.Instance, "btnSend").PerformClick();
                         Assert.Contains(app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail).Items.Cast<Outlook.MailItem>(),
                             m => m.Subject.StartsWith("ixvoTra OutlookAddIn support: "));
-                        frmSerial.Instance.Dispose();
-                        typeof(frmSerial).GetField("_Instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                        CommonTests.DisposeSerial();
 
                         // The splash screen asks for the EULA until it is accepted; accepting it is saved.
                         Assert.True(Ui.PumpUntil(() => bSplashShown, 20), "no splash screen");

@@ -39,9 +39,9 @@ namespace ixvoTra.Tests
                     Assert.False(Field<Control>(f, "password_weak").Visible);
                     Assert.Equal(5, Field<ProgressBar>(f, "strengthContainer").Value);
 
-                    int iBoxes = Ui.iBoxesClosed;
+                    int iBoxes = Ui.BoxCount;
                     Field<Button>(f, "okODPassword").PerformClick();
-                    Assert.True(iBoxes < Ui.iBoxesClosed, "the mismatch is refused with a message");
+                    Assert.True(iBoxes < Ui.BoxCount, "the mismatch is refused with a message");
                     Assert.True(Field<Button>(f, "okODPassword").Enabled, "no call was started");
 
                     Field<TextBox>(f, "newPassword").Text = "abc";

@@ -72,12 +72,12 @@ namespace ixvoTra.Tests
                 Assert.Contains("COM deregistration failed", File.ReadAllText(sLog));
                 Assert.Equal(sSettings, File.ReadAllText(Configuration.__sConfigFullpath));
 
-                int iBoxes = Ui.iBoxesClosed;
+                int iBoxes = Ui.BoxCount;
                 RunMain("/I", "/q");
                 string sLogText = File.ReadAllText(sLog);
                 Assert.Contains("COM registration failed", sLogText);
                 Assert.Contains("Saved", sLogText);
-                Assert.True(Ui.iBoxesClosed > iBoxes, "the failed backup upload was not reported");
+                Assert.True(Ui.BoxCount > iBoxes, "the failed backup upload was not reported");
 
                 XmlDocument xd = new XmlDocument();
                 xd.Load(Configuration.__sConfigFullpath);

@@ -149,13 +149,6 @@ namespace ixvoTra.Tests
             return Xml((List<RuleInfo>)new XmlSerializer(typeof(List<RuleInfo>)).Deserialize(new StringReader(File.ReadAllText(sFile))));
         }
 
-        static bool WaitFor(Func<bool> f, int iSeconds)
-        {
-            for (DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds); DateTime.Now < dtEnd; Thread.Sleep(200))
-                if (f()) return true;
-            return f();
-        }
-
         [Fact]
         public void RuleAppliedIsAStoreRuleTaggingAndMovingMailToTheTrackFolder()
         {
@@ -192,7 +185,7 @@ namespace ixvoTra.Tests
             mail.Save();
             mail.Move(rule.Actions.MoveToFolder.Folder);
 
-            Assert.True(WaitFor(() => Directory.GetFiles(sLocation, "*.msg").Any(s => s.Contains("Invoice 42 for Project Alpha")), 60),
+            Assert.True(Ui.WaitFor(() => Directory.GetFiles(sLocation, "*.msg").Any(s => s.Contains("Invoice 42 for Project Alpha")), 60),
                         "nothing filed to " + sLocation);
             // The batch ends (it holds the filing gate) and, without "leave a copy", the mail has left Outlook.
             Assert.True(OutlookUtility.CanFile.WaitOne(30000));

@@ -8,9 +8,8 @@ namespace ixvoTra.Tests
     // answers the message boxes that the product shows on its error paths (ProcessException.DoProcess).
     internal static class Ui
     {
-        public static int iBoxesClosed;
         // The captions of the boxes closed, in order (ProcessException's caption names the exception's type).
-        public static readonly System.Collections.Generic.List<string> lsBoxCaptions = new System.Collections.Generic.List<string>();
+        static readonly System.Collections.Generic.List<string> lsBoxCaptions = new System.Collections.Generic.List<string>();
         static System.Threading.Timer tmrCloser;
 
         public static void CloseMessageBoxes()
@@ -24,7 +23,6 @@ namespace ixvoTra.Tests
                     if (frm.GetType().FullName.Contains("MessageBox"))
                     {
                         lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
-                        Interlocked.Increment(ref iBoxesClosed);
                         try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
                         break;
                     }
@@ -55,9 +53,18 @@ namespace ixvoTra.Tests
             lock (lsBoxCaptions) return lsBoxCaptions.GetRange(iFrom, lsBoxCaptions.Count - iFrom).ToArray();
         }
 
+        // The number of boxes closed so far.
         public static int BoxCount
         {
             get { lock (lsBoxCaptions) return lsBoxCaptions.Count; }
+        }
+
+        // Waits, without pumping, until f is true or the time is out.
+        public static bool WaitFor(Func<bool> f, int iSeconds)
+        {
+            for (DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds); DateTime.Now < dtEnd; Thread.Sleep(200))
+                if (f()) return true;
+            return f();
         }
 
         // Pumps the message loop of the calling thread until f is true or the time is out.
