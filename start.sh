@@ -3,6 +3,8 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# Mono's X input method off: the programs show boxes from worker threads, which race libX11's filter list.
+export MONO_WINFORMS_XIM_STYLE=disabled
 export PATH="$PWD/bin:$PATH"
 what=${1:-}; shift || true
 case "$what" in

@@ -13,6 +13,8 @@ home=$(mktemp -d)
 printf 'pcm.!default { type null }\n' > "$home/.asoundrc"
 xml="$home/results.xml"
 export MONO_IOMAP=all
+# Mono's X input method: with it, boxes shown from worker threads race libX11's filter list (segfaults in XFilterEvent).
+export MONO_WINFORMS_XIM_STYLE=disabled
 export LD_LIBRARY_PATH="$PWD/bin${LD_LIBRARY_PATH:+:$LD_LIBRARY_PATH}"
 cmd=(timeout 1800 env HOME="$home" XDG_CONFIG_HOME="$home/.config" XDG_DATA_HOME="$home/.local/share" TMPDIR="$home" mono "$runner" "$dll" -noappdomain -parallel none -xml "$xml" "$@")
 if [ -z "${DISPLAY:-}" ]; then cmd=(xvfb-run -a "${cmd[@]}"); fi

@@ -15,18 +15,29 @@ namespace ixvoTra.Tests
         public static void CloseMessageBoxes()
         {
             if (tmrCloser != null) return;
+            // Xvfb's pointer sits at the screen's centre, where the boxes and forms open: each window mapped
+            // under it makes Mono restart its one static hover timer on the window's thread, and the product's
+            // worker-thread boxes doing that beside a pumping UI thread corrupt it (KillTimer "Key cannot be null").
+            // No user moves the pointer here, so it waits in a corner no window covers.
+            Cursor.Position = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Right - 1, Screen.PrimaryScreen.Bounds.Bottom - 1);
             tmrCloser = new System.Threading.Timer(delegate (object o)
             {
-                foreach (Form f in Application.OpenForms)
+                try
                 {
-                    Form frm = f;
-                    if (frm.GetType().FullName.Contains("MessageBox"))
+                    foreach (Form f in Application.OpenForms)
                     {
-                        lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
-                        try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
-                        break;
+                        Form frm = f;
+                        if (frm.GetType().FullName.Contains("MessageBox"))
+                        {
+                            lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
+                            try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
+                            break;
+                        }
                     }
                 }
+                // Other threads opened or closed a form while the list was read (Mono's list is not
+                // thread-safe); the next tick reads it again.
+                catch (InvalidOperationException) { }
             }, null, 300, 300);
         }
 
