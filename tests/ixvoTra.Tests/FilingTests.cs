@@ -66,7 +66,7 @@ namespace ixvoTra.Tests
             System.Windows.Forms.Timer tmr = new System.Windows.Forms.Timer() { Interval = 100 };
             tmr.Tick += delegate
             {
-                T frm = System.Windows.Forms.Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Enabled);
+                T frm = Ui.OpenForms().OfType<T>().FirstOrDefault(f => f.Visible && f.Enabled);
                 if (frm == null) return;
                 tmr.Stop();
                 act(frm);

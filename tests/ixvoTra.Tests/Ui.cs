@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -22,23 +23,27 @@ namespace ixvoTra.Tests
             Cursor.Position = new System.Drawing.Point(Screen.PrimaryScreen.Bounds.Right - 1, Screen.PrimaryScreen.Bounds.Bottom - 1);
             tmrCloser = new System.Threading.Timer(delegate (object o)
             {
-                try
+                foreach (Form f in OpenForms())
                 {
-                    foreach (Form f in Application.OpenForms)
+                    Form frm = f;
+                    if (frm.GetType().FullName.Contains("MessageBox"))
                     {
-                        Form frm = f;
-                        if (frm.GetType().FullName.Contains("MessageBox"))
-                        {
-                            lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
-                            try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
-                            break;
-                        }
+                        lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
+                        try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
+                        break;
                     }
                 }
-                // Other threads opened or closed a form while the list was read (Mono's list is not
-                // thread-safe); the next tick reads it again.
-                catch (InvalidOperationException) { }
             }, null, 300, 300);
+        }
+
+        // The open forms of the process, or none when another thread opened or closed a form while the
+        // list was read; the callers poll, so the next look reads it again. Mono's list is not thread-safe:
+        // read during a change it throws, or (during a removal) shows a null entry or an index out of range.
+        public static Form[] OpenForms()
+        {
+            try { return Application.OpenForms.OfType<Form>().ToArray(); }
+            catch (InvalidOperationException) { return new Form[0]; }
+            catch (ArgumentOutOfRangeException) { return new Form[0]; }
         }
 
         // Runs a on its own STA thread with a message loop and rethrows what it threw.
