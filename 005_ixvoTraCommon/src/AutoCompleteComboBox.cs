@@ -87,11 +87,16 @@ namespace ixvoTra.Common {
                 }
 
                 int index = this.suggestionBox.IndexFromPoint(new Point(e.X, e.Y));
-                if (this.suggestionBox.Items[index] as ITextFormat == null) {
+                if (index < 0) {
                     return;
                 }
 
-                ITextFormat fm = this.suggestionBox.Items[index] as ITextFormat;
+                // The list holds SuggestionItem wrappers; the entry is the combo item they point to.
+                if (this.Items[(this.suggestionBox.Items[index] as SuggestionItem).Index] as ITextFormat == null) {
+                    return;
+                }
+
+                ITextFormat fm = this.Items[(this.suggestionBox.Items[index] as SuggestionItem).Index] as ITextFormat;
                 string note = fm.GetDescription();
 
                 if (String.IsNullOrEmpty(note)) {
@@ -170,7 +175,7 @@ namespace ixvoTra.Common {
 
                 // Hides when nothing matches, or when the single match already equals the typed
                 // text ignoring case, so an exact entry does not leave a one-line list open.
-                if ((this.suggestionBox.Items.Count == 0) || ((this.suggestionBox.Items.Count == 1) && (((this.suggestionBox.Items[0] as SuggestionItem).Item as ITextFormat != null) ? ((this.suggestionBox.Items[0] as SuggestionItem).Item as ITextFormat).GetDisplayText().ToLower() == this.Text.ToLower() : (this.suggestionBox.Items[0] as SuggestionItem).Item.ToString().ToLower() == this.Text.ToLower()))) {
+                if ((this.suggestionBox.Items.Count == 0) || ((this.suggestionBox.Items.Count == 1) && ((this.Items[(this.suggestionBox.Items[0] as SuggestionItem).Index] as ITextFormat != null) ? (this.Items[(this.suggestionBox.Items[0] as SuggestionItem).Index] as ITextFormat).GetDisplayText().ToLower() == this.Text.ToLower() : this.Items[(this.suggestionBox.Items[0] as SuggestionItem).Index].ToString().ToLower() == this.Text.ToLower()))) {
                     this.HideSuggestionBox();
                     return;
                 }

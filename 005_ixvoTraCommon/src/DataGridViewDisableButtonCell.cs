@@ -75,15 +75,15 @@ namespace ixvoTra.Common
                 Rectangle buttonAdjustment = this.BorderWidths(advancedBorderStyle);
                 buttonArea.X += buttonAdjustment.X;
                 buttonArea.Y += buttonAdjustment.Y;
-                buttonArea.Height -= buttonAdjustment.Height;
-                buttonArea.Width -= buttonAdjustment.Width;
+                buttonArea.Height -= buttonAdjustment.Y + buttonAdjustment.Height;
+                buttonArea.Width -= buttonAdjustment.X + buttonAdjustment.Width;
                 ButtonRenderer.DrawButton(graphics, buttonArea, System.Windows.Forms.VisualStyles.PushButtonState.Disabled);
 
-                if (this.FormattedValue is String)
+                if (formattedValue is String)
                 {
                     // Uses the column's default font instead of cellStyle, so per-cell font
-                    // overrides are ignored here.
-                    TextRenderer.DrawText(graphics, (string)this.FormattedValue, this.DataGridView.Columns[this.ColumnIndex].DefaultCellStyle.Font, 
+                    // overrides are ignored here; cellStyle's font when the column sets none.
+                    TextRenderer.DrawText(graphics, (string)formattedValue, this.DataGridView.Columns[this.ColumnIndex].DefaultCellStyle.Font ?? cellStyle.Font, 
                         buttonArea, SystemColors.GrayText, Color.Transparent, TextFormatFlags.HorizontalCenter|TextFormatFlags.VerticalCenter);
                 }
             }

@@ -28,14 +28,14 @@ namespace ixvoTra.Common
         #region ICloneable Members
 
         /// <summary>
-        /// Deep copy; throws if sLocation or sUserReference is null.
+        /// Deep copy; throws if sLocation is null.
         /// </summary>
         public object Clone()
         {
             return new DropTemplate
             {
                 sLocation = ( this.sLocation.Clone() as string ),
-                sUserReference = ( this.sUserReference.Clone() as string ),
+                sUserReference = ( this.sUserReference?.Clone() as string ),
                 slSuggestion = ( this.slSuggestion.Clone() as SuggestionList ),
             };
         }
@@ -63,12 +63,11 @@ namespace ixvoTra.Common
 
         #region Some polymorphism
         /// <summary>
-        /// Stays reference-based, so equal templates can hash differently and hashed collections
-        /// will not match them.
+        /// Built from location and reference, as Equals compares them.
         /// </summary>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return (sLocation ?? string.Empty).GetHashCode() ^ (sUserReference ?? string.Empty).GetHashCode();
         }
         /// <summary>
         /// Unknown location keys fall back to the raw key and are logged.

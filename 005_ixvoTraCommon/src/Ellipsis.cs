@@ -124,7 +124,7 @@ namespace ixvoTra.Common
                             end -= start / 2;
                             start -= start / 2; // smart round
                         }
-                        else if ((options & (EllipsisFormat.Start | EllipsisFormat.End)) == EllipsisFormat.End)
+                        else if ((options & (EllipsisFormat.Start | EllipsisFormat.End)) == EllipsisFormat.Start)
                         {
                             end -= start;
                             start = 0;
@@ -132,10 +132,10 @@ namespace ixvoTra.Common
 
                         if ((options & EllipsisFormat.PreserveEnd) != EllipsisFormat.None)
                         {
-                            if ((options & EllipsisFormat.Start) != EllipsisFormat.None)
+                            if ((options & EllipsisFormat.End) != EllipsisFormat.None)
                                 start -= _rxBalancedBracesPfx.Match(mid, 0, start).Length;
 
-                            if ((options & EllipsisFormat.End) != EllipsisFormat.None)
+                            if ((options & EllipsisFormat.Start) != EllipsisFormat.None)
                                 end += _rxBalancedBracesSfx.Match(mid, end).Length;
                         }
                         

@@ -229,7 +229,7 @@ namespace ixvoTra.Common
       }
 
       /// <summary>
-      /// Sets Parent on each entry whose path contains an earlier entry's path in sorted order. Any
+      /// Sets Parent on each entry whose path lies under an earlier entry's path in sorted order. Any
       /// error goes to ProcessException and keeps the links set so far.
       /// </summary>
       public void LinkLocations()
@@ -255,7 +255,7 @@ namespace ixvoTra.Common
                // break stops after the first new link.
                for (int ii = i - 1; ii >= 0; ii--)
                {
-                  if (lswPaths[i].ToLower().Contains(lswPaths[ii].ToLower()))
+                  if (lswPaths[i].Replace('/', '\\').ToLower().StartsWith(lswPaths[ii].Replace('/', '\\').TrimEnd('\\').ToLower() + "\\"))
                   {
                      if (!dihParents.ContainsKey(lswPaths[ii]))
                      {
@@ -298,6 +298,7 @@ namespace ixvoTra.Common
       /// <returns>True if successfull</returns>
       public static bool Load(string Filename, out LocationCollection Locations)
       {
+         XmlTextReader reader = null;
          try
          {
             // Waits until no other process or thread holds the file. The finally block releases it
@@ -309,7 +310,7 @@ namespace ixvoTra.Common
             if (File.Exists(Filename))
             {
                XmlSerializer serializer = new XmlSerializer(typeof(LocationCollection));
-               XmlTextReader reader = new XmlTextReader(Filename);
+               reader = new XmlTextReader(Filename);
                // DTDs are refused and no resolver is set, so the file cannot pull in outside
                // content.
                reader.DtdProcessing = DtdProcessing.Prohibit;
@@ -356,6 +357,7 @@ namespace ixvoTra.Common
          }
          finally
          {
+            if (reader != null) reader.Close();
             GetLock().Set();
          }
       }

@@ -125,14 +125,12 @@ namespace ixvoTra.Common
 
                 // Создаем отступ заголовка внутреннего исключения, если оно имеется
                 string sHeaderIndent = "\nstack trace: \n";
-                // Every pass replaces all headers seen so far, so tabs pile up. With three chained
-                // exceptions, the first and second headers end with 0+1+2 = 3 tabs and the third
-                // with 2.
+                // Only the header just added is indented: the n-th exception's header gets n-1 tabs.
                 for (int i = 0; i < iHeaderCount; i++)
                     sHeaderIndent += "\t";
 
                 // Заменяем заголовки
-                sMessage = sMessage.Replace("\nstack trace: \n", sHeaderIndent);
+                sMessage = sMessage.Substring(0, sMessage.LastIndexOf("\nstack trace: \n")) + sHeaderIndent + curTail.StackTrace;
 
                 // Следующее внутреннее исключение
                 curTail = curTail.InnerException;

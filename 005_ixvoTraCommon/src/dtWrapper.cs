@@ -12,12 +12,13 @@ namespace ixvoTra.Common
         private DateTime m_value;
 
         /// <summary>
-        /// Stores the date as text using the current culture in both directions.
+        /// Writes the date as round-trip text (fractions and kind kept); reads that and the current
+        /// culture's text written before.
         /// </summary>
         public string dtDate
         {
-            get { return m_value.ToString(); }
-            set { m_value = DateTime.Parse(value); }
+            get { return m_value.ToString("o"); }
+            set { m_value = DateTime.Parse(value, null, System.Globalization.DateTimeStyles.RoundtripKind); }
         }
     }
 }

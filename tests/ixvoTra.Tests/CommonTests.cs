@@ -1,12 +1,17 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml;
+using System.Xml.Serialization;
 using ICSharpCode.SharpZipLib.Zip;
 using Impact;
 using ixvoTra.Common;
+using ixvoTra.Common.Controls;
 using ixvoTra.Common.Outlook;
 using Outlook = Microsoft.Office.Interop.Outlook;
 using Xunit;
@@ -35,11 +40,13 @@ namespace ixvoTra.Tests
             LocationCollection lc = new LocationCollection();
             LocationInfo liParent = new LocationInfo { sPath = sDir + "\\Work", Kind = LocationKind.CommonLocation };
             LocationInfo liChild = new LocationInfo { sPath = sDir + "\\Work\\Projects", Kind = LocationKind.ffShared, bSearchEnabeled = true };
+            LocationInfo liSibling = new LocationInfo { sPath = sDir + "\\Workshop" };
             liChild.cslLocationTags.Add("projects");
             liChild.cslLocationTags.Add("2024");
             liChild.srcRatings.Add(new SuggestingRating("anna@example.org", 3, dtFiled));
             lc.Add(liChild);
             lc.Add(liParent);
+            lc.Add(liSibling);
             string sLocFile = Path.Combine(sDir, "locations.xml");
             Assert.True(lc.Save(sLocFile));
             Assert.Contains("<Kind>SharedLocation</Kind>", File.ReadAllText(sLocFile));
@@ -53,6 +60,8 @@ namespace ixvoTra.Tests
             Assert.True(liBack.bSearchEnabeled);
             Assert.Equal(3, liBack.srcRatings.Get("ANNA@example.org").iRating);
             Assert.Same(lcBack.Get(liParent.sPath), liBack.Parent);
+            // a sibling whose name begins with another's is no child of it
+            Assert.Null(lcBack.Get(liSibling.sPath).Parent);
 
             // the drop templates travel in the settings XML (SaveTo and LoadFromFiles, as the admin upload)
             Configuration cfg = Configuration.LocalInstance;
@@ -79,6 +88,12 @@ namespace ixvoTra.Tests
             // a reference holding ';' is cleared when the settings are read
             Assert.Equal(string.Empty, cfgBack.dtcDropTemplates.Single(t => t.sLocation == liParent.sPath).sUserReference);
             Assert.True(cfgBack.Locations.Contains(liChild.sPath));
+
+            // the templates dialog hands its list back as a clone; a template may have no reference
+            DropTemplateList dtlEdited = new DropTemplateList { dt, new DropTemplate { sLocation = liSibling.sPath } };
+            DropTemplateList dtlClone = (DropTemplateList)dtlEdited.Clone();
+            Assert.Equal("REF-9", dtlClone[0].sUserReference);
+            Assert.Null(dtlClone[1].sUserReference);
         }
 
         [Fact]
@@ -216,6 +231,95 @@ namespace ixvoTra.Tests
                 using (StreamReader sr = new StreamReader(zf.GetInputStream(zf.GetEntry("b.csv"))))
                     Assert.Equal("1;2", sr.ReadToEnd());
             }
+        }
+
+        // A date kept in dtWrapper's XML comes back with its fractions and kind; text written before
+        // in the current culture still reads.
+        [Fact]
+        public void DateWrapperKeepsTheDateThroughItsXml()
+        {
+            DateTime dt = new DateTime(2024, 5, 6, 7, 8, 9, 123, DateTimeKind.Utc);
+            XmlSerializer xs = new XmlSerializer(typeof(dtWrapper));
+            StringWriter sw = new StringWriter();
+            xs.Serialize(sw, new dtWrapper { dtDate = dt.ToString("o") });
+            DateTime dtBack = DateTime.Parse(((dtWrapper)xs.Deserialize(new StringReader(sw.ToString()))).dtDate, null, DateTimeStyles.RoundtripKind);
+            Assert.Equal(dt, dtBack);
+            Assert.Equal(DateTimeKind.Utc, dtBack.Kind);
+
+            DateTime dtOld = new DateTime(2023, 2, 3, 14, 5, 0);
+            Assert.Equal(dtOld, DateTime.Parse(new dtWrapper { dtDate = dtOld.ToString() }.dtDate));
+        }
+
+        // Start puts the ellipsis before the kept tail, End after the kept head.
+        [Fact]
+        public void CompactPutsTheEllipsisWhereTheOptionSays()
+        {
+            Ui.Run(delegate
+            {
+                using (Label lbl = new Label { Width = 150 })
+                {
+                    string sText = "Quarterly report of the north office, with the figures of all four branches";
+                    string sEnd = Ellipsis.Compact(sText, lbl, Padding.Empty, EllipsisFormat.End);
+                    Assert.True(sEnd.Length > 1 && sEnd.EndsWith(Ellipsis.EllipsisChars) && sText.StartsWith(sEnd.Substring(0, sEnd.Length - 1)), sEnd);
+                    string sStart = Ellipsis.Compact(sText, lbl, Padding.Empty, EllipsisFormat.Start);
+                    Assert.True(sStart.Length > 1 && sStart.StartsWith(Ellipsis.EllipsisChars) && sText.EndsWith(sStart.Substring(1)), sStart);
+                }
+            });
+        }
+
+        // With hover descriptions on, the mouse over a suggestion shows its entry's description
+        // (a location's path), in the text box's list and in the combo box's.
+        [Fact]
+        public void SuggestionListsShowTheDescriptionOfTheHoveredEntry()
+        {
+            Ui.Run(delegate
+            {
+                using (Form frm = new Form())
+                {
+                    LocationInfo li = new LocationInfo { sPath = "C:\\Work\\Projects" };
+                    SuggestionTextBox stb = new SuggestionTextBox { EnableHoverDescription = true, SuggestionList = new List<object> { li, "other" } };
+                    AutoCompleteComboBox accb = new AutoCompleteComboBox { EnableHoverDescription = true, Top = 40 };
+                    accb.Items.Add(li);
+                    accb.Items.Add("other");
+                    frm.Controls.Add(stb);
+                    frm.Controls.Add(accb);
+                    frm.Show();
+                    stb.Text = "proj";
+                    accb.Text = "proj";
+                    Assert.True(stb.IsSuggesting && accb.IsSuggesting);
+
+                    Assert.Equal(li.sPath, Hover(stb, "SuggestionListBox", "tip"));
+                    Assert.Equal(li.sPath, Hover(accb, "suggestionBox", "description_tooltip"));
+                }
+            });
+        }
+
+        // Moves the mouse over the first entry of the control's suggestion list; returns the tip shown.
+        static string Hover(Control c, string sList, string sTip)
+        {
+            ListBox lb = (ListBox)c.GetType().GetField(sList, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+            Rectangle r = lb.GetItemRectangle(0);
+            typeof(Control).GetMethod("OnMouseMove", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lb, new object[] { new MouseEventArgs(MouseButtons.None, 0, r.X + 2, r.Y + 2, 0) });
+            ToolTip tip = (ToolTip)c.GetType().GetField(sTip, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(c);
+            return tip == null ? null : tip.GetToolTip(lb);
+        }
+
+        // A disabled button cell paints its greyed text in a column that sets no font of its own.
+        [Fact]
+        public void DisabledButtonCellPaintsItsText()
+        {
+            Ui.Run(delegate
+            {
+                using (DataGridView dgv = new DataGridView { Width = 300, Height = 100 })
+                using (Bitmap bmp = new Bitmap(300, 100))
+                {
+                    DataGridViewDisableButtonColumn col = new DataGridViewDisableButtonColumn();
+                    ((DataGridViewDisableButtonCell)col.CellTemplate).Enabled = false;
+                    dgv.Columns.Add(col);
+                    dgv.Rows.Add("Go");
+                    dgv.DrawToBitmap(bmp, new Rectangle(0, 0, 300, 100));
+                }
+            });
         }
     }
 }

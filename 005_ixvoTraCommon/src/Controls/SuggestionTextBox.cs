@@ -36,6 +36,8 @@ namespace ixvoTra.Common.Controls
             EnableSuggestion = true;
             EnableHoverDescription = false;
 
+            tip = new ToolTip();
+
         }
         #endregion
 
@@ -134,20 +136,17 @@ typeof(System.Drawing.Design.UITypeEditor))]
                 if ( hoverListItemIndex < 0 ) {
                     return;
                 }
-                // The list holds SuggestionItem wrappers, so this test sees the wrapper and not
-                // the wrapped object.
-                if ( !( SuggestionListBox.Items[hoverListItemIndex] is ITextFormat ) ) {
+                // The list holds SuggestionItem wrappers, so the wrapped object is tested.
+                if ( !( ( SuggestionListBox.Items[hoverListItemIndex] as SuggestionItem ).Item is ITextFormat ) ) {
                     return;
                 }
 
-                ITextFormat item = SuggestionListBox.Items[hoverListItemIndex] as ITextFormat;
+                ITextFormat item = ( SuggestionListBox.Items[hoverListItemIndex] as SuggestionItem ).Item as ITextFormat;
                 string description = item.GetDescription();
                 if ( string.IsNullOrEmpty( description ) ) {
                     return;
                 }
 
-                // tip is never assigned in this class, so this call needs it set elsewhere before
-                // hover descriptions are enabled.
                 tip.SetToolTip( SuggestionListBox, description );
             };
         }
@@ -242,9 +241,7 @@ typeof(System.Drawing.Design.UITypeEditor))]
                         string textStr = text.GetDisplayText();
 
                         if ( textStr.ToLower().Contains( Text.ToLower() ) ) {
-                            // For ITextFormat entries the display string is stored instead of the
-                            // object, so later lookups see a plain string.
-                            SuggestionListBox.Items.Add( new SuggestionItem { Item = textStr, Index = i } );
+                            SuggestionListBox.Items.Add( new SuggestionItem { Item = text, Index = i } );
                         }
                     } else if ( sSuggestionList[i].ToString().ToLower().Contains( Text.ToLower() ) ) {
                         SuggestionListBox.Items.Add( new SuggestionItem { Item = sSuggestionList[i], Index = i } );
