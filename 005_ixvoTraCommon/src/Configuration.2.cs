@@ -433,9 +433,8 @@ namespace ixvoTra.Common
         {
             get
             {
-                // Loaded on first use. If loading throws, a bare instance without
-                // SoftInitilization defaults is cached, so later reads return it instead of trying
-                // the disk again.
+                // Loaded on first use. If loading throws, an instance with the SoftInitilization
+                // defaults is cached, so later reads return it instead of trying the disk again.
                 if (_LocalInstance == null)
                 {
                     try
@@ -446,6 +445,7 @@ namespace ixvoTra.Common
                     {
                         ProcessException.DoProcess(ex);
                         _LocalInstance = new OldConfiguration();
+                        _LocalInstance.SoftInitilization();
                     }
                 }
                 return _LocalInstance;
@@ -465,6 +465,7 @@ namespace ixvoTra.Common
                     {
                         ProcessException.DoProcess(ex);
                         _CommonInstance = new OldConfiguration();
+                        _CommonInstance.SoftInitilization();
                     }
                 }
                 return _CommonInstance;
@@ -508,14 +509,13 @@ namespace ixvoTra.Common
                         // entities named in the file.
                         xmlReader.XmlResolver = null;
                         Instance = s.Deserialize(xmlReader) as OldConfiguration;
-                        // SoftInitilization runs only when deserialization yields null. A file
-                        // that loads keeps the nulls for missing elements until the getters or
-                        // Save fill them in.
+                        // SoftInitilization fills what the file left out, and the locations list
+                        // the file never holds.
                         if (Instance == null)
                         {
                             Instance = new OldConfiguration();
-                            Instance.SoftInitilization();
                         }
+                        Instance.SoftInitilization();
                         xmlReader.Close();
 
                         // An empty installation path is taken as a first load. Debug logging is
@@ -525,6 +525,7 @@ namespace ixvoTra.Common
                         {
                             Instance.bDebugMessageLogEnabled = false;
                             Instance.sInstallationPath = _sDefaultInstallationPath;
+                            Instance.bIsCommon = (sPath == _sCommonConfigFullpath);
                             // Save also takes this same lock. Monitor locks are re-entrant, so the
                             // nested lock on the same thread does not deadlock.
                             Instance.Save();
@@ -536,6 +537,7 @@ namespace ixvoTra.Common
                     if (xmlReader != null) xmlReader.Close();
                     File.Delete(sPath);
                     Instance = new OldConfiguration();
+                    Instance.SoftInitilization();
                 }
                 catch (Exception ex)
                 {

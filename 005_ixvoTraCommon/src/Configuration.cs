@@ -539,8 +539,8 @@ namespace ixvoTra.Common
         public bool bAutosaveLocationNotExists;
 
         /// <summary>
-        /// Loaded lazily on first use. If loading throws, a bare instance without defaults is kept,
-        /// and later reads return it without retrying the load.
+        /// Loaded lazily on first use. If loading throws, an instance with defaults is kept, and
+        /// later reads return it without retrying the load.
         /// </summary>
         public static Configuration LocalInstance
         {
@@ -556,6 +556,7 @@ namespace ixvoTra.Common
                     {
                         ProcessException.DoProcess(ex);
                         _LocalInstance = new Configuration();
+                        _LocalInstance.__Init_NotSerInFile();
                     }
                 }
                 return _LocalInstance;
@@ -575,6 +576,7 @@ namespace ixvoTra.Common
                     {
                         ProcessException.DoProcess(ex);
                         _CommonInstance = new Configuration();
+                        _CommonInstance.__Init_NotSerInFile();
                     }
                 }
                 return _CommonInstance;
@@ -598,8 +600,8 @@ namespace ixvoTra.Common
         }
         /// <summary>
         /// Loads one configuration file under the named cross-process lock. A missing file creates
-        /// (or reuses) an instance with defaults and saves it; a file the serializer rejects with
-        /// InvalidOperationException is deleted and replaced by defaults in memory.
+        /// (or reuses) an instance with defaults and saves it to that file; a file the serializer
+        /// rejects with InvalidOperationException is deleted and replaced by defaults in memory.
         /// </summary>
         private static void DoLoadInstance(string configFile, System.Threading.EventWaitHandle handler, ref Configuration instance)
         {
@@ -660,7 +662,7 @@ namespace ixvoTra.Common
                         instance.bDebugMessageLogEnabled = false;
                         instance.sInstallationPath = (__DefaultInstallationPath != null)
                             ? __DefaultInstallationPath
-                            : Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).AbsolutePath);
+                            : Path.GetDirectoryName(new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath);
                         // Only the config file is rewritten here; LocationsPath is null, so the
                         // locations file is untouched.
                         instance.SaveTo(configFile, null, handler);
@@ -690,10 +692,10 @@ namespace ixvoTra.Common
                     instance = new Configuration();
                 }
                 instance.__Init_NotSerInFile();
-                // Save picks the path from bIsCommon, which is still false for a new instance at
-                // this point, so a missing common file is written to the user path until the
-                // caller sets the flag.
-                instance.Save();
+                // Only the config file is written, to the path and under the lock it was looked for
+                // with; the caller loads the locations file.
+                new FileInfo(configFile).Directory.Create();
+                instance.SaveTo(configFile, null, handler);
             }
         }
 
@@ -1067,6 +1069,12 @@ namespace ixvoTra.Common
                             ProcessException.DoProcess(ex);
                         }
                     }
+                    else if (b == true && bForce == true)
+                    {
+                        // The server has no shared locations yet: the user's are published into
+                        // an empty list.
+                        __RemoteSharedLocations = new LocationCollection();
+                    }
                 }
             }
         }
@@ -1098,11 +1106,13 @@ namespace ixvoTra.Common
                         }
                         MemoryStream strConfig = new MemoryStream(ConfigBytes);
                         // The fetched common configuration replaces any instance loaded from disk
-                        // and is written to the common file so it is there offline.
+                        // and is written to the common file so it is there offline; it keeps the
+                        // common locations on disk until the fetch below replaces them.
                         // __HasSetRemoteConfig is set only after success, so a failed fetch or
                         // parse is retried on the next call.
                         _CommonInstance = serConfig.Deserialize(strConfig) as Configuration;
                         _CommonInstance.bIsCommon = true;
+                        LocationCollection.Load(__sCommonLocationsFullpath, out _CommonInstance.Locations);
                         _CommonInstance.Save();
                         strConfig.Close();
                         __HasSetRemoteConfig = true;
@@ -1470,11 +1480,14 @@ namespace ixvoTra.Common
                         liMyLocations.MergeTo(__RemoteSharedLocations, false);
                     }
                 }
+                else
+                {
+                    // A failed fetch uploads nothing over the server's list.
+                    return false;
+                }
                 // 3) Save into remote SharedLocations
                 XmlSerializer locSerializer = new XmlSerializer(typeof(LocationCollection));
                 StringWriter sw = new StringWriter();
-                // If the forced fetch failed, __RemoteSharedLocations is null here and what gets
-                // serialised and uploaded is that null.
                 locSerializer.Serialize(sw, __RemoteSharedLocations);
                 string sLocations = sw.ToString();
 

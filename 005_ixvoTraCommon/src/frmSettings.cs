@@ -253,7 +253,7 @@ namespace ixvoTra.Common
 			cfg.bEnableFoldersReplication = checkAllowReplicateFolders.Checked;
 			cfg.bEnableLocationsSharing	  = checkAllowLocationsSharing.Checked;
 
-			SaveColumnsSettings(Configuration.LocalInstance);
+			SaveColumnsSettings(cfg);
 		}
 		/// <summary>
 		/// The lock checkboxes are the source here even while they are hidden. An OK without admin
@@ -378,7 +378,6 @@ namespace ixvoTra.Common
 		private void SaveColumnsSettings(Configuration cfg)
 		{
 			cfg.sColumnsByOrder = sOutlookColumns;
-			cfg.Save();
 		}
 
 		/// <summary>
@@ -668,11 +667,11 @@ namespace ixvoTra.Common
 			// template editor is opened.
 			foreach (FilenameTemplateItem ftiItem in Configuration.LocalInstance.ftFilename)
 			{
-				if (ftiItem.tctType == TemplateConstantType.fntcDirLong)
+				if (ftiItem.tctType == TemplateConstantType.fntcDirShort)
 				{
 					frmTemplate.bDirectionMark = ftiItem.bActive;
 				}
-				if (ftiItem.tctType == TemplateConstantType.fntcDirShort)
+				if (ftiItem.tctType == TemplateConstantType.fntcDirLong)
 				{
 					frmTemplate.bDirectionMarkLong = ftiItem.bActive;
 				}
@@ -708,13 +707,14 @@ namespace ixvoTra.Common
 						{
 							imgAutosaveDefault.Visible = false;
 
-							// Controls named btn..., the lock label and the upload buttons are
-							// made visible. Other buttons and checkboxes anchored left but not
-							// right move 26 pixels right, for example checkBoxAddUserRef from x=16
-							// to x=42. Radio buttons and the text box are not moved.
+							// The lock checkboxes (the autosave one only while autosave is shown), the
+							// lock label and the upload buttons are made visible. Other buttons and
+							// checkboxes anchored left but not right move 26 pixels right, beside
+							// their locks, for example checkBoxAddUserRef from x=16 to x=42. Radio
+							// buttons and the text box are not moved.
 							foreach(Control ctrl in Controls)
 							{
-								if(ctrl.Name.StartsWith("btn") || ctrl == lblLocksGroup || ctrl == btnWriteSettingsToHCPP || ctrl == btnBackupConfigRules)
+								if((ctrl.Name.Contains("Lock") && (ctrl != checkAutosaveLock || checkBoxAutosave.Visible)) || ctrl == lblLocksGroup || ctrl == btnWriteSettingsToHCPP || ctrl == btnBackupConfigRules)
 								{
 									ctrl.Visible = true;
 								}

@@ -156,6 +156,41 @@ namespace ixvoTra.Tests
             Assert.Equal(bExpected ? "true" : "false", xd.SelectSingleNode("/Configuration/_bFastDrop/Value").InnerText);
         }
 
+        // An admin uploads the options after choosing a column layout: the user's own settings file
+        // is not written with that layout before OK.
+        [Fact]
+        public void SettingsUploadLeavesTheUsersFileUntilOk()
+        {
+            IInterprocessAddinSide iasOld = frmSettings.InterprocessComm;
+            frmSettings.InterprocessComm = null;
+            string sColumns = null;
+            try
+            {
+                Ui.Run(delegate
+                {
+                    frmSettings frm = new frmSettings();
+                    bool bShown = false;
+                    frm.Shown += delegate { bShown = true; };
+                    frm.Show();
+                    Assert.True(Ui.PumpUntil(() => bShown, 30), "frmSettings was not shown");
+                    sColumns = Configuration.LocalInstance.sColumnsByOrder;
+                    typeof(frmSettings).GetField("sOutlookColumns", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, "Subject:true,Date:false");
+                    int iBoxes = Ui.BoxCount;
+                    typeof(frmSettings).GetMethod("OnSaveHcppdSettingsClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { frm, EventArgs.Empty });
+                    Assert.True(Ui.PumpUntil(() => Ui.BoxCount > iBoxes, 30), "the upload gave no answer");
+                    Find<Button>(frm, "btnCancel").PerformClick();
+                    Assert.True(Ui.PumpUntil(() => frm.IsDisposed || !frm.Visible, 10), "Cancel did not close the form");
+                });
+            }
+            finally
+            {
+                frmSettings.InterprocessComm = iasOld;
+            }
+            XmlDocument xd = new XmlDocument();
+            xd.Load(Configuration.__sConfigFullpath);
+            Assert.Equal(sColumns, xd.SelectSingleNode("/Configuration/_sColumnsByOrder/Value").InnerText);
+        }
+
         [Fact]
         public void LicenceDialogShowsTheRefusalOfSerialAndIpActivation()
         {

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Reflection;
 using ixvoTra.Common;
@@ -57,6 +58,104 @@ namespace ixvoTra.Tests
                 cfg.Save();
                 Assert.Contains(sFolder, File.ReadAllText(Configuration.__sLocationsFullpath));
             });
+        }
+
+        // The organisation's settings file is missing when the common configuration is read: its
+        // defaults go to the common file, and the user's own files keep their locations.
+        [Fact]
+        public void MissingCommonSettingsLeaveTheUsersFiles()
+        {
+            Ui.CloseMessageBoxes();
+            string sFolder = Path.Combine(Path.GetTempPath(), "cfg_own");
+            Configuration.LocalInstance.Locations.Add(new LocationInfo() { sPath = sFolder });
+            Configuration.LocalInstance.Save();
+            FieldInfo fiCommon = typeof(Configuration).GetField("_CommonInstance", BindingFlags.NonPublic | BindingFlags.Static);
+            try
+            {
+                Configuration.RefreshCommon();
+                Assert.True(File.Exists(Configuration.__sCommonConfigFullpath));
+                Configuration.RefreshLocal();
+                Assert.True(Configuration.LocalInstance.Locations.Contains(sFolder));
+            }
+            finally
+            {
+                fiCommon.SetValue(null, null);
+                File.Delete(Configuration.__sCommonConfigFullpath);
+            }
+        }
+
+        // The program in a folder whose name has a space, as under "Program Files": the first load of
+        // a settings file without an installation path stores that folder.
+        [Fact]
+        public void InstallationPathOfAFolderWithASpace()
+        {
+            Ui.CloseMessageBoxes();
+            string sBin = Path.Combine(Path.GetTempPath(), "cfg install");
+            Directory.CreateDirectory(sBin);
+            foreach (string s in Directory.GetFiles(Path.GetDirectoryName(typeof(ConfigurationTests).Assembly.Location), "*.dll"))
+            {
+                File.Copy(s, Path.Combine(sBin, Path.GetFileName(s)), true);
+            }
+            string sOld = Configuration.LocalInstance.sInstallationPath;
+            Configuration.LocalInstance.sInstallationPath = null;
+            Configuration.LocalInstance.Save();
+            try
+            {
+                AppDomain ad = AppDomain.CreateDomain("install", null, new AppDomainSetup() { ApplicationBase = sBin });
+                try
+                {
+                    ad.DoCallBack(LoadLocal);
+                }
+                finally
+                {
+                    AppDomain.Unload(ad);
+                }
+                Configuration.RefreshLocal();
+                Assert.Equal(sBin, Configuration.LocalInstance.sInstallationPath);
+            }
+            finally
+            {
+                Configuration.LocalInstance.sInstallationPath = sOld;
+                Configuration.LocalInstance.Save();
+            }
+        }
+
+        static void LoadLocal()
+        {
+            GC.KeepAlive(Configuration.LocalInstance);
+        }
+
+        // The earlier settings class: the organisation's file read without an installation path is
+        // written back to itself, not over the user's file; a file read has its locations list; a
+        // damaged user file gives the defaults.
+        [Fact]
+        public void OldSettingsFilesKeepToTheirOwnFiles()
+        {
+            Ui.CloseMessageBoxes();
+            string sDefaultOld = OldConfiguration._sDefaultInstallationPath;
+            try
+            {
+                OldConfiguration.RefreshLocal();
+                OldConfiguration.LocalInstance.bShowDropPanel = true;
+                OldConfiguration.LocalInstance.Save();
+                OldConfiguration.RefreshCommon();
+                OldConfiguration.CommonInstance.Save();
+                OldConfiguration._sDefaultInstallationPath = Path.GetTempPath();
+                OldConfiguration.RefreshCommon();
+                OldConfiguration.RefreshLocal();
+                Assert.True(OldConfiguration.LocalInstance.bShowDropPanel);
+
+                OldConfiguration.RefreshCommon();
+                Assert.NotNull(OldConfiguration.CommonInstance.lcLocations);
+
+                File.WriteAllText(OldConfiguration._sConfigFullpath, "<OldConfiguration><_bFastDrop>");
+                OldConfiguration.RefreshLocal();
+                Assert.Equal(6, OldConfiguration.LocalInstance.ftFilename.Count);
+            }
+            finally
+            {
+                OldConfiguration._sDefaultInstallationPath = sDefaultOld;
+            }
         }
     }
 }
