@@ -280,6 +280,13 @@ namespace ixvoTra.Rules
                 ApplyFastRulesTimer.Elapsed += new ElapsedEventHandler(OnFastRulesTimedEvent);
 
                 ApplyFastRulesTimer.AutoReset = false;
+
+                // Elapsed is raised on this thread, Outlook's, which owns the mail objects and the
+                // lists a pass uses, instead of on a thread-pool thread.
+                Control cOutlookThread = new Control();
+                cOutlookThread.CreateControl();
+                ApplyFastRulesTimer.SynchronizingObject = cOutlookThread;
+
                 ApplyFastRulesTimer.Start();
             }
             catch (Exception ex)
@@ -430,6 +437,14 @@ namespace ixvoTra.Rules
                 {
                     return;
                 }
+
+                // Filing pumps this thread's messages while its batch holds the filing gate; a pass
+                // that comes then waits for the next tick, as waiting for the gate here never ends.
+                if (!OutlookUtility.CanFile.WaitOne(0))
+                {
+                    return;
+                }
+                OutlookUtility.CanFile.Set();
 
                 try
                 {
@@ -624,6 +639,8 @@ namespace ixvoTra.Rules
             else
             {
                 Tracer.LogInfo("Запуск проверки письма с идентикатором '" + EntryID + "', но не нашли путь '" + (PathString ?? "absent") + "' в списке очереди фильтрации");
+                // Not filed: the pass moves the message back to the Inbox.
+                OutlookUtility.MessagesInRulesProcessing.Remove(EntryID);
                 return false;
             }
 
@@ -923,9 +940,10 @@ namespace ixvoTra.Rules
 
                                                                         : OlRuleType.olRuleReceive);
 
-                    // A rule without conditions is always disabled; a rule with conditions keeps
-                    // its current Enabled state here.
-                    if(!bContainsAnyCondition)
+                    // A rule without conditions is always disabled; a rule with conditions takes
+                    // the saved Enabled state, unless it is merged into an existing rule, which
+                    // keeps its own.
+                    if(!bContainsAnyCondition || !merge || !bQuitWorkEarly)
                         rlNew.Enabled = rule.RuleEnabled ? bContainsAnyCondition : false;
 
                     if (!merge || bQuitWorkEarly == false)

@@ -242,18 +242,12 @@ namespace ixvoTra.Rules
                     return;
                 }
 
-                bool bContainsAnyCondition;
-                ri.IsEmpty(out bContainsAnyCondition);
-
                 // A renamed rule keeps its place: the Outlook rule is renamed before it is set up.
                 if (sEditedRuleName != null && sEditedRuleName != ri.Name)
                     ChangeRule(sEditedRuleName, delegate(Rule rule) { rule.Name = ri.Name; });
 
                 if (!RulesModule.SetRules(new List<RuleInfo>(new RuleInfo[] { ri }), false, false))
                     return;
-
-                // SetRules leaves a rule with conditions as enabled as it was; the box decides here.
-                ChangeRule(ri.Name, delegate(Rule rule) { rule.Enabled = ri.RuleEnabled && bContainsAnyCondition; });
 
                 iLastLocationIndex = cbLocation.SelectedIndex;
 

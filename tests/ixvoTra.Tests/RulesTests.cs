@@ -68,6 +68,9 @@ namespace ixvoTra.Tests
             // As the host closes: OnBeginShutdown, the Explorer's Close (OutlookAddin shuts down), OnDisconnection.
             Do(delegate
             {
+                // The rules timer restarts itself after each pass and nothing stops it in Outlook but the process
+                // end; it is stopped on the thread its passes run on, so that none is under way.
+                ((System.Timers.Timer)typeof(RulesModule).GetField("ApplyFastRulesTimer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Dispose();
                 Array aCustom = new object[0];
                 Addin.OnBeginShutdown(ref aCustom);
                 foreach (Outlook.Explorer oExplorer in App.Explorers)
@@ -78,8 +81,6 @@ namespace ixvoTra.Tests
                         f.Close();
                 Application.ExitThread();
             });
-            // The rules timer restarts itself after each pass and nothing stops it in Outlook but the process end.
-            ((System.Timers.Timer)typeof(RulesModule).GetField("ApplyFastRulesTimer", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Dispose();
             thUi.Join(10000);
         }
     }
@@ -194,10 +195,38 @@ namespace ixvoTra.Tests
         }
 
         [Fact]
+        public void MailRoutedToNoLocationGoesBackToTheInboxOnOutlooksThread()
+        {
+            Thread thOutlook = null, thMoved = null;
+            host.Do(delegate { thOutlook = Thread.CurrentThread; });
+            string sMsg = Path.Combine(host.sFolder, "unlisted.msg");
+            LorririaTests.WriteMsg(sMsg, "Acme", "billing@acme.example", "Invoice 43 for a removed location", DateTime.Now);
+            Outlook.MailItem mail = host.App.ReceiveMail(sMsg);
+            Outlook.Items oInboxItems = host.App.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderInbox).Items;
+            Outlook.ItemsEvents_ItemAddEventHandler hMoved = delegate (object oItem) { if (oItem == mail) thMoved = Thread.CurrentThread; };
+            oInboxItems.ItemAdd += hMoved;
+            try
+            {
+                // Tagged by a rule whose location is no longer in the list.
+                mail.Categories = "{path}" + Path.Combine(host.sFolder, "removed");
+                mail.Save();
+                mail.Move(RulesModule.GetRulesFolder());
+
+                Assert.True(Ui.WaitFor(() => thMoved != null, 30), "the mail stays in the track folder");
+                Assert.Same(thOutlook, thMoved);
+            }
+            finally
+            {
+                oInboxItems.ItemAdd -= hMoved;
+            }
+        }
+
+        [Fact]
         public void ExportImportAndDisableEnableKeepTheRules()
         {
             string sLocation = NewLocation("archive");
             List<RuleInfo> rules = new List<RuleInfo> { NewRule("Archive", sLocation, true, false), NewRule("Sent archive", sLocation, false, true) };
+            rules[1].RuleEnabled = false;
             Assert.True(RulesModule.SetRules(new List<RuleInfo>(rules), false, false));
             StoreRules().Create("My own rule", Outlook.OlRuleType.olRuleReceive);
             Assert.Equal(new[] { "{path}" + sLocation, "{WAIT}" }, (string[])StoreRules()["Sent archive"].Actions.AssignToCategory.Categories);
