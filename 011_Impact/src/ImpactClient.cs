@@ -79,7 +79,8 @@ namespace Impact
                         LastErr = e.Error;
                         _lastTrialAuthPassword = null;
 
-                        _TryAuthCallback(this, new TryAuthResult { AuthPassed = false, LicenseOwner = e.LicensedTo });
+                        // The result properties of a failed call rethrow its error, so none is read.
+                        _TryAuthCallback(this, new TryAuthResult { AuthPassed = false });
                         return;
                     }
 
@@ -694,10 +695,10 @@ namespace Impact
             // Only one callback is held; a later StartTryAuthAdmin replaces the earlier one.
             _TryAuthCallback = AuthResultCallback;
 
-            _client.TryAuthAsync(sSerial, AdminPassword);
             // The completion handler reads this value to fetch the license description, then
-            // clears it.
+            // clears it; it is set before the call starts, which may complete at once.
             _lastTrialAuthPassword = AdminPassword;
+            _client.TryAuthAsync(sSerial, AdminPassword);
 
             return true;
         }
