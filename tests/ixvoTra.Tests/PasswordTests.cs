@@ -1,4 +1,5 @@
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -22,6 +23,15 @@ namespace ixvoTra.Tests
         static T Field<T>(object o, string sName)
         {
             return (T)o.GetType().GetField(sName, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        // Brings a form's call completions back to its own thread, as Windows does; Mono's context posts
+        // them to the thread that made the process's first control, which may be an ended test's.
+        class FormContext : SynchronizationContext
+        {
+            readonly Control c;
+            public FormContext(Control C) { c = C; }
+            public override void Post(SendOrPostCallback d, object state) { c.BeginInvoke(d, state); }
         }
 
         [Fact]
@@ -48,6 +58,13 @@ namespace ixvoTra.Tests
                     Field<TextBox>(f, "confirmPassword").Text = "abc";
                     Assert.False(Field<Control>(f, "password_nomatch").Visible);
                     Assert.True(Field<Control>(f, "password_weak").Visible);
+
+                    // matching: the change goes to the service, whose call fails here; the failure is
+                    // reported and the inputs come back
+                    iBoxes = Ui.BoxCount;
+                    SynchronizationContext.SetSynchronizationContext(new FormContext(f));
+                    Field<Button>(f, "okODPassword").PerformClick();
+                    Assert.True(Ui.PumpUntil(() => iBoxes < Ui.BoxCount && Field<Button>(f, "okODPassword").Enabled, 30), "the failed change is reported");
                 }
             });
         }
