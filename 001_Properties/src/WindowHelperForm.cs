@@ -49,8 +49,8 @@ public sealed class WindowHelperForm : Form
     public void WaitForWindows()
     {
         // Retries at most 50 times, 100 ms apart (about 5 s in all). Both handles are refreshed on
-        // each pass, and the loop ends once the shell window is found.
-        for (int i = 0; i < 50 && GetShellWindowHandle() == IntPtr.Zero; i++)
+        // each pass, and the loop ends once both windows are found.
+        for (int i = 0; i < 50 && (GetShellWindowHandle() == IntPtr.Zero || GetHostWindowHandle() == IntPtr.Zero); i++)
         {
             SetHostWindowHandle(WinApiProvider.FindWindow(null, a.ag(1203302710)));
             SetShellWindowHandle(WinApiProvider.FindWindow(null, a.ag(1203302678)));

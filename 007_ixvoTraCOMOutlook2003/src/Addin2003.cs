@@ -123,6 +123,9 @@ namespace ixvoTra.COM.Outlook2003
         /// <param name="custom">Custom serialized information</param>
         public void OnDisconnection(ext_DisconnectMode DisconnectMode, ref Array custom)
         {
+            // Unloaded by the user while Outlook runs on: no OnBeginShutdown came first.
+            if (DisconnectMode == ext_DisconnectMode.ext_dm_UserClosed)
+                OnBeginShutdown(ref custom);
         }
 
         /// <summary>

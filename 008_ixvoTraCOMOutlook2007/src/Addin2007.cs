@@ -340,11 +340,11 @@ namespace ixvoTra.COM.Outlook2007
                         break;
                       }
                     }
-                    // The first match ends both loops, so at most one Exchange user is taken per
-                    // account.
-                    if (found)
-                      break;
                   }//foreach (AddressEntry add in list.AddressEntries)
+                  // The first match ends both loops, so at most one Exchange user is taken per
+                  // account.
+                  if (found)
+                    break;
                 }//foreach (AddressList list in olApplication.Session.AddressLists)
                 break;
               case OlAccountType.olOtherAccount:
@@ -418,7 +418,9 @@ namespace ixvoTra.COM.Outlook2007
     /// <seealso class='IDTExtensibility2' />
     public void OnDisconnection(Extensibility.ext_DisconnectMode DisconnectMode, ref System.Array custom)
     {
-
+      // Unloaded by the user while Outlook runs on: no OnBeginShutdown came first.
+      if (DisconnectMode == Extensibility.ext_DisconnectMode.ext_dm_UserClosed)
+        OnBeginShutdown(ref custom);
     }
     /// <summary>
     /// Implements the OnAddInsUpdate method of the IDTExtensibility2 interface.

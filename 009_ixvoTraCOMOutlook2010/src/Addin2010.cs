@@ -219,11 +219,11 @@ namespace ixvoTra.COM.Outlook2010
 													break;
 												}
 											}
+										}
 
-											if (b1)
-											{
-												break;
-											}
+										if (b1)
+										{
+											break;
 										}
 									}
 								}
@@ -341,7 +341,9 @@ namespace ixvoTra.COM.Outlook2010
 		/// </summary>
 		public void OnDisconnection(Extensibility.ext_DisconnectMode DisconnectMode, ref Array custom)
 		{
-			
+			// Unloaded by the user while Outlook runs on: no Explorer Close shut the add-in down.
+			if (DisconnectMode == Extensibility.ext_DisconnectMode.ext_dm_UserClosed)
+				OutlookAddin.Instance.Shutdown();
 		}
 
 		/// <summary>
