@@ -233,6 +233,7 @@ namespace ixvoTra.Common.Outlook
                 OutlookAddin.Instance.RefreshRnT();
                 OutlookUtility.StartCheckFolders();
             }
+            oForm.Dispose();
         }
 
         #endregion

@@ -27,12 +27,12 @@ namespace ixvoTra.Common.Outlook {
             SetInspector(Inspector);
             olCmdBars = Inspector.CommandBars;
 
-            // Assumes the inspector holds a MailItem; any other item type makes Item null and the
-            // EntryID read throws.
+            // Any other item type (a contact, an appointment) makes Item null: it gets no buttons,
+            // only the Close hook.
             var Item = Inspector.CurrentItem as MailItem;
             // An empty EntryID means an unsaved item; toolbar buttons are added only for saved
             // items, and only under Outlook.
-            if (!string.IsNullOrEmpty(Item.EntryID)) {
+            if (Item != null && !string.IsNullOrEmpty(Item.EntryID)) {
                 if (OutlookAddin.Instance.OfficeKind == OfficeSelection.Before2007) {
                     loadStandardExplorerCommandBar();
                     loadStandardExplorerCommandButtons();
@@ -40,7 +40,7 @@ namespace ixvoTra.Common.Outlook {
             } else {
                 // Unsaved items with the subject "TRASH" are marked so the explorer link and file
                 // list are cleared when this inspector closes.
-                needClearTrashStoreEmail = Item.Subject == "TRASH";
+                needClearTrashStoreEmail = Item != null && Item.Subject == "TRASH";
             }
 
             initializeEvents();
@@ -144,6 +144,7 @@ namespace ixvoTra.Common.Outlook {
                 OutlookAddin.Instance.RefreshRnT();
                 OutlookUtility.StartCheckFolders();
             }
+            Frm.Dispose();
         }
     }
 }

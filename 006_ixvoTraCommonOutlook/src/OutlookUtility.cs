@@ -1249,9 +1249,9 @@ namespace ixvoTra.Common.Outlook
                     }
                     sBackups = Path.Combine(Path.GetTempPath(), "ixvoTraBackups.zip");
                     Archivation.ArchiveFiles(sBackups, alAttachList);
-                    // Backup .msg and .html files are listed by their original paths, so this loop
-                    // also deletes them from the backup folder once they are archived.
-                    foreach (string sFilename in alAttachList)
+                    // Only the temp copies are deleted; the backup .msg and .html files, listed by
+                    // their original paths, stay in the backup folder.
+                    foreach (string sFilename in new string[] { sTempLog, sDalvemexTempLog, sconfig, slocations, sactivations, srulesFname })
                         if (File.Exists(sFilename))
                             File.Delete(sFilename);
                     mailSupport.Attachments.Add(sBackups, OlAttachmentType.olByValue, 1, "Support archive");

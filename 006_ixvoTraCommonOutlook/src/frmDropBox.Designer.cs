@@ -365,6 +365,7 @@ namespace ixvoTra.Common.Outlook
                                                         ,null);
             frmEdit.ShowDialog(this);
             Configuration.LocalInstance.dtcDropTemplates = frmEdit.dtcEditing.Clone() as DropTemplateList;
+            frmEdit.Dispose();
 
             Configuration.LocalInstance.Save();
         }

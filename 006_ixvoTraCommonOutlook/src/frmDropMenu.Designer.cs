@@ -81,6 +81,7 @@ namespace ixvoTra.Common.Outlook
                         iMaxWidth = (int)gph.MeasureString(dtTemplate + string.Empty, this.lbxTemplates.Font).Width
                                     + 6;
                 }
+                gph.Dispose();
 
                 // - установка размера формы согласно предпочтительному размеру
                 this.Width = iMaxWidth;
@@ -448,6 +449,7 @@ namespace ixvoTra.Common.Outlook
                     if (drRes == DialogResult.OK)
                         if (frmEdit.SelectedTemplate != null)
                             this._parent.FileDropped(_dtcTemplates.IndexOf(frmEdit.SelectedTemplate));
+                    frmEdit.Dispose();
                 }
 
                 bOverState = false;

@@ -100,7 +100,7 @@ namespace ixvoTra.Common.Outlook
                 lbTemplates.SelectedIndex = selIndex;
                 // Called directly because setting the same index does not raise the event, and the
                 // designer wires only the _1 handler.
-                lbTemplates_SelectedIndexChanged(this, EventArgs.Empty);
+                lbTemplates_SelectedIndexChanged_1(this, EventArgs.Empty);
             }
             catch (Exception ex)
             {

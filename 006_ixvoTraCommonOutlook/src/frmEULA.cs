@@ -47,7 +47,7 @@ namespace ixvoTra.Common.Outlook
                 e.KeyCode != Keys.PageDown &&
                 e.KeyCode != Keys.Home &&
                 e.KeyCode != Keys.End &&
-                e.KeyCode != Keys.Shift)
+                e.KeyCode != Keys.ShiftKey)
             {
                 e.Handled = true;
             }

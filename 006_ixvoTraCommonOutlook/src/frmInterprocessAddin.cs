@@ -224,10 +224,9 @@ namespace ixvoTra.Common.Outlook
                                                                     StringSplitOptions.RemoveEmptyEntries );
                             var lslst_MailCollection = new List<string>( );
 
-                            // Only a payload that splits into two or more entries is merged; a
-                            // single entry or an empty payload leaves the explorer selection and
-                            // link untouched.
-                            if ( lstr_mailInfos.Length > 1 )
+                            // Only a payload that splits into one or more entries is merged; an
+                            // empty payload leaves the explorer selection and link untouched.
+                            if ( lstr_mailInfos.Length > 0 )
                             {
                                 for ( int iCount = 0; iCount < lstr_mailInfos.Length; iCount++ )
                                 {

@@ -503,7 +503,9 @@ namespace ixvoTra.Common.Outlook
                         + (string.IsNullOrEmpty(tags) ? string.Empty : Environment.NewLine + "[" + tags + "]")
                         + (string.IsNullOrEmpty(kindComment) ? string.Empty : Environment.NewLine + kindComment);
 
-                    var wholeTextSizeF = lbLocations.CreateGraphics().MeasureString(currentLocation.GetDisplayText(), lbLocations.Font);
+                    System.Drawing.SizeF wholeTextSizeF;
+                    using (System.Drawing.Graphics gph = lbLocations.CreateGraphics())
+                        wholeTextSizeF = gph.MeasureString(currentLocation.GetDisplayText(), lbLocations.Font);
                     int textWidth = (int)wholeTextSizeF.Width;
 
                     if (textWidth > lbLocations.Width - 6 || (showUncButton && !string.IsNullOrEmpty(tags)))

@@ -589,14 +589,11 @@ namespace ixvoTra.Common.Outlook
         private void btnCancelSend_Click(object sender, EventArgs e)
         {
             Tracer.LogInfo("Entering btnCancelSend_Click");
-            if (lbLocations.SelectedIndex > 0)
+            if (lbLocations.SelectedIndex >= 0)
             {
-                LocationInfo locInfo = Configuration.LocalInstance.Locations[lbLocations.SelectedIndex];
+                LocationInfo locInfo = m_tailoredLocations[lbLocations.SelectedIndex];
                 string innerPath = locInfo.sPath;
-                if (locInfo.bNotAvailable)
-                    return;
-
-                if (!System.IO.Directory.Exists(innerPath))
+                if (!locInfo.bNotAvailable && !System.IO.Directory.Exists(innerPath))
                     locInfo.bNotAvailable = true;
             }
             // Ignore tells the caller to cancel the send, as distinct from OK (file) and Cancel
@@ -831,6 +828,7 @@ namespace ixvoTra.Common.Outlook
                 UpdateAllInstances();
                 OutlookAddin.Instance.RefreshRnT();
             }
+            dlg.Dispose();
         }
 
         private void ListBox_KeyDown(object sender, KeyEventArgs e)
@@ -904,6 +902,7 @@ namespace ixvoTra.Common.Outlook
             // or not the dialog returned OK.
             Configuration.LocalInstance.dtcDropTemplates = dlg.dtcEditing.Clone() as DropTemplateList;
             Configuration.LocalInstance.Save();
+            dlg.Dispose();
         }
 
         private List<DropTemplate> GetCorrespondingTemplts(LocationInfo locationInfo)
@@ -1083,15 +1082,19 @@ namespace ixvoTra.Common.Outlook
 
         private void btnPromptFoldersReplSend_Click(object sender, EventArgs e)
         {
+            if (lbLocations.SelectedItem == null)
+                return;
+
             var res = MessageBox.Show("Are you sure you want to save email in selected location\r\nand use Folder Replication for replicating attachments to it?",
                 string.Empty, MessageBoxButtons.YesNo, MessageBoxIcon.Question);
             if (res != DialogResult.Yes)
                 return;
 
             // Folder replication filing uses the same checks as a normal select, with FileFolder
-            // set first so the caller can read it.
+            // set first so the caller can read it; it stays set only if the select closed the dialog.
             FileFolder = true;
             OnSelect(sender, e);
+            FileFolder = DialogResult == DialogResult.OK;
         }
 
         private void tsAdmin_Click(object sender, EventArgs e)

@@ -195,6 +195,74 @@ namespace ixvoTra.Tests
             });
         }
 
+        // Folder replication (the whole Outlook folder tree) from frmLocations: with no row left by the
+        // filter it does nothing, and after it was refused on a missing location a plain select files
+        // no folder tree.
+        [Fact]
+        public void FolderReplicationTakesOnlyAnAvailableSelection()
+        {
+            Ui.Run(delegate
+            {
+                NewOutlook();
+                string sLocation = NewFolder("repl_to");
+                AddLocation(sLocation);
+                string sMissing = NewFolder("repl_missing", false);
+                AddLocation(sMissing);
+                Configuration.LocalInstance.bEnableFoldersReplication = true;
+                Ui.BoxAnswer = DialogResult.Yes;
+                try
+                {
+                    using (frmLocations frm = new frmLocations(LocationManagerMode.Filing, true))
+                    {
+                        frm.Show();
+                        Button btnReplicate = Field<Button>(frm, "btnPromptFoldersReplSend");
+                        Field<TextBox>(frm, "txtKeyword").Text = "no such location";
+                        btnReplicate.PerformClick();
+                        Assert.False(frm.FileFolder);
+
+                        Field<TextBox>(frm, "txtKeyword").Text = "";
+                        Field<ListBox>(frm, "lbLocations").SelectedIndex = Field<LocationCollection>(frm, "m_tailoredLocations").IndexOf(sMissing);
+                        btnReplicate.PerformClick();
+                        Assert.Equal(DialogResult.None, frm.DialogResult);
+                        PickLocation(frm, sLocation, null);
+                        Assert.Equal(DialogResult.OK, frm.DialogResult);
+                        Assert.False(frm.FileFolder);
+                    }
+                }
+                finally
+                {
+                    Ui.BoxAnswer = DialogResult.OK;
+                    Configuration.LocalInstance.bEnableFoldersReplication = false;
+                }
+            });
+        }
+
+        // "Cancel send" in the dialog on send answers Ignore (the send is cancelled), also after the
+        // chosen location was found missing, as OutlookAddin's ItemSend handler shows it.
+        [Fact]
+        public void CancelSendAfterAMissingLocationCancelsTheSend()
+        {
+            Ui.Run(delegate
+            {
+                NewOutlook();
+                string sMissing = NewFolder("send_missing", false);
+                AddLocation(sMissing);
+                DialogResult eResult = DialogResult.None;
+                WhenShown<frmLocations>(f =>
+                {
+                    PickLocation(f, sMissing, null);
+                    Field<Button>(f, "btnCancelSend").PerformClick();
+                    eResult = f.DialogResult;
+                    f.Close();
+                });
+                frmLocations frm = new frmLocations(LocationManagerMode.FilingOnSend, false);
+                frm.SetSentEmailFiling();
+                frm.ShowDialog();
+                frm.Dispose();
+                Assert.Equal(DialogResult.Ignore, eResult);
+            });
+        }
+
         // Filing on send: the location chosen on send travels as "reference|location" and the mail is
         // filed when it reaches Sent Items.
         [Fact]

@@ -116,12 +116,17 @@ namespace ixvoTra.Tests
                             cb => cb.Visible && cb.Controls.Cast<CommandBarControl>().Any(c => c.Visible && c.Caption == "File"));
                         app.ActiveInspector().Close(Outlook.OlInspectorClose.olDiscard);
 
-                        // The licence dialog's support button sends the support mail through Outlook.
+                        // The licence dialog's support button sends the support mail through Outlook,
+                        // with the backup files zipped; they stay in the backup folder.
+                        Directory.CreateDirectory(Configuration.__sBackupFolder);
+                        string sBackup = Path.Combine(Configuration.__sBackupFolder, "kept.msg");
+                        File.WriteAllText(sBackup, "backup");
                         frmSerial.Launch(null);
                         Assert.True(Ui.PumpUntil(() => frmSerial.Instance.Visible, 30), "frmSerial was not shown");
                         FilingTests.Field<Button>(frmSerial.Instance, "btnSend").PerformClick();
                         Assert.Contains(app.Session.GetDefaultFolder(Outlook.OlDefaultFolders.olFolderSentMail).Items.Cast<Outlook.MailItem>(),
                             m => m.Subject.StartsWith("ixvoTra OutlookAddIn support: "));
+                        Assert.True(File.Exists(sBackup), "the support mail deleted the backup file");
                         CommonTests.DisposeSerial();
 
                         // The splash screen asks for the EULA until it is accepted; accepting it is saved.
@@ -216,6 +221,33 @@ namespace ixvoTra.Tests
                 {
                     CheckConnectionAndRibbons(frmDalveMex, new Addin2007(), "12.0.0.0", () => Addin2007.Instance, "ixvoTraAddinRegion2007", "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Mail.Read");
                     CheckConnectionAndRibbons(frmDalveMex, new Addin2010(), "14.0.0.0", () => Addin2010.Instance, "CustomMailFormRegion1", "Microsoft.Outlook.Explorer", "Microsoft.Outlook.Inspector");
+                }
+            });
+        }
+
+        // DalveMex's list of filed files (WM_COPYDATA 1, split on ";") goes into the links mail, a
+        // list of one file too.
+        [Fact]
+        public void FilesSentByDalveMexGoIntoTheLinksMail()
+        {
+            Ui.Run(delegate
+            {
+                OutlookUtility.Application = new Outlook.Application("14.0.0.0", null);
+                OutlookUtility.olExplorerLinkItem = null;
+                OutlookUtility.lssExplorerFiles.Clear();
+                string sFile = Path.Combine(FilingTests.NewFolder("linked"), "filed.msg");
+                WinApiProvider.COPYDATASTRUCT cds = new WinApiProvider.COPYDATASTRUCT() { dwData = (IntPtr)0x64, lpData = sFile, cbData = sFile.Length + 1 };
+                try
+                {
+                    WinApiProvider.SendMessage(frmInterprocessAddin.Instance.Handle, 0x4A, 1, ref cds);
+                    Assert.Equal(new[] { sFile }, OutlookUtility.lssExplorerFiles.ToArray());
+                    Assert.Contains("filed.msg", OutlookUtility.olExplorerLinkItem.HTMLBody);
+                }
+                finally
+                {
+                    OutlookUtility.olExplorerLinkItem = null;
+                    OutlookUtility.lssExplorerFiles.Clear();
+                    NewWindows(true);
                 }
             });
         }

@@ -12,6 +12,8 @@ namespace ixvoTra.Tests
         // The captions of the boxes closed, in order (ProcessException's caption names the exception's type).
         static readonly System.Collections.Generic.List<string> lsBoxCaptions = new System.Collections.Generic.List<string>();
         static System.Threading.Timer tmrCloser;
+        // The answer the closer gives the boxes; a test that has to answer a question Yes sets it, and sets it back.
+        public static DialogResult BoxAnswer = DialogResult.OK;
 
         public static void CloseMessageBoxes()
         {
@@ -29,7 +31,7 @@ namespace ixvoTra.Tests
                     if (frm.GetType().FullName.Contains("MessageBox"))
                     {
                         lock (lsBoxCaptions) lsBoxCaptions.Add(frm.Text);
-                        try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = DialogResult.OK; frm.Close(); })); } catch { }
+                        try { frm.BeginInvoke(new MethodInvoker(delegate { frm.DialogResult = BoxAnswer; frm.Close(); })); } catch { }
                         break;
                     }
                 }
