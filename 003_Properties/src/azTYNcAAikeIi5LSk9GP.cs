@@ -116,7 +116,7 @@ public static class Launcher
             {
                 SendFilePath2Outlook(args[0]);
             }
-            foreach (string p in args)//アプリを起動ない状態でメールにドロップし、直後にファイルドロップアプリにパスを渡すパターン
+            else foreach (string p in args)//アプリを起動ない状態でメールにドロップし、直後にファイルドロップアプリにパスを渡すパターン
             {
                 if (System.IO.File.Exists(p))
                 {
@@ -180,6 +180,7 @@ public static class Launcher
         {
             System.Threading.Thread newThd = new System.Threading.Thread(new System.Threading.ThreadStart(WatchingProc));
             newThd.Name = "磁界属性LuMIS監視スレッド";
+            newThd.IsBackground = true;
             newThd.Start();
         }
         catch (Exception e)
@@ -208,6 +209,10 @@ public static class Launcher
                 System.GC.Collect();
                 System.GC.WaitForPendingFinalizers();
             }
+        }
+        catch (System.Threading.ThreadAbortException)
+        {
+            // The runtime stops this background thread when DalveMex ends.
         }
         catch (Exception e)
         {

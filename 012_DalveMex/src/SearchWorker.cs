@@ -199,8 +199,9 @@ internal sealed class SearchWorker
     {
         mailIndexCreator.AttachIndex(aLocationInfo.sPath);
 
-        if (mSearchInit != null)
-            mSearchInit();
+        MethodInvoker mSearchInitLocal = mSearchInit;
+        if (mSearchInitLocal != null)
+            mSearchInitLocal();
 
         aLocationInfo.ChildLocations.ForEach(
         delegate(LocationInfo aChildLocationInfo)
@@ -208,8 +209,9 @@ internal sealed class SearchWorker
             mailIndexCreator.GetLocationId(aChildLocationInfo.sPath);
         });
 
-        if (mSearchComplete != null)
-            mSearchComplete();
+        MethodInvoker mCompleteLocal = mSearchComplete;
+        if (mCompleteLocal != null)
+            mCompleteLocal();
     }
 
     /// <summary>
@@ -219,8 +221,9 @@ internal sealed class SearchWorker
     {
         mailIndexCreator.AttachIndex(aLocationInfo.sPath);
 
-        if (mSearchInit != null)
-            mSearchInit();
+        MethodInvoker mSearchInitLocal = mSearchInit;
+        if (mSearchInitLocal != null)
+            mSearchInitLocal();
 
         aLocationInfo.ChildLocations.ForEach(
         delegate(LocationInfo aChildLocationInfo)
@@ -228,7 +231,8 @@ internal sealed class SearchWorker
             mailIndexCreator.GetLocationId(aChildLocationInfo.sPath);
         });
 
-        if (mSearchComplete != null)
-            mSearchComplete();
+        MethodInvoker mCompleteLocal = mSearchComplete;
+        if (mCompleteLocal != null)
+            mCompleteLocal();
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
@@ -130,6 +131,122 @@ namespace ixvoTra.Tests
             });
         }
 
+        // Typing schedules the search (debounced); it runs on the window's thread, so while that thread
+        // is busy the search waits instead of resetting the results and the table under it.
+        [Fact]
+        public void TypedSearchWaitsForTheWindowsThread()
+        {
+            string sMails = FilingTests.NewFolder("dalvemex_typed");
+            LorririaTests.WriteMsg(Path.Combine(sMails, "alpha.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            SaveLocations(sMails);
+            Ui.Run(delegate
+            {
+                frmIndex frm = OpenSearchWindow();
+                try
+                {
+                    WinApiProvider.SendMessage(frmInterprocessDalveMex.Instance.Handle, 1026, 0, 0);
+                    FilingTests.Field<AutoCompleteComboBox>(frm, "ccboLocations").SelectedIndex = 1;
+                    ToolStripStatusLabel tsslCount = FilingTests.Field<ToolStripStatusLabel>(frm, "tsslMessageCount");
+                    Func<bool> fnTableCleared = () => FilingTests.Field<bool>(frm, "_bClearTable");
+                    // The listing of the chosen location is shown and its table built.
+                    Assert.True(Ui.PumpUntil(() => tsslCount.Text == Mid("mid000538") + 1 + Mid("mid000543") && !FilingTests.Field<bool>(frm, "_bResultsPending") && !fnTableCleared(), 90), "listing: " + tsslCount.Text);
+
+                    FilingTests.Field<RichTextBox>(frm, "rtbSearch").Text = "zebra";
+                    Thread.Sleep(2000);
+                    Assert.False(fnTableCleared(), "the search ran beside the busy window");
+                    Assert.True(Ui.PumpUntil(() => tsslCount.Text == Mid("mid000330"), 30), "search: " + tsslCount.Text);
+                }
+                finally
+                {
+                    CloseSearchWindow(frm);
+                }
+            });
+        }
+
+        // With the "all locations" entry chosen, Open opens the selected results; a file that is gone
+        // is reported.
+        [Fact]
+        public void OpenWithAllLocationsReportsAMissingFile()
+        {
+            string sMails = FilingTests.NewFolder("dalvemex_open");
+            SaveLocations(sMails);
+            Ui.Run(delegate
+            {
+                frmIndex frm = OpenSearchWindow();
+                try
+                {
+                    WinApiProvider.SendMessage(frmInterprocessDalveMex.Instance.Handle, 1026, 0, 0);
+                    Assert.Equal(0, FilingTests.Field<AutoCompleteComboBox>(frm, "ccboLocations").SelectedIndex);
+                    DataTable tblLetters = FilingTests.Field<DataSet>(frm, "dsEmailIndex").Tables["Letters"];
+                    tblLetters.Rows.Add("Quarterly budget review", new DateTime(2019, 3, 10), "Anna Berg", "", sMails, 0, Path.Combine(sMails, "gone.msg"), sMails, 0, "");
+                    DataGridView dgv = FilingTests.Field<DataGridView>(frm, "dgvLetters");
+                    Assert.True(Ui.PumpUntil(() => dgv.Rows.Count == 1, 10));
+                    dgv.Rows[0].Selected = true;
+
+                    int iBoxes = Ui.BoxCount;
+                    FilingTests.Field<ToolStripMenuItem>(frm, "tsmiOpen").PerformClick();
+                    Assert.Contains(Mid("mid000329"), Ui.BoxesSince(iBoxes));
+                }
+                finally
+                {
+                    CloseSearchWindow(frm);
+                }
+            });
+        }
+
+        // The date range dialog with one open end takes any date at the other end: an open To end
+        // with a From date after the hidden To calendar's, an open From end with a To date before the
+        // disabled From calendar's. With both ends closed To must not precede From.
+        [Fact]
+        public void DateRangeWithOneOpenEndTakesAnyDateAtTheOther()
+        {
+            Ui.Run(delegate
+            {
+                using (frmDateRanger dlg = new frmDateRanger())
+                {
+                    dlg.Show();
+                    Button btnOk = FilingTests.Field<Button>(dlg, "btnOk");
+                    DateTime dtToday = dlg.calTo.SelectionStart;
+                    dlg.cbToInfinite.Checked = true;
+                    dlg.calFrom.SelectionStart = dtToday.AddDays(3);
+                    Assert.True(btnOk.Enabled, "open To end");
+
+                    dlg.cbToInfinite.Checked = false;
+                    Assert.False(btnOk.Enabled, "To before From");
+
+                    dlg.cbFromInfinite.Checked = true;
+                    dlg.calTo.SelectionStart = dtToday.AddDays(-1);
+                    Assert.True(btnOk.Enabled, "open From end");
+                }
+            });
+        }
+
+        // A file given as DalveMex's only argument goes to the add-in once (74/3 to DalveMex's own
+        // window, which sends it on as 74/2 to the add-in's window).
+        [Fact]
+        public void SingleFileArgumentReachesTheAddinOnce()
+        {
+            string sFile = Path.Combine(FilingTests.NewFolder("dalvemex_arg"), "alpha.msg");
+            LorririaTests.WriteMsg(sFile, "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            Ui.Run(delegate
+            {
+                using (FilingTests.DalveMexStandIn frmAddin = new FilingTests.DalveMexStandIn() { Text = "Interprocess_DalveMex_Server_2468246B03884E2D88535A439F53AA88", ShowInTaskbar = false })
+                {
+                    frmAddin.Handle.ToString();
+                    new frmInterprocessDalveMex().Show();
+                    try
+                    {
+                        typeof(Launcher).GetMethod("DoMutualExclusion", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { new[] { sFile } });
+                        Assert.Equal(1, frmAddin.lsMessages.Count(i => i == 74));
+                    }
+                    finally
+                    {
+                        frmInterprocessDalveMex.Instance.Close();
+                    }
+                }
+            });
+        }
+
         // "/NEW <folder>" at DalveMex's first start: Launcher.Main handles the arguments when only its
         // hidden window exists, before the search window; the folder is saved as a location, with no error.
         [Fact]
@@ -188,6 +305,26 @@ namespace ixvoTra.Tests
             return lsTree;
         }
 
+        // DalveMex.exe started without arguments, the folder of bin/ on the path (as start.sh runs it).
+        static Process StartDalveMex(string sBin)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(sBin, "DalveMex.exe") + "\"");
+            psi.UseShellExecute = false;
+            psi.WorkingDirectory = sBin;
+            psi.EnvironmentVariables["PATH"] = sBin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
+            return Process.Start(psi);
+        }
+
+        static void Kill(IEnumerable<int> lsPids)
+        {
+            foreach (int iPid in lsPids)
+            {
+                try { Process.GetProcessById(iPid).Kill(); }
+                catch (ArgumentException) { }
+                catch (InvalidOperationException) { }
+            }
+        }
+
         // A DalveMex process (started without arguments, it starts the Outlook stand-in as its Launcher
         // does) takes the "/NEW <folder>" message of a second instance: the Launcher's OutlookNewMail
         // sends WM_COPYDATA 74/7 from this process, DalveMex's window adds the folder as a location and
@@ -200,11 +337,7 @@ namespace ixvoTra.Tests
             SaveLocations();
             Assert.Equal(IntPtr.Zero, WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption));
 
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(sBin, "DalveMex.exe") + "\"");
-            psi.UseShellExecute = false;
-            psi.WorkingDirectory = sBin;
-            psi.EnvironmentVariables["PATH"] = sBin + Path.PathSeparator + Environment.GetEnvironmentVariable("PATH");
-            Process pDalveMex = Process.Start(psi);
+            Process pDalveMex = StartDalveMex(sBin);
             try
             {
                 Assert.True(Ui.WaitFor(() => WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption) != IntPtr.Zero, 60), "DalveMex's window");
@@ -216,12 +349,34 @@ namespace ixvoTra.Tests
             }
             finally
             {
-                foreach (int iPid in ProcessTree(pDalveMex.Id))
-                {
-                    try { Process.GetProcessById(iPid).Kill(); }
-                    catch (ArgumentException) { }
-                    catch (InvalidOperationException) { }
-                }
+                Kill(ProcessTree(pDalveMex.Id));
+            }
+        }
+
+        // Closing DalveMex's search window while the Outlook program it started still runs ends
+        // DalveMex; Outlook goes on.
+        [Fact]
+        public void ClosingTheSearchWindowEndsDalveMex()
+        {
+            string sBin = BinFolder();
+            SaveLocations();
+            Assert.Equal(IntPtr.Zero, WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption));
+
+            Process pDalveMex = StartDalveMex(sBin);
+            List<int> lsTree = new List<int>();
+            try
+            {
+                Assert.True(Ui.WaitFor(() => WinApiProvider.FindWindow(null, frmInterprocessDalveMex.ClassCaption) != IntPtr.Zero
+                    && WinApiProvider.FindWindow(null, "Search") != IntPtr.Zero, 60), "DalveMex's windows");
+                Assert.True(Ui.WaitFor(() => Process.GetProcessesByName("VELDANIAOutlookServer").Length > 0, 60), "the Outlook program");
+                lsTree = ProcessTree(pDalveMex.Id);
+                WinApiProvider.SendMessage(WinApiProvider.FindWindow(null, "Search"), 0x0010 /* WM_CLOSE */, 0, 0);
+                Assert.True(pDalveMex.WaitForExit(60000), "DalveMex still runs");
+                Assert.NotEmpty(Process.GetProcessesByName("VELDANIAOutlookServer"));
+            }
+            finally
+            {
+                Kill(ProcessTree(pDalveMex.Id).Union(lsTree));
             }
         }
     }

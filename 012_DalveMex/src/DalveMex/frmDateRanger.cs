@@ -31,8 +31,8 @@ namespace DalveMex
         }
 
         /// <summary>
-        /// With both ends open OK is disabled. With only From open any To is accepted; otherwise To
-        /// must not precede From.
+        /// With both ends open OK is disabled. With one end open any date at the other end is
+        /// accepted; otherwise To must not precede From.
         /// </summary>
         private void cbFromInfinite_CheckedChanged(object sender, EventArgs e)
         {
@@ -43,7 +43,7 @@ namespace DalveMex
             else if (cbFromInfinite.Checked)
                 btnOk.Enabled = true;
             else
-                btnOk.Enabled = calTo.SelectionStart >= calFrom.SelectionStart;
+                btnOk.Enabled = cbToInfinite.Checked || calTo.SelectionStart >= calFrom.SelectionStart;
         }
 
         protected override void Dispose(bool disposing)
@@ -146,7 +146,7 @@ namespace DalveMex
             calTo.TabIndex = 16;
             calTo.DateChanged += (s,e) =>
             {
-                btnOk.Enabled = calTo.SelectionStart >= calFrom.SelectionStart;
+                btnOk.Enabled = cbFromInfinite.Checked || cbToInfinite.Checked || calTo.SelectionStart >= calFrom.SelectionStart;
 
                 if (cbFromInfinite.Checked && cbToInfinite.Checked)
                     btnOk.Enabled = false;
@@ -170,7 +170,7 @@ namespace DalveMex
                     if (cbToInfinite.Checked)
                         btnOk.Enabled = true;
                     else
-                        btnOk.Enabled = calTo.SelectionStart >= calFrom.SelectionStart;
+                        btnOk.Enabled = cbFromInfinite.Checked || calTo.SelectionStart >= calFrom.SelectionStart;
                 }
             };
 
@@ -199,7 +199,7 @@ namespace DalveMex
             calFrom.TabIndex = 15;
             calFrom.DateChanged += (s,e) =>
             {
-                btnOk.Enabled = calTo.SelectionStart >= calFrom.SelectionStart;
+                btnOk.Enabled = cbFromInfinite.Checked || cbToInfinite.Checked || calTo.SelectionStart >= calFrom.SelectionStart;
 
                 if (cbFromInfinite.Checked && cbToInfinite.Checked)
                     btnOk.Enabled = false;

@@ -82,7 +82,11 @@ namespace DalveMex
 				});
 
 				// One-shot debounce. The timer stops itself before searching, so a search runs
-				// only when ScheduleSearch has not restarted the timer within the interval.
+				// only when ScheduleSearch has not restarted the timer within the interval. It is
+				// raised on this form's thread, since the search reads and resets the controls, and
+				// fires once, so a busy form does not queue one search per interval.
+				_tmrSearch.SynchronizingObject = this;
+				_tmrSearch.AutoReset = false;
 				_tmrSearch.Elapsed += new ElapsedEventHandler((object e, ElapsedEventArgs m) =>
 				{
 					_tmrSearch.Stop();
@@ -814,8 +818,9 @@ namespace DalveMex
 				List<SearchResultItem> lsDocs = new List<SearchResultItem>();
 				// Order in which queued results are taken: date newest first, text columns
 				// ascending, score ascending. Any other sort column keeps the existing order. A
-				// date that fails to parse sorts as DateTime.MinValue.
-				_lsResults.Sort(
+				// date that fails to parse sorts as DateTime.MinValue. Sorted under the same lock
+				// as the search threads' appends.
+				lock (_lsResults) _lsResults.Sort(
 				delegate(SearchResultItem first, SearchResultItem second)
 				{
 					switch (Configuration.LocalInstance.sSortingColumn)
@@ -1078,8 +1083,9 @@ namespace DalveMex
 					rtbLabelMessageBody.DeselectAll();
 
 					// Search starts at offset 6 so the fixed label prefix of this box is never
-					// highlighted. The later boxes do the same with offsets 4 and 13.
-					iStart = rtbSubject.Find(sKeyword, 6,
+					// highlighted. The later boxes do the same with offsets 4 and 13. A text
+					// shorter than its offset is searched from its end.
+					iStart = rtbSubject.Find(sKeyword, Math.Min(6, rtbSubject.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
 					while (iStart >= 6 && iKeywordLength + iStart <= rtbSubject.TextLength)
 					{
@@ -1099,7 +1105,7 @@ namespace DalveMex
 
 					rtbSubject.DeselectAll();
 
-					iStart = rtbMetaInfo1.Find(sKeyword, 4,
+					iStart = rtbMetaInfo1.Find(sKeyword, Math.Min(4, rtbMetaInfo1.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
 					while (iStart >= 4 && iKeywordLength + iStart <= rtbMetaInfo1.TextLength)
 					{
@@ -1138,7 +1144,7 @@ namespace DalveMex
 					rtbMetaInfo2.DeselectAll();
 
 
-					iStart = rtbMetaInfo3.Find(sKeyword, 13,
+					iStart = rtbMetaInfo3.Find(sKeyword, Math.Min(13, rtbMetaInfo3.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
 					while (iStart >= 13 && iKeywordLength + iStart <= rtbMetaInfo3.TextLength)
 					{
@@ -2603,8 +2609,9 @@ namespace DalveMex
 		{
 			try
 			{
+				// The "all" entry has no single location to check; each file is checked as it opens.
 				LocationInfo li = ccboLocations.SelectedItem as LocationInfo;
-				bool bIsHere = !li.bNotAvailable && Directory.Exists(li.sPath);
+				bool bIsHere = li == null || (!li.bNotAvailable && Directory.Exists(li.sPath));
 				if (!bIsHere)
 				{
 					ShowLocationUnavailable(li.sPath);

@@ -376,9 +376,9 @@ namespace DalveMex
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = LocationPath;
-		        // Here the size is the character count plus one, not the encoded byte count used
-		        // by the other senders.
-		        data.cbData = (LocationPath.Length) + 1;
+		        // As in the other senders, the size is the byte count in the Default encoding plus
+		        // one for the terminating zero.
+		        data.cbData = System.Text.Encoding.Default.GetBytes(LocationPath).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /* m_bSetFilingLocation*/8, ref data);
 		    }
 		
