@@ -9,6 +9,7 @@ using Lucene.Net.Analysis;
 using Lucene.Net.Documents;
 using Lucene.Net.Search;
 using Lucene.Net.Index;
+using Lucene.Net.Util;
 
 
 /// <summary>
@@ -33,12 +34,13 @@ internal sealed class DocumentSearcher
         paths = new ClonableStringList();
         dates = new ClonableStringList();
 
-        // Document numbers are taken as 0..NumDocs()-1, which holds only while the index has no
-        // deleted documents; with deletions, NumDocs is smaller than MaxDoc and some numbers in
-        // the range are missing.
-        int iNumDoc = _owner.Reader.NumDocs;
+        // Document numbers run 0..MaxDoc-1; the slots of deleted documents in that range are
+        // skipped (the live docs are null while the index has no deletions).
+        IBits liveDocs = MultiFields.GetLiveDocs(_owner.Reader);
+        int iNumDoc = _owner.Reader.MaxDoc;
         for (int i = 0; i < iNumDoc; i++)
         {
+            if (liveDocs != null && !liveDocs.Get(i)) continue;
             Document doc = _owner.Searcher.Doc(i);
             // The full path is rebuilt from the separately stored folder and name, so both fields
             // must be stored for every document or Path.Combine receives null.
@@ -61,9 +63,11 @@ internal sealed class DocumentSearcher
             // Paths already in the result are read once before the loop, so documents added during
             // this loop are not checked against each other.
             ClonableStringList filePaths = result.GetFilePaths();
-            int iNumDoc = _owner.Reader.NumDocs;
+            IBits liveDocs = MultiFields.GetLiveDocs(_owner.Reader);
+            int iNumDoc = _owner.Reader.MaxDoc;
             for (int i = 0; i < iNumDoc; i ++)
             {
+                if (liveDocs != null && !liveDocs.Get(i)) continue;
                 // Marks the per-document work as a critical region so the host knows an abort here
                 // could leave shared state half updated; every exit from the loop body must reach
                 // the matching EndCriticalRegion.
@@ -292,9 +296,11 @@ internal sealed class DocumentSearcher
             {
                 // This critical region covers the whole scan rather than one document at a time.
                 System.Threading.Thread.BeginCriticalRegion();
-                int iNumDocs = _owner.Reader.NumDocs;
+                IBits liveDocs = MultiFields.GetLiveDocs(_owner.Reader);
+                int iNumDocs = _owner.Reader.MaxDoc;
                 for (int i = 0; i < iNumDocs; i++)
                 {
+                    if (liveDocs != null && !liveDocs.Get(i)) continue;
                     Document doc = _owner.Reader.Document(i);
                     string sFilename = doc.Get(Keywords.sFileName);
                     if (!string.IsNullOrEmpty(sFilename) && sFilename.ToLower().Contains(sWildFilter.ToLower()))

@@ -174,10 +174,12 @@ internal sealed class EmailIndex
     {
         if (Locations == null) return;
 
-        // NumDocs is read again on every pass; each loop index is taken as a document number and
-        // checked against the signature list.
-        for (int i = 0; i < Reader.NumDocs; ++i)
+        // Every document number up to MaxDoc is checked against the signature list; the slots of
+        // deleted documents are skipped.
+        IBits liveDocs = MultiFields.GetLiveDocs(Reader);
+        for (int i = 0; i < Reader.MaxDoc; ++i)
         {
+            if (liveDocs != null && !liveDocs.Get(i)) continue;
             Document document = Reader.Document(i);
             // If the document signature is contained in the deletion list, delete it.
             if (Locations.Contains(document.Get(EL.SIGNATURE)))

@@ -72,11 +72,11 @@ internal sealed class MailIndexer
                 // Each thread name carries its worker number and the index id, so log lines can
                 // tell the workers and the indexes apart.
                 newThread.Name = Keywords.sThreadName + (i + 1) + Keywords.sSpaceDash + m_Index.GetIndexId() + Keywords.sThreadParens;
-                newThread.Start(this);
+                // The slot is stored and its completion event reset before the thread starts, so a
+                // thread that finishes at once still finds its slot and its Set is not cleared.
                 _processorThreads[i] = newThread;
-                // The completion event is reset after the thread starts; if that thread finishes
-                // first, its Set is cleared and WaitAll in IndexMails may never return.
                 _processingCompletedEvents[i].Reset();
+                newThread.Start(this);
             }
         }
         catch (Exception ex)

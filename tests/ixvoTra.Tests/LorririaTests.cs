@@ -20,6 +20,8 @@ namespace ixvoTra.Tests
         static readonly List<SearchResult> lsResults = new List<SearchResult>();
         static readonly AutoResetEvent evSearch = new AutoResetEvent(false);
         static EMailIndexMaster im;
+        // Run once by the next scan's progress report, on the scan's own thread.
+        static Action acOnScan;
 
         internal static void WriteMsg(string sPath, string sFromName, string sFromAddr, string sSubject, DateTime dtSent)
         {
@@ -54,7 +56,11 @@ namespace ixvoTra.Tests
                         if (msStage == LorririaStages.Error) lsErrors.Add((string)sRet);
                     }
                 }));
-                im.SignProgressCallback(delegate (int iCurrent, int iTotal, object oInfo, LorririaStages kind) { });
+                im.SignProgressCallback(delegate (int iCurrent, int iTotal, object oInfo, LorririaStages kind)
+                {
+                    Action ac = kind == LorririaStages.Scan ? Interlocked.Exchange(ref acOnScan, null) : null;
+                    if (ac != null) ac();
+                });
                 im.SearchResultsCallback += delegate (SearchResult r) { lock (oLock) lsResults.Add(r); };
                 im.SearchCompleteCallback += delegate () { evSearch.Set(); };
             }
@@ -91,7 +97,12 @@ namespace ixvoTra.Tests
             else Master().Search(sIndexId, sText, ssdFilter);
             Assert.True(evSearch.WaitOne(30000), "search completed");
             Thread.Sleep(100);
-            lock (oLock) return string.Join(",", lsResults.SelectMany(r => r.lsDocuments).Select(d => d.ssdDocumentFields["Save"]).OrderBy(s => s));
+            lock (oLock) return Names(lsResults);
+        }
+
+        static string Names(IEnumerable<SearchResult> results)
+        {
+            return string.Join(",", results.SelectMany(r => r.lsDocuments).Select(d => d.ssdDocumentFields["Save"]).OrderBy(s => s));
         }
 
         [Fact]
@@ -121,6 +132,121 @@ namespace ixvoTra.Tests
             Assert.Equal(1, st.iFilesMissed);
             Assert.Equal("beta.msg,delta.msg,gamma.msg", Search(sIndexId, null, null));
             Assert.Equal("", Search(sIndexId, "budget", null));
+        }
+
+        // The index as a rescan leaves it between RemoveFiles and the next commit, with the slot of a
+        // removed mail still in the reader: the indexed paths, the listing, a sender filter and a
+        // deletion by signature skip that slot and reach the documents after it.
+        [Fact]
+        public void SkipsDeletedDocumentsAndReachesTheOnesAfterThem()
+        {
+            string sMails = FilingTests.NewFolder("lorriria_deleted");
+            List<string> lsIndexErrors = new List<string>();
+            EmailIndex ei = new EmailIndex(sMails, ex => lsIndexErrors.Add(ex.ToString()));
+            ei.Open();
+            ei.Settings = new EMailCallbackHub();
+            try
+            {
+                foreach (string s in new[] { "a", "b", "c" })
+                    WriteMsg(Path.Combine(sMails, s + ".msg"), "Anna " + s, s + "@example.org", "Report " + s, new DateTime(2020, 1, 1));
+                ei.Indexer.IndexMails(delegate (int iCurrent, int iTotal, object oInfo, LorririaStages kind) { }, null);
+                ei.Refresh();
+                // the mail in the first slot goes; the ones in the slots after it stay
+                string sFirst = ei.Reader.Document(0).Get(Keywords.sFileName), sMiddle = ei.Reader.Document(1).Get(Keywords.sFileName), sLast = ei.Reader.Document(2).Get(Keywords.sFileName);
+                string sRest = string.Join(",", new[] { sMiddle, sLast }.OrderBy(s => s));
+                File.Delete(Path.Combine(sMails, sFirst));
+                ei.RemoveFiles(new ClonableStringList() { Path.Combine(sMails, sFirst) });
+                Assert.Equal(3, ei.Reader.MaxDoc);
+                Assert.Equal(2, ei.Reader.NumDocs);
+
+                ClonableStringList cslPaths, cslDates;
+                ei.Tracker.GetAllFilePaths(out cslPaths, out cslDates);
+                Assert.Equal(sRest, string.Join(",", cslPaths.Select(Path.GetFileName).OrderBy(s => s)));
+                SearchResult srAll = new SearchResult(ei.GetIndexId());
+                ei.Tracker.AddMatchingFolderResults(srAll);
+                Assert.Equal(sRest, Names(new[] { srAll }));
+                SearchResult srFrom = new SearchResult(ei.GetIndexId());
+                ei.Tracker.SearchWithFilters("", new StrStrDic() { { Keywords.sFromName, "anna" } }, srFrom);
+                Assert.Equal(sRest, Names(new[] { srFrom }));
+
+                ei.DeleteDocumentsFor(new ClonableStringList() { sLast });
+                ei.Refresh();
+                ei.Tracker.GetAllFilePaths(out cslPaths, out cslDates);
+                Assert.Equal(sMiddle, string.Join(",", cslPaths.Select(Path.GetFileName)));
+                Assert.Empty(lsIndexErrors);
+            }
+            finally
+            {
+                ei.Close2();
+            }
+        }
+
+        // A newer search on an index aborts the one still running there, and AbortSearch stops a
+        // running one: only the newer search reports. The index is held, as a commit holds it, so
+        // each search is still running when the next call comes.
+        [Fact]
+        public void NewerSearchOrAbortStopsTheRunningSearch()
+        {
+            string sMails = FilingTests.NewFolder("lorriria_searches");
+            WriteMsg(Path.Combine(sMails, "anna.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            WriteMsg(Path.Combine(sMails, "bruno.msg"), "Bruno Diaz", "bruno@example.org", "Holiday plans", new DateTime(2020, 6, 15));
+            string sIndexId = Master().AttachIndex(sMails);
+            Scan(sIndexId);
+            EmailIndex ei = FilingTests.Field<Dictionary<string, EmailIndex>>(Master(), "dicIndexes")[sIndexId];
+            Dictionary<string, Thread> dicThreads = FilingTests.Field<Dictionary<string, Thread>>(Master(), "dicSearchThreads");
+            Func<Thread> fRunning = () => { lock (dicThreads) return dicThreads.ContainsKey(sIndexId) ? dicThreads[sIndexId] : null; };
+
+            lock (oLock) lsResults.Clear();
+            evSearch.Reset();
+            lock (ei.commitLock)
+            {
+                Master().Search(sIndexId, "anna", null);
+                Assert.True(WaitFor(() => fRunning() != null), "search running");
+                Thread thFirst = fRunning();
+                Master().Search(sIndexId, "bruno", null);
+                Assert.True(WaitFor(() => fRunning() != null && fRunning() != thFirst), "newer search running");
+            }
+            Assert.True(evSearch.WaitOne(30000), "search completed");
+            Thread.Sleep(500);
+            lock (oLock) Assert.Equal("bruno.msg", Names(lsResults));
+
+            lock (oLock) lsResults.Clear();
+            evSearch.Reset();
+            lock (ei.commitLock)
+            {
+                Master().Search(sIndexId, "anna", null);
+                Assert.True(WaitFor(() => fRunning() != null), "search running");
+                Master().AbortSearch();
+            }
+            Assert.False(evSearch.WaitOne(2000), "aborted search completed");
+            lock (oLock) Assert.Empty(lsResults);
+        }
+
+        // The index is detached while its rescan runs; the scan still reports the missing mail it met.
+        [Fact]
+        public void ScanOfADetachedIndexEnds()
+        {
+            string sMails = FilingTests.NewFolder("lorriria_detach");
+            WriteMsg(Path.Combine(sMails, "alpha.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            string sIndexId = Master().AttachIndex(sMails);
+            Scan(sIndexId);
+            File.Delete(Path.Combine(sMails, "alpha.msg"));
+            int iErrors;
+            lock (oLock) iErrors = lsErrors.Count;
+
+            acOnScan = delegate { Master().DetachIndex(sIndexId); };
+            Assert.Equal(1, Scan(sIndexId).iFilesMissed);
+            lock (oLock) Assert.Equal(iErrors, lsErrors.Count);
+        }
+
+        // A message's data reads back from the field list it is stored as.
+        [Fact]
+        public void MessageDataReadsBackItsFieldList()
+        {
+            EMailData ed = new EMailData() { sFilename = "gamma.msg", sSubject = "Server migration", lsRecipients = new List<EMailContact>(), lsAttachments = new List<string>(), dtDeliveryTime = new DateTime(2021, 11, 20, 18, 45, 0) };
+            EMailData edBack = new EMailData();
+            edBack.SetData(ed.GetData());
+            Assert.Equal(ed.dtDeliveryTime, edBack.dtDeliveryTime);
         }
 
         [Fact]

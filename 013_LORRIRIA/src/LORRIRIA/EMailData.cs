@@ -125,10 +125,10 @@ namespace LORRIRIA
                     case FDS_ATTACHMENTSFILESCOUNT:
                         iAttachmentsCount = Convert.ToInt32(idf.oValue);
                         break;
-                    // This field is written with DateTime.ToString in GetData, not PackDate, so
-                    // decoding it here expects the packed form.
+                    // This field is written with DateTime.ToString in GetData, not PackDate, so it
+                    // is read back as date text.
                     case FDS_RECEIVED:
-                        dtDeliveryTime = UnpackDate((string)idf.oValue);
+                        dtDeliveryTime = Convert.ToDateTime(idf.oValue);
                         break;
                 }
             }
@@ -205,12 +205,12 @@ namespace LORRIRIA
         }
 
         /// <summary>
-        /// An empty string gives a list with one empty entry, not an empty list.
+        /// An empty string gives an empty list.
         /// </summary>
         public static List<string> UnpackAttachments(string sPackedAttachments)
         {
             List<string> lsResult = new List<string>();
-            string[] sRaw = sPackedAttachments.Split('*');
+            string[] sRaw = sPackedAttachments.Split(new char[] { '*' }, StringSplitOptions.RemoveEmptyEntries);
             foreach(string s in sRaw)
             {
                 lsResult.Add(s);
@@ -220,7 +220,8 @@ namespace LORRIRIA
 
         public static DateTime UnpackDate(string sString)
         {
-            return DateTools.StringToDate(sString);
+            // PackDate stores the time in UTC; it is read back in local time.
+            return DateTools.StringToDate(sString).ToLocalTime();
         }
 
         /// <summary>

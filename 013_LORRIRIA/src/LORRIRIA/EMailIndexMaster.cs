@@ -74,11 +74,11 @@ namespace LORRIRIA
                                             case LorririaStages.Synchronization:
                                                 {
                                                     EMailScanStatistics emscan = (EMailScanStatistics)sender;
-                                                    // The indexer gives this id; the indexer throws
-                                                    // KeyNotFoundException if the index was detached
-                                                    // mid-scan.
-                                                    EmailIndex loc = dicIndexes[emscan.sIndexId];
-                                                    if (emscan.iFilesMissed > 0)
+                                                    // The indexer gives this id; an index detached
+                                                    // mid-scan is no longer listed and has nothing to
+                                                    // remove.
+                                                    EmailIndex loc = dicIndexes.ContainsKey(emscan.sIndexId) ? dicIndexes[emscan.sIndexId] : null;
+                                                    if (emscan.iFilesMissed > 0 && loc != null)
                                                     {
                                                         loc.RemoveFiles(emscan.cslMissedFiles);
                                                     }
@@ -95,7 +95,11 @@ namespace LORRIRIA
                                         }
                                     }));                                    
                                 }
+                                else if (SafeSyncLeft() > 0)
+                                    slimAdded.Set();
                             }
+                            else if (SafeSyncLeft() > 0)
+                                slimAdded.Set();
                         }
 
                     } while (bDone == false);
@@ -105,6 +109,7 @@ namespace LORRIRIA
                 }
             }));
             continuousIndexing.Name = "EMailSync";
+            continuousIndexing.IsBackground = true;
             continuousIndexing.Start();
         }
 
@@ -186,7 +191,8 @@ namespace LORRIRIA
         #endregion
 
         /// <summary>
-        /// Finalizer aborts the sync thread so the process can exit without Destroy being called.
+        /// Finalizer aborts the sync thread. That thread is a background thread, so the process can
+        /// exit without Destroy being called.
         /// </summary>
         ~EMailIndexMaster()
         {
@@ -318,6 +324,14 @@ namespace LORRIRIA
                                     threadWasAlreadyThere.Abort();
                                     threadWasAlreadyThere.Join();
                                 }
+                            }
+
+                            // Registers the current thread so a later search on this index, or
+                            // AbortSearch, can abort it. Add throws if another thread registered
+                            // the same id first.
+                            lock (dicSearchThreads)
+                            {
+                                dicSearchThreads.Add(IndexId, Thread.CurrentThread);
                             }
                             
                             // commitLock keeps searches from overlapping with commits and

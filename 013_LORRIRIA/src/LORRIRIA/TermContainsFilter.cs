@@ -17,8 +17,8 @@ namespace LORRIRIA
         public override DocIdSet GetDocIdSet(AtomicReaderContext context, IBits acceptDocs)
         {
             AtomicReader reader = context.AtomicReader;
-            // One bit per document slot up to MaxDoc, so deleted slots stay false as long as
-            // Document(i) returns no field for them.
+            // One bit per document slot up to MaxDoc; the slots of deleted documents are dropped by
+            // acceptDocs below.
             FixedBitSet bits = new FixedBitSet(reader.MaxDoc);
             for (int i = 0; i < reader.MaxDoc; i++)
             {
