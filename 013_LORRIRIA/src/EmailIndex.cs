@@ -291,15 +291,17 @@ internal sealed class EmailIndex
 
     public void RemoveFiles(ClonableStringList lstFilesToDelete)
     {
-        TermQuery[] aQueries = new TermQuery[lstFilesToDelete.Count];
+        BooleanQuery[] aQueries = new BooleanQuery[lstFilesToDelete.Count];
 
         // Create the delete list
         for (int i = 0; i < lstFilesToDelete.Count; ++i)
         {
-            // Only the file name is used, because the SIGNATURE term is compared with bare file
-            // names, not full paths.
+            // The SIGNATURE term holds the bare file name, so the folder is matched too: a mail of
+            // the same name in another subfolder stays.
             var fileName = Path.GetFileName(lstFilesToDelete[i]);
-            aQueries[i] = new TermQuery(new Term(EL.SIGNATURE, fileName));
+            aQueries[i] = new BooleanQuery();
+            aQueries[i].Add(new TermQuery(new Term(EL.SIGNATURE, fileName)), Occur.MUST);
+            aQueries[i].Add(new TermQuery(new Term(Keywords.sFilePath, Path.GetDirectoryName(lstFilesToDelete[i]))), Occur.MUST);
         }
 
         // remove it from the index

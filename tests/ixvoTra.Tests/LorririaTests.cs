@@ -134,6 +134,24 @@ namespace ixvoTra.Tests
             Assert.Equal("", Search(sIndexId, "budget", null));
         }
 
+        // A mail removed from one subfolder leaves the index entry of a mail of the same name in
+        // another subfolder.
+        [Fact]
+        public void RemovedMailLeavesItsNamesakeInAnotherFolder()
+        {
+            string sMails = FilingTests.NewFolder("lorriria_namesakes");
+            Directory.CreateDirectory(Path.Combine(sMails, "Inbox"));
+            Directory.CreateDirectory(Path.Combine(sMails, "Sent"));
+            WriteMsg(Path.Combine(sMails, "Inbox", "RE budget.msg"), "Anna Berg", "anna@example.org", "RE: budget", new DateTime(2019, 3, 10));
+            WriteMsg(Path.Combine(sMails, "Sent", "RE budget.msg"), "Carl Ek", "carl@example.org", "RE: budget", new DateTime(2019, 3, 11));
+            string sIndexId = Master().AttachIndex(sMails);
+            Assert.Equal(2, Scan(sIndexId).iFilesIncoming);
+
+            File.Delete(Path.Combine(sMails, "Inbox", "RE budget.msg"));
+            Assert.Equal(1, Scan(sIndexId).iFilesMissed);
+            Assert.Equal("RE budget.msg", Search(sIndexId, null, null));
+        }
+
         // The index as a rescan leaves it between RemoveFiles and the next commit, with the slot of a
         // removed mail still in the reader: the indexed paths, the listing, a sender filter and a
         // deletion by signature skip that slot and reach the documents after it.
