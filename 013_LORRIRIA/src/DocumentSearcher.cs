@@ -338,10 +338,12 @@ internal sealed class DocumentSearcher
     {
         try
         {
-            // Only the file name part is looked up; files with the same name in different folders
-            // cannot be told apart, and the first hit is returned.
+            // The file name and its folder are looked up, so files with the same name in different
+            // folders are told apart.
             string sFilename = System.IO.Path.GetFileName(sFilePath);
-            TermQuery qry = new TermQuery(new Term(Keywords.sFileName, sFilename));
+            BooleanQuery qry = new BooleanQuery();
+            qry.Add(new TermQuery(new Term(Keywords.sFileName, sFilename)), Occur.MUST);
+            qry.Add(new TermQuery(new Term(Keywords.sFilePath, System.IO.Path.GetDirectoryName(sFilePath))), Occur.MUST);
             TopDocs hits = _owner.Searcher.Search(qry, 1);
             int iResLength = hits.TotalHits;
             if (iResLength > 0)

@@ -134,10 +134,11 @@ namespace ixvoTra.Tests
             Assert.Equal("", Search(sIndexId, "budget", null));
         }
 
-        // A mail removed from one subfolder leaves the index entry of a mail of the same name in
-        // another subfolder.
+        // Mails of the same name in two subfolders are told apart: the data looked up by a full
+        // path is that file's, and a mail removed from one subfolder leaves the index entry of its
+        // namesake in the other.
         [Fact]
-        public void RemovedMailLeavesItsNamesakeInAnotherFolder()
+        public void MailsOfTheSameNameInTwoFoldersAreToldApart()
         {
             string sMails = FilingTests.NewFolder("lorriria_namesakes");
             Directory.CreateDirectory(Path.Combine(sMails, "Inbox"));
@@ -146,6 +147,12 @@ namespace ixvoTra.Tests
             WriteMsg(Path.Combine(sMails, "Sent", "RE budget.msg"), "Carl Ek", "carl@example.org", "RE: budget", new DateTime(2019, 3, 11));
             string sIndexId = Master().AttachIndex(sMails);
             Assert.Equal(2, Scan(sIndexId).iFilesIncoming);
+            foreach (string sFolder in new[] { "Inbox", "Sent" })
+            {
+                StrStrDic ssdData;
+                Master().GetMessageData(sIndexId, Path.Combine(sMails, sFolder, "RE budget.msg"), out ssdData);
+                Assert.Equal(Path.Combine(sMails, sFolder), ssdData[Keywords.sFilePath]);
+            }
 
             File.Delete(Path.Combine(sMails, "Inbox", "RE budget.msg"));
             Assert.Equal(1, Scan(sIndexId).iFilesMissed);

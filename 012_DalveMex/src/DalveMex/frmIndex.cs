@@ -1971,7 +1971,7 @@ namespace DalveMex
 			{
 				Tracer.LogInfo("Selection changed success");
 				string sAttLocation = string.Concat(dgvLetters.SelectedRows[0].Cells[dgColIndexLocation.Name].Value);
-				string sAttPath = Path.GetFileName(string.Concat(dgvLetters.SelectedRows[0].Cells[dgColFullPath.Name].Value));
+				string sAttPath = string.Concat(dgvLetters.SelectedRows[0].Cells[dgColFullPath.Name].Value);
 
 				// The file name is read before the preview check, so an unreadable row throws into
 				// the catch rather than clearing the preview.
@@ -1983,7 +1983,7 @@ namespace DalveMex
 				}
 				string sIndexId = _IndexMaster.AttachIndex( sAttLocation );
 
-				// The message data is fetched by file name within the index of its location. With
+				// The message data is fetched by full path within the index of its location. With
 				// no data, the preview is left as it was.
 				_IndexMaster.GetMessageData(sIndexId, sAttPath, out ssdTraits);
 				if (ssdTraits == null)
