@@ -100,6 +100,28 @@ namespace ixvoTra.Tests
             });
         }
 
+        // Closing the window while the chosen location is still being indexed: the indexing thread
+        // reports to the window through Invoke, and the close waits for that thread, so it pumps.
+        [Fact]
+        public void ClosingTheSearchWindowWhileALocationIsIndexedReturns()
+        {
+            string sMails = FilingTests.NewFolder("dalvemex_closing");
+            LorririaTests.WriteMsg(Path.Combine(sMails, "m0.msg"), "Anna Berg", "anna@example.org", "Quarterly budget review", new DateTime(2019, 3, 10));
+            for (int i = 1; i < 1000; i++)
+                File.Copy(Path.Combine(sMails, "m0.msg"), Path.Combine(sMails, "m" + i + ".msg"));
+            SaveLocations(sMails);
+
+            Ui.Run(delegate
+            {
+                frmIndex frm = OpenSearchWindow();
+                WinApiProvider.SendMessage(frmInterprocessDalveMex.Instance.Handle, 1026, 0, 0);
+                FilingTests.Field<AutoCompleteComboBox>(frm, "ccboLocations").SelectedIndex = 1;
+                FilingTests.Field<RichTextBox>(frm, "rtbSearch").Text = "budget";
+                Assert.True(Ui.PumpUntil(() => FilingTests.Field<bool>(frm, "_bSyncing"), 30), "no indexing");
+                CloseSearchWindow(frm);
+            }, 60);
+        }
+
         // The From button's prompt (answered as the user would) adds a sender tag; the search filter
         // built from the tags holds that sender. Its key is a hidden name (mid000527), which
         // DocumentSearcher does not know, so the searcher itself ignores it: accepted (hidden strings).

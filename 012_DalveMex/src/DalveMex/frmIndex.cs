@@ -311,8 +311,12 @@ namespace DalveMex
 			if ((disposing) && (components != null))
 			{
 				// The index master is destroyed only on a disposing call that has components. A
-				// finalizer-driven call leaves it alone.
-				_IndexMaster.Destroy();
+				// finalizer-driven call leaves it alone. Its sync thread reports to this window
+				// through Invoke, so this thread pumps while Destroy waits for that thread to end.
+				Thread thDestroy = new Thread(_IndexMaster.Destroy);
+				thDestroy.Start();
+				while (!thDestroy.Join(50))
+					Application.DoEvents();
 
 				ClearInstance();
 				components.Dispose();
