@@ -139,12 +139,12 @@ namespace ixvoTra.Tests
             }
         }
 
-        [Fact]
-        public void SettingsDialogSavesTheChangedSetting()
+        // Shows frmSettings as the add-in does (with no add-in side), lets aUse work it and close it,
+        // and gives the value the settings file then holds under sField.
+        static string SettingAfter(string sField, Action<frmSettings> aUse)
         {
             IInterprocessAddinSide iasOld = frmSettings.InterprocessComm;
             frmSettings.InterprocessComm = null;
-            bool bExpected = false;
             try
             {
                 Ui.Run(delegate
@@ -154,12 +154,8 @@ namespace ixvoTra.Tests
                     frm.Shown += delegate { bShown = true; };
                     frm.Show();
                     Assert.True(Ui.PumpUntil(() => bShown, 30), "frmSettings was not shown");
-                    CheckBox cb = Find<CheckBox>(frm, "checkBoxFastDrop");
-                    Assert.Equal(Configuration.LocalInstance.bFastDrop, cb.Checked);
-                    bExpected = !cb.Checked;
-                    cb.Checked = bExpected;
-                    Find<Button>(frm, "btnOK").PerformClick();
-                    Assert.True(Ui.PumpUntil(() => frm.IsDisposed || !frm.Visible, 10), "OK did not close the form");
+                    aUse(frm);
+                    Assert.True(Ui.PumpUntil(() => frm.IsDisposed || !frm.Visible, 10), "the form did not close");
                 });
             }
             finally
@@ -168,7 +164,22 @@ namespace ixvoTra.Tests
             }
             XmlDocument xd = new XmlDocument();
             xd.Load(Configuration.__sConfigFullpath);
-            Assert.Equal(bExpected ? "true" : "false", xd.SelectSingleNode("/Configuration/_bFastDrop/Value").InnerText);
+            return xd.SelectSingleNode("/Configuration/" + sField + "/Value").InnerText;
+        }
+
+        [Fact]
+        public void SettingsDialogSavesTheChangedSetting()
+        {
+            bool bExpected = false;
+            string sSaved = SettingAfter("_bFastDrop", frm =>
+            {
+                CheckBox cb = Find<CheckBox>(frm, "checkBoxFastDrop");
+                Assert.Equal(Configuration.LocalInstance.bFastDrop, cb.Checked);
+                bExpected = !cb.Checked;
+                cb.Checked = bExpected;
+                Find<Button>(frm, "btnOK").PerformClick();
+            });
+            Assert.Equal(bExpected ? "true" : "false", sSaved);
         }
 
         // An admin uploads the options after choosing a column layout: the user's own settings file
@@ -176,34 +187,17 @@ namespace ixvoTra.Tests
         [Fact]
         public void SettingsUploadLeavesTheUsersFileUntilOk()
         {
-            IInterprocessAddinSide iasOld = frmSettings.InterprocessComm;
-            frmSettings.InterprocessComm = null;
             string sColumns = null;
-            try
+            string sSaved = SettingAfter("_sColumnsByOrder", frm =>
             {
-                Ui.Run(delegate
-                {
-                    frmSettings frm = new frmSettings();
-                    bool bShown = false;
-                    frm.Shown += delegate { bShown = true; };
-                    frm.Show();
-                    Assert.True(Ui.PumpUntil(() => bShown, 30), "frmSettings was not shown");
-                    sColumns = Configuration.LocalInstance.sColumnsByOrder;
-                    typeof(frmSettings).GetField("sOutlookColumns", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, "Subject:true,Date:false");
-                    int iBoxes = Ui.BoxCount;
-                    typeof(frmSettings).GetMethod("OnSaveHcppdSettingsClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { frm, EventArgs.Empty });
-                    Assert.True(Ui.PumpUntil(() => Ui.BoxCount > iBoxes, 30), "the upload gave no answer");
-                    Find<Button>(frm, "btnCancel").PerformClick();
-                    Assert.True(Ui.PumpUntil(() => frm.IsDisposed || !frm.Visible, 10), "Cancel did not close the form");
-                });
-            }
-            finally
-            {
-                frmSettings.InterprocessComm = iasOld;
-            }
-            XmlDocument xd = new XmlDocument();
-            xd.Load(Configuration.__sConfigFullpath);
-            Assert.Equal(sColumns, xd.SelectSingleNode("/Configuration/_sColumnsByOrder/Value").InnerText);
+                sColumns = Configuration.LocalInstance.sColumnsByOrder;
+                typeof(frmSettings).GetField("sOutlookColumns", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(frm, "Subject:true,Date:false");
+                int iBoxes = Ui.BoxCount;
+                typeof(frmSettings).GetMethod("OnSaveHcppdSettingsClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(frm, new object[] { frm, EventArgs.Empty });
+                Assert.True(Ui.PumpUntil(() => Ui.BoxCount > iBoxes, 30), "the upload gave no answer");
+                Find<Button>(frm, "btnCancel").PerformClick();
+            });
+            Assert.Equal(sColumns, sSaved);
         }
 
         [Fact]
