@@ -185,8 +185,7 @@ namespace Impact
         {
             try
             {
-                string res = _client.GetIP();
-                return res;
+                return _client.GetIP();
             }
             catch (Exception)
             {
@@ -637,8 +636,7 @@ namespace Impact
         /// <returns>Decoded string.</returns>
         public static string DeTransCode(string Encoded)
         {
-            string t = TripleDESCrypt.DecryptString(Encoded);
-            return t;
+            return TripleDESCrypt.DecryptString(Encoded);
         }
 
         /// <summary>
@@ -648,8 +646,7 @@ namespace Impact
         /// <returns>Encoded string.</returns>
         public static string TransCode(string Raw)
         {
-            string t = TripleDESCrypt.EncryptString(Raw);
-            return t;
+            return TripleDESCrypt.EncryptString(Raw);
         }
 
         /// <summary>
