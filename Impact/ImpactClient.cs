@@ -42,7 +42,7 @@ namespace Impact
         /// <summary>
         /// Password of the pending admin authentication.
         /// </summary>
-        string _lastTrialAuthPassword;
+        string _lastTryAuthPassword;
 
         /// <summary>
         /// Last call exception.
@@ -77,7 +77,7 @@ namespace Impact
                     if (e.Error != null)
                     {
                         LastErr = e.Error;
-                        _lastTrialAuthPassword = null;
+                        _lastTryAuthPassword = null;
 
                         // The result properties of a failed call rethrow its error, so none is read.
                         _TryAuthCallback(this, new TryAuthResult { AuthPassed = false });
@@ -90,9 +90,9 @@ namespace Impact
                     // uses the pending password, so the password must be cleared after it, not
                     // before.
                     if (e.Result)
-                        _client.GetDescription(Licensing.GetFullLicensedLocationId(), _lastTrialAuthPassword, out res.LicenseDescription);
+                        _client.GetDescription(Licensing.GetFullLicensedLocationId(), _lastTryAuthPassword, out res.LicenseDescription);
 
-                    _lastTrialAuthPassword = null;
+                    _lastTryAuthPassword = null;
                     _TryAuthCallback(this, res);
                 });
         }
@@ -694,7 +694,7 @@ namespace Impact
 
             // The completion handler reads this value to fetch the license description, then
             // clears it; it is set before the call starts, which may complete at once.
-            _lastTrialAuthPassword = AdminPassword;
+            _lastTryAuthPassword = AdminPassword;
             _client.TryAuthAsync(sSerial, AdminPassword);
 
             return true;
