@@ -1,6 +1,6 @@
-// Stand-in for the client's hidden-string table (CONVENTIONS.md, hidden strings): the encoded
-// texts it held are not in the first commit and are not decoded. Each id is returned as its
-// decimal text, the same fallback StringResources.GetString uses.
+// Stand-in for the client's hidden-string table: the encoded texts it held are not in this
+// source and are not decoded. Each id is returned as its decimal text, the same fallback
+// StringResources.GetString uses.
 using System.Globalization;
 
 namespace Impact

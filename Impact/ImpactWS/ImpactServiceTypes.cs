@@ -1,6 +1,6 @@
 // Companions of the proxy in ImpactService.cs, as the WSDL tool generates them beside it: the
 // data types its methods exchange and the delegates and event arguments of its ...Completed
-// events. The service's schema is not in the first commit; the members are those the proxy, its
+// events. The service's schema is not in this source; the members are those the proxy, its
 // callers and Licensing use.
 namespace Impact.ImpactWS {
     
