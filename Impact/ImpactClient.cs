@@ -646,7 +646,8 @@ namespace Impact
         /// <returns>Encoded string.</returns>
         public static string TransCode(string Raw)
         {
-            return TripleDESCrypt.EncryptString(Raw);
+            string t = TripleDESCrypt.EncryptString(Raw);
+            return t;
         }
 
         /// <summary>

@@ -1,5 +1,5 @@
 /*
- * Stand-in for the Windows calls 013 LORRIRIA makes through P/Invoke:
+ * Stand-in for the Windows calls the LORRIRIA indexer makes through P/Invoke:
  * kernel32 FindFirstFileW / FindNextFileW / FindClose (LocationScanner) and
  * ole32 StgIsStorageFile (NativeMethods). Built by build.sh into bin/ as
  * libkernel32.so and libole32.so; ixvoTra.Common.dll.config maps the dll names.

@@ -18,7 +18,7 @@ using Xunit;
 
 namespace ixvoTra.Tests
 {
-    // 005: locations and drop templates in their XML, the filename template, the Options and licence
+    // Common: locations and drop templates in their XML, the filename template, the Options and licence
     // dialogs, zip archiving.
     public class CommonTests
     {

@@ -15,8 +15,8 @@ using Xunit;
 
 namespace ixvoTra.Tests
 {
-    // DalveMex (issue 11): the search window driven as the program drives it; and the window
-    // messages between processes (issue 12): a running DalveMex takes "/NEW <folder>" from another one.
+    // DalveMex: the search window driven as the program drives it; and the window
+    // messages between processes: a running DalveMex takes "/NEW <folder>" from another one.
     [Collection("Index")]
     public class DalveMexTests
     {

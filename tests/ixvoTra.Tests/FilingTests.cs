@@ -12,7 +12,7 @@ using Application = Microsoft.Office.Interop.Outlook.Application;
 
 namespace ixvoTra.Tests
 {
-    // Filing (issue 7) on the Outlook stand-in's in-memory store, through OutlookUtility and MailFilingBatch.
+    // Filing on the Outlook stand-in's in-memory store, through OutlookUtility and MailFilingBatch.
     public class FilingTests
     {
         const string __sFiled = "IPM.Note.ixvoTraAddin.Filed";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ixvoTra.Tests
 {
-    // 011: the licence gate refuses, as no licence service answers (the proxy's method names are
+    // Impact: the licence gate refuses, as no licence service answers (the proxy's method names are
     // hidden strings, so each SOAP call fails inside Invoke).
     public class LicensingTests
     {

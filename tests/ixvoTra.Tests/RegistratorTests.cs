@@ -11,7 +11,7 @@ using Xunit;
 
 namespace ixvoTra.Tests
 {
-    // 004: Registrator's Main, called in this process as Registrator.exe would run it. Its install
+    // Registrator's Main, called in this process as Registrator.exe would run it. Its install
     // folder is the folder of Application.ExecutablePath: here the xunit console runner's.
     public class RegistratorTests
     {
