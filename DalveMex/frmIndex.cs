@@ -1909,7 +1909,7 @@ namespace DalveMex
 						e.PaintBackground(e.CellBounds, dgvLetters.SelectedRows.Count > 0 && dgvLetters.SelectedRows[0].Index == e.RowIndex);
 						if(!l.IsAttachmentsNull() && l.Attachments > 0)
 						{
-							Image img = ImageResources.GetBitmapFirst();
+							Image img = ImageResources.GetAttachmentBitmap();
 							int left = e.CellBounds.Left + 3;
 							int right = left + img.Width + 3;
 							Rectangle r = new Rectangle(left, e.CellBounds.Top + (e.CellBounds.Height - img.Height) / 2, img.Width, img.Height);
@@ -1929,8 +1929,8 @@ namespace DalveMex
 						// The score (0–100) becomes 0–5 stars, rounded half up. For example, 73 /
 						// 20 + 0.5 = 4.15, which gives 4.
 						int relevance = Convert.ToInt32(l.Scoring * 1.0F / 20 + 0.5F);
-						Image imgS = ImageResources.GetBitmapThird();
-						Image imgE = ImageResources.GetBitmapFourth();
+						Image imgS = ImageResources.GetStarBitmap();
+						Image imgE = ImageResources.GetEmptyStarBitmap();
 						int y = (e.CellBounds.Height - imgS.Height) / 2;
 						int x = 2;//margin
 						for (int j = 0; j < 5; j++)
@@ -3623,7 +3623,7 @@ namespace DalveMex
 			this.btnPreview.AutoSize = true;
 			this.btnPreview.Dock = System.Windows.Forms.DockStyle.Right;
 			this.btnPreview.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-			this.btnPreview.Image = ImageResources.GetBitmapSecond();
+			this.btnPreview.Image = ImageResources.GetPreviewBitmap();
 			this.btnPreview.Location = new System.Drawing.Point(476, 2);
 			this.btnPreview.Name = "btnPreview";
 			this.btnPreview.Size = new System.Drawing.Size(30, 22);
@@ -3853,7 +3853,7 @@ namespace DalveMex
 			this.dgColImage.DataPropertyName = "Scoring";
 			this.dgColImage.FillWeight = 20F;
 			this.dgColImage.HeaderText = "";
-			this.dgColImage.Image = ImageResources.GetBitmapFifth();
+			this.dgColImage.Image = ImageResources.GetBitmap05();
 			this.dgColImage.Name = "dgColImage";
 			this.dgColImage.ReadOnly = true;
 			// 

@@ -4,7 +4,7 @@ using System.Resources;
 
 [DebuggerNonUserCodeAttribute()]
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
-internal sealed partial class ImageResources
+internal sealed class ImageResources
 {
 
     private static global::System.Resources.ResourceManager resourceMan;
@@ -35,25 +35,25 @@ internal sealed partial class ImageResources
         ImageResources.resourceCulture = value;
     }
 
-    internal static global::System.Drawing.Bitmap GetBitmap01()
+    internal static global::System.Drawing.Bitmap GetAttachmentBitmap()
     {
         object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304296), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
-    internal static global::System.Drawing.Bitmap GetBitmap02()
+    internal static global::System.Drawing.Bitmap GetPreviewBitmap()
     {
         object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304285), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
-    internal static global::System.Drawing.Bitmap GetBitmap03()
+    internal static global::System.Drawing.Bitmap GetStarBitmap()
     {
         object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304270), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
-    internal static global::System.Drawing.Bitmap GetBitmap04()
+    internal static global::System.Drawing.Bitmap GetEmptyStarBitmap()
     {
         object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304379), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
@@ -65,7 +65,7 @@ internal sealed partial class ImageResources
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
-    internal static global::System.Drawing.Bitmap GetBitmap06()
+    internal static global::System.Drawing.Bitmap GetWorkingBitmap()
     {
         object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304344), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
