@@ -19,7 +19,7 @@ internal sealed class ImageResources
     {
         if ((ImageResources.resourceMan == null))
         {
-            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(a.ag(1203304218), typeof(ImageResources).Assembly);
+            global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(StringTable.GetString(1203304218), typeof(ImageResources).Assembly);
             ImageResources.resourceMan = temp;
         }
         return ImageResources.resourceMan;
@@ -37,67 +37,67 @@ internal sealed class ImageResources
 
     internal static global::System.Drawing.Bitmap GetAttachmentBitmap()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304296), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304296), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetPreviewBitmap()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304285), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304285), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetStarBitmap()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304270), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304270), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetEmptyStarBitmap()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304379), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304379), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap05()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304367), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304367), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetWorkingBitmap()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304344), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304344), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap07()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304434), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304434), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap08()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304418), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304418), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap09()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304407), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304407), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap10()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203304390), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203304390), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 
     internal static global::System.Drawing.Bitmap GetBitmap11()
     {
-        object obj = ImageResources.GetResourceManager().GetObject(a.ag(1203303995), ImageResources.resourceCulture);
+        object obj = ImageResources.GetResourceManager().GetObject(StringTable.GetString(1203303995), ImageResources.resourceCulture);
         return ((global::System.Drawing.Bitmap)(obj));
     }
 }

@@ -52,8 +52,8 @@ public sealed class WindowHelperForm : Form
         // each pass, and the loop ends once both windows are found.
         for (int i = 0; i < 50 && (GetShellWindowHandle() == IntPtr.Zero || GetHostWindowHandle() == IntPtr.Zero); i++)
         {
-            SetHostWindowHandle(WinApiProvider.FindWindow(null, a.ag(1203302710)));
-            SetShellWindowHandle(WinApiProvider.FindWindow(null, a.ag(1203302678)));
+            SetHostWindowHandle(WinApiProvider.FindWindow(null, StringTable.GetString(1203302710)));
+            SetShellWindowHandle(WinApiProvider.FindWindow(null, StringTable.GetString(1203302678)));
             if ((GetShellWindowHandle() != IntPtr.Zero) && (GetHostWindowHandle() != IntPtr.Zero))
             {
                 break;
@@ -98,11 +98,11 @@ public sealed class WindowHelperForm : Form
         this.AutoScaleMode = AutoScaleMode.Font;
         base.ClientSize = new Size(0x74, 0x1a);
         base.ControlBox = false;
-        base.Icon = (Icon)resources.GetObject(a.ag(1203302769));
-        base.Name = a.ag(1203302758);
+        base.Icon = (Icon)resources.GetObject(StringTable.GetString(1203302769));
+        base.Name = StringTable.GetString(1203302758);
         base.Opacity = 0.0;
         base.ShowInTaskbar = false;
-        this.Text = a.ag(1203302749);
+        this.Text = StringTable.GetString(1203302749);
         base.WindowState = FormWindowState.Minimized;
         base.Shown += new EventHandler(this.OnShown);
         this.ResumeLayout(false);
