@@ -173,7 +173,7 @@ partial class ChangePasswordForm
         // working
         // 
         this.working.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left)));
-        this.working.Image = (System.Drawing.Image)ImageResources.GetWorkingBitmap();
+        this.working.Image = ImageResources.GetWorkingBitmap();
         this.working.Location = new System.Drawing.Point(12, 188);
         this.working.Name = "working";
         this.working.Size = new System.Drawing.Size(16, 16);
