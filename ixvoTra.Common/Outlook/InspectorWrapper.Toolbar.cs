@@ -13,7 +13,7 @@ namespace ixvoTra.Common.Outlook {
         /// The add-in's own bar (hidden until the licence check shows it) and the inspector's
         /// Standard bar.
         /// </summary>
-        private void loadStandardExplorerCommandBar() {
+        private void loadStandardInspectorCommandBar() {
             try {
                 ToolbarManager.InitToolbarManager(olCmdBars);
                 olCmdBar = ToolbarManager.Instance.CreateToolbar(__sToolbarName);
@@ -26,7 +26,7 @@ namespace ixvoTra.Common.Outlook {
         /// <summary>
         /// File, search and settings on the add-in's bar, which the licence check shows.
         /// </summary>
-        private void loadStandardExplorerCommandButtons() {
+        private void loadStandardInspectorCommandButtons() {
             AddinStartup.EnsureButton(olCmdBar, ref btnReportFiling,
                 new ButtonInfo("File", "File this message", global::ixvoTra.Common.Properties.Resources.FiledIcon_x16, btnReportFiling_Click), false);
             AddinStartup.EnsureButton(olCmdBar, ref btnMakeSearch2,

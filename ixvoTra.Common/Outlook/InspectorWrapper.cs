@@ -34,8 +34,8 @@ namespace ixvoTra.Common.Outlook {
             // items, and only under Outlook.
             if (Item != null && !string.IsNullOrEmpty(Item.EntryID)) {
                 if (OutlookAddin.Instance.OfficeKind == OfficeSelection.Before2007) {
-                    loadStandardExplorerCommandBar();
-                    loadStandardExplorerCommandButtons();
+                    loadStandardInspectorCommandBar();
+                    loadStandardInspectorCommandButtons();
                 }
             } else {
                 // Unsaved items with the subject "TRASH" are marked so the explorer link and file
