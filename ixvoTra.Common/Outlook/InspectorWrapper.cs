@@ -31,7 +31,7 @@ namespace ixvoTra.Common.Outlook {
             // only the Close hook.
             var Item = Inspector.CurrentItem as MailItem;
             // An empty EntryID means an unsaved item; toolbar buttons are added only for saved
-            // items, and only under Outlook.
+            // items, and only before Outlook 2007.
             if (Item != null && !string.IsNullOrEmpty(Item.EntryID)) {
                 if (OutlookAddin.Instance.OfficeKind == OfficeSelection.Before2007) {
                     loadStandardInspectorCommandBar();
