@@ -8,7 +8,7 @@ using System.Net;
 
 internal sealed class AddinStartup
 {
-    internal static bool EnsureButton(CommandBar oToolbar, ref CommandBarButton manualFilerButton, ButtonInfo oToolBarBtnProperty, bool ShouldCheckButtonExistence)
+    internal static bool EnsureButton(CommandBar oToolbar, ref CommandBarButton oButton, ButtonInfo oToolBarBtnProperty, bool ShouldCheckButtonExistence)
     {
         try
         {
@@ -18,18 +18,18 @@ internal sealed class AddinStartup
             {
                 try
                 {
-                    manualFilerButton = (CommandBarButton)oToolbar.Controls[oToolBarBtnProperty.ButtonText];
+                    oButton = (CommandBarButton)oToolbar.Controls[oToolBarBtnProperty.ButtonText];
                 }
                 catch { }
                 // A button that already exists is returned as it is, without the click handler
                 // being attached again.
-                if (manualFilerButton != null) return true;
+                if (oButton != null) return true;
             }
             // The control tag is made from the caption and tooltip joined by an underscore.
-            manualFilerButton = (CommandBarButton)ToolbarManager.Instance.CreateToolbarControl(oToolbar, MsoControlType.msoControlButton, oToolBarBtnProperty.ButtonText,
+            oButton = (CommandBarButton)ToolbarManager.Instance.CreateToolbarControl(oToolbar, MsoControlType.msoControlButton, oToolBarBtnProperty.ButtonText,
                     oToolBarBtnProperty.ButtonText + "_" + oToolBarBtnProperty.ToolTipText, oToolBarBtnProperty.Icon, MsoButtonStyle.msoButtonIconAndCaption);
-            manualFilerButton.Click += oToolBarBtnProperty.ClickHandler;
-            return manualFilerButton != null;
+            oButton.Click += oToolBarBtnProperty.ClickHandler;
+            return oButton != null;
         }
         catch (Exception ex)
         {
