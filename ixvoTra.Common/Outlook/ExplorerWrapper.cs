@@ -214,7 +214,7 @@ namespace ixvoTra.Common.Outlook
             }
             // The rule setting is captured before the dialog so that a change made in it can be
             // detected.
-            bool DirRules = Configuration.LocalInstance.bUseRules;
+            bool bPreviousUseRules = Configuration.LocalInstance.bUseRules;
             frmSettings oForm = new frmSettings();
             DialogResult oDialogResult = oForm.ShowDialog();
             // Cancelling the dialog skips the rule change, the refresh and the folder check.
@@ -222,11 +222,11 @@ namespace ixvoTra.Common.Outlook
             {
                 // Switching rules off passes on the user's backup choice, and switching them on
                 // enables them; if the setting is unchanged, neither call is made.
-                if (DirRules && !Configuration.LocalInstance.bUseRules)
+                if (bPreviousUseRules && !Configuration.LocalInstance.bUseRules)
                 {
                     OutlookAddin.Instance.AddinInterface.DisableRules(oForm.ShouldBackupRules);
                 }
-                else if (!DirRules && Configuration.LocalInstance.bUseRules)
+                else if (!bPreviousUseRules && Configuration.LocalInstance.bUseRules)
                 {
                     OutlookAddin.Instance.AddinInterface.EnableRules();
                 }
