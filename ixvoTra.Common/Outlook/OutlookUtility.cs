@@ -1450,14 +1450,14 @@ namespace ixvoTra.Common.Outlook
                 mailLink.HTMLBody += "</body></html>";
                 try
                 {
-                    string messageFrom = FileNamer.RemoveInvalidNameChars("ixvoTra filed items " + DateTime.Now + ".zip");
-                    string sFilenameAttach = Path.Combine(Path.GetTempPath(), messageFrom);
+                    string sAttachName = FileNamer.RemoveInvalidNameChars("ixvoTra filed items " + DateTime.Now + ".zip");
+                    string sFilenameAttach = Path.Combine(Path.GetTempPath(), sAttachName);
                     Tracer.LogInfo("FilenameAttach in temp folder= " + sFilenameAttach);
                     Archivation.ArchiveFiles(sFilenameAttach, cslFilenames); //Архивируем файлы во временную папку
                     if (File.Exists(sFilenameAttach))
                     {
                         Tracer.LogInfo("FilenameAttach exits!");
-                        mailLink.Attachments.Add(sFilenameAttach, OlAttachmentType.olByValue, 1, messageFrom);
+                        mailLink.Attachments.Add(sFilenameAttach, OlAttachmentType.olByValue, 1, sAttachName);
                         File.Delete(sFilenameAttach); //Удаление файла, он остается в аутлуке
                     }
                     Tracer.LogInfo("mailLink.Display()"); 
