@@ -118,7 +118,7 @@ namespace ixvoTra.Common.Outlook
                     // The sender address is checked first. The Sent Items folder is a fallback for
                     // messages whose sender address is not in the user's list.
                     if ((messageDirection & MessageDirection.Sent) <= 0)
-                        if ((Message.Parent as MAPIFolder) == (Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail) as MAPIFolder))
+                        if ((Message.Parent as MAPIFolder) == Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail))
                         {
                             Tracer.LogInfo("Message.Sent : Message.Parent == sentmail");
                             messageDirection |= MessageDirection.Sent;
@@ -1566,7 +1566,7 @@ namespace ixvoTra.Common.Outlook
                         Tracer.LogInfo("EnabledFolderFiling on!");
                         if (!bExists)
                         {
-                            mapiFilingFolder = rootFolder.Folders.Add(__seFilerSpecialFolderName, Type.Missing) as MAPIFolder;
+                            mapiFilingFolder = rootFolder.Folders.Add(__seFilerSpecialFolderName, Type.Missing);
                         }
                         if (__seFilerSpecialFolderName != mapiFilingFolder.Name)
                             mapiFilingFolder.Name = __seFilerSpecialFolderName;

@@ -995,7 +995,7 @@ namespace ixvoTra.Common.Outlook
                         this.Invoke((MethodInvoker)delegate()
                         {
                             if (afterOpeation != null)
-                                this.Invoke((MethodInvoker)afterOpeation);
+                                this.Invoke(afterOpeation);
                             SetUnLockedForm();
                             if (ctrl != null)
                                 ctrl.Enabled = true;
@@ -1004,7 +1004,7 @@ namespace ixvoTra.Common.Outlook
                     else
                     {
                         if (afterOpeation != null)
-                            this.Invoke((MethodInvoker)afterOpeation);
+                            this.Invoke(afterOpeation);
                         SetUnLockedForm();
                         if (ctrl != null)
                             ctrl.Enabled = true;
@@ -1072,7 +1072,7 @@ namespace ixvoTra.Common.Outlook
                 {
                     // A refresh sends no locations, only the false flag, and reloads all forms
                     // afterwards.
-                    Configuration.LocalInstance.ShareLocations(false, (LocationCollection)null);
+                    Configuration.LocalInstance.ShareLocations(false, null);
                 },
                 delegate()
                 {
