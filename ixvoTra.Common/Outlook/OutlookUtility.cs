@@ -1097,9 +1097,7 @@ namespace ixvoTra.Common.Outlook
                     try
                     {
                         string ReceivedByEntryID = Message.ReceivedByEntryID;
-                        string ReceivedByAddress = 
-                            Application.Session.GetRecipientFromID(ReceivedByEntryID).Address;
-                        return ReceivedByAddress;
+                        return Application.Session.GetRecipientFromID(ReceivedByEntryID).Address;
                     }
                     catch
                     {
