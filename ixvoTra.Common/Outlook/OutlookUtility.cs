@@ -74,7 +74,7 @@ namespace ixvoTra.Common.Outlook
         }
         public static string GetMyDocumentsFolder()
         {
-            return System.Environment.GetFolderPath(Environment.SpecialFolder.Personal); ;
+            return System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         }
         public static string GetLocalAppDataFolder()
         {
