@@ -74,7 +74,7 @@ namespace ixvoTra.Common.Outlook
         }
         public static string GetMyDocumentsFolder()
         {
-            return System.Environment.GetFolderPath(Environment.SpecialFolder.Personal); ;
+            return System.Environment.GetFolderPath(Environment.SpecialFolder.Personal);
         }
         public static string GetLocalAppDataFolder()
         {
@@ -118,7 +118,7 @@ namespace ixvoTra.Common.Outlook
                     // The sender address is checked first. The Sent Items folder is a fallback for
                     // messages whose sender address is not in the user's list.
                     if ((messageDirection & MessageDirection.Sent) <= 0)
-                        if ((Message.Parent as MAPIFolder) == (Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail) as MAPIFolder))
+                        if ((Message.Parent as MAPIFolder) == Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderSentMail))
                         {
                             Tracer.LogInfo("Message.Sent : Message.Parent == sentmail");
                             messageDirection |= MessageDirection.Sent;
@@ -1097,9 +1097,7 @@ namespace ixvoTra.Common.Outlook
                     try
                     {
                         string ReceivedByEntryID = Message.ReceivedByEntryID;
-                        string ReceivedByAddress = 
-                            Application.Session.GetRecipientFromID(ReceivedByEntryID).Address;
-                        return ReceivedByAddress;
+                        return Application.Session.GetRecipientFromID(ReceivedByEntryID).Address;
                     }
                     catch
                     {
@@ -1450,14 +1448,14 @@ namespace ixvoTra.Common.Outlook
                 mailLink.HTMLBody += "</body></html>";
                 try
                 {
-                    string messageFrom = FileNamer.RemoveInvalidNameChars("ixvoTra filed items " + DateTime.Now + ".zip");
-                    string sFilenameAttach = Path.Combine(Path.GetTempPath(), messageFrom);
+                    string sAttachName = FileNamer.RemoveInvalidNameChars("ixvoTra filed items " + DateTime.Now + ".zip");
+                    string sFilenameAttach = Path.Combine(Path.GetTempPath(), sAttachName);
                     Tracer.LogInfo("FilenameAttach in temp folder= " + sFilenameAttach);
                     Archivation.ArchiveFiles(sFilenameAttach, cslFilenames); //Архивируем файлы во временную папку
                     if (File.Exists(sFilenameAttach))
                     {
                         Tracer.LogInfo("FilenameAttach exits!");
-                        mailLink.Attachments.Add(sFilenameAttach, OlAttachmentType.olByValue, 1, messageFrom);
+                        mailLink.Attachments.Add(sFilenameAttach, OlAttachmentType.olByValue, 1, sAttachName);
                         File.Delete(sFilenameAttach); //Удаление файла, он остается в аутлуке
                     }
                     Tracer.LogInfo("mailLink.Display()"); 
@@ -1566,7 +1564,7 @@ namespace ixvoTra.Common.Outlook
                         Tracer.LogInfo("EnabledFolderFiling on!");
                         if (!bExists)
                         {
-                            mapiFilingFolder = rootFolder.Folders.Add(__seFilerSpecialFolderName, Type.Missing) as MAPIFolder;
+                            mapiFilingFolder = rootFolder.Folders.Add(__seFilerSpecialFolderName, Type.Missing);
                         }
                         if (__seFilerSpecialFolderName != mapiFilingFolder.Name)
                             mapiFilingFolder.Name = __seFilerSpecialFolderName;
