@@ -280,7 +280,7 @@ namespace LORRIRIA
             {
                 if (dicIndexes[sIndexId].IsOpen())
                 {
-                    dicIndexes[sIndexId].Close2();
+                    dicIndexes[sIndexId].Close();
                 }
                 dicIndexes.Remove(sIndexId);
             }

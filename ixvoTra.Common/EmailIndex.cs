@@ -62,7 +62,7 @@ internal sealed class EmailIndex
     {
         lock (accessToInitialize)
         {
-            // All seven parts must be set; a half-finished Open or a Close2 reports the index as
+            // All seven parts must be set; a half-finished Open or a Close reports the index as
             // closed.
             return directory != null && Reader != null && Searcher != null && IndexWriter != null
                && Indexer != null && Scanner != null && Tracker != null;
@@ -85,7 +85,7 @@ internal sealed class EmailIndex
         InitObject();
     }
 
-    public void Close2()
+    public void Close()
     {
         // Teardown runs in reverse of Open, dropping the users of the index before the Lucene
         // objects they point at.

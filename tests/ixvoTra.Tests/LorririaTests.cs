@@ -202,7 +202,7 @@ namespace ixvoTra.Tests
             }
             finally
             {
-                ei.Close2();
+                ei.Close();
             }
         }
 
