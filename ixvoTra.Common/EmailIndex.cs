@@ -44,7 +44,7 @@ internal sealed class EmailIndex
         Location = sLocation;
         // The storage folder name is the folder name plus a lowercase MD5 of the path, so two
         // shared folders with the same name still get separate indexes.
-        IndexPath = CalcID(sLocation);
+        IndexPath = CalcIndexPath(sLocation);
         // Unlike IndexPath, this hash keeps the path as given, trailing backslash included, and
         // stays uppercase, so it is not the suffix of IndexPath.
         sIndexId = HashLocation(sLocation);
@@ -206,7 +206,7 @@ internal sealed class EmailIndex
     /// <summary>
     /// Create the KB ID
     /// </summary>
-    static string CalcID(string sSourcePath)
+    static string CalcIndexPath(string sSourcePath)
     {
         // Trimming the trailing backslash makes "C:\Mail\" and "C:\Mail" map to the same index
         // folder.
@@ -260,7 +260,7 @@ internal sealed class EmailIndex
     /// </summary>
     public static bool IndexExists(string sSourcePath)
     {
-        string indexPath = CalcID(sSourcePath);
+        string indexPath = CalcIndexPath(sSourcePath);
         return DirectoryReader.IndexExists(FSDirectory.Open(indexPath));
     }
 
@@ -270,7 +270,7 @@ internal sealed class EmailIndex
     public static bool TryFindIndexedFile(string sSourcePath, string sMessageID, out string sSignature)
     {
         sSignature = null;
-        string indexPath = CalcID(sSourcePath);
+        string indexPath = CalcIndexPath(sSourcePath);
 
         // Opens its own searcher on the stored path, so it works without an open EmailIndex; only
         // the first hit's signature is returned.
