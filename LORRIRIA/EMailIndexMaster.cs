@@ -18,7 +18,7 @@ namespace LORRIRIA
         private EMailIndexMaster()
         {
             dicIndexes = new Dictionary<string, EmailIndex>();
-            emis = new EMailCallbackHub();
+            callbackHub = new EMailCallbackHub();
             smpQueue = new Queue<string>();
             slimAdded = new EventWaitHandle(false, EventResetMode.ManualReset);
             // Sync loop: waits up to one second for a signal, takes one queued index id and runs
@@ -45,7 +45,7 @@ namespace LORRIRIA
                                     // SyncScan's result callback sets the event again when a scan
                                     // ends or fails. That is how the next queued index gets
                                     // processed.
-                                    lcm.Indexer.IndexMails(new EMailProgressCallback(lcm.Settings.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
+                                    lcm.Indexer.IndexMails(new EMailProgressCallback(lcm.CallbackHub.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
                                     {
                                         switch (Stage)
                                         {
@@ -55,7 +55,7 @@ namespace LORRIRIA
                                                     if ((string.IsNullOrEmpty(sId) == false) && (dicIndexes.ContainsKey(sId)))
                                                     {
                                                         EmailIndex locID = dicIndexes[sId];
-                                                        emis.RaiseResult(locID.GetIndexId(), Stage);
+                                                        callbackHub.RaiseResult(locID.GetIndexId(), Stage);
                                                     }
                                                     slimAdded.Set();
                                                     break;
@@ -66,7 +66,7 @@ namespace LORRIRIA
                                                     if ((string.IsNullOrEmpty(sFolder) == false) && (dicIndexes.ContainsKey(sFolder)))
                                                     {
                                                         EmailIndex locFolder = dicIndexes[sFolder];
-                                                        emis.RaiseResult(locFolder.Location, Stage);
+                                                        callbackHub.RaiseResult(locFolder.Location, Stage);
                                                     }
                                                     slimAdded.Set();
                                                     break;
@@ -82,7 +82,7 @@ namespace LORRIRIA
                                                     {
                                                         loc.RemoveFiles(emscan.cslMissedFiles);
                                                     }
-                                                    emis.RaiseResult(sender, Stage);
+                                                    callbackHub.RaiseResult(sender, Stage);
                                                     // Only wakes the loop when no incoming files remain;
                                                     // otherwise the next pass waits for another signal
                                                     // or push.
@@ -114,7 +114,7 @@ namespace LORRIRIA
         }
 
         Dictionary<string, EmailIndex> dicIndexes;
-        EMailCallbackHub emis;
+        EMailCallbackHub callbackHub;
         object oSyncLock = new object();
         bool bDone;
         Queue<string> smpQueue;
@@ -233,22 +233,22 @@ namespace LORRIRIA
         #region Signing Callbacks
         public void SignProgressCallback(EMailProgressCallback Progress)
         {
-            emis.SetProgressCallback(Progress);
+            callbackHub.SetProgressCallback(Progress);
         }
 
         public void SignResultCallback(EMailResultCallback Result)
         {
-            emis.SetResultCallback(Result);
+            callbackHub.SetResultCallback(Result);
         }
 
         public void UnsignProgressCallback(EMailProgressCallback Progress)
         {
-            emis.RemoveProgressCallback(Progress);
+            callbackHub.RemoveProgressCallback(Progress);
         }
 
         public void UnsignResultCallback(EMailResultCallback Result)
         {
-            emis.RemoveResultCallback(Result);
+            callbackHub.RemoveResultCallback(Result);
         }
         #endregion
 
@@ -530,7 +530,7 @@ namespace LORRIRIA
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
                 EmailIndex lcm = dicIndexes[sIndexId];
-                lcm.Settings = emis;
+                lcm.CallbackHub = callbackHub;
 
                 if (lcm.IsOpen() == false)
                     lcm.Open();

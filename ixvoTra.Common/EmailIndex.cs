@@ -20,7 +20,7 @@ using LORRIRIA;
 /// </summary>
 internal sealed class EmailIndex
 {
-    public EMailCallbackHub Settings;
+    public EMailCallbackHub CallbackHub;
     public MailIndexer Indexer;
     public DocumentSearcher Tracker;
     public LocationScanner Scanner;

@@ -252,7 +252,7 @@ internal sealed class MailIndexer
                         m_Index.Refresh();
 
                     if (iNumFilesComplete % iFolderIndex == 0 || iNumFilesComplete == ih.m_FilesInQueue.Count)
-                        ih.m_Index.Settings.RaiseProgress(iNumFilesComplete, m_FilesInQueue.Count - 1, ih.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
+                        ih.m_Index.CallbackHub.RaiseProgress(iNumFilesComplete, m_FilesInQueue.Count - 1, ih.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
                 }
                 // wait for new signal on eventwaithandle regarding new file(s) in queue
                 bLoop = _updateEvent.WaitOne(100);

@@ -169,7 +169,7 @@ namespace ixvoTra.Tests
             List<string> lsIndexErrors = new List<string>();
             EmailIndex ei = new EmailIndex(sMails, ex => lsIndexErrors.Add(ex.ToString()));
             ei.Open();
-            ei.Settings = new EMailCallbackHub();
+            ei.CallbackHub = new EMailCallbackHub();
             try
             {
                 foreach (string s in new[] { "a", "b", "c" })
