@@ -182,8 +182,8 @@ internal sealed class EmailIndex
             if (liveDocs != null && !liveDocs.Get(i)) continue;
             Document document = Reader.Document(i);
             // If the document signature is contained in the deletion list, delete it.
-            if (Locations.Contains(document.Get(EL.SIGNATURE)))
-                IndexWriter.DeleteDocuments(new Term(EL.SIGNATURE, document.Get(EL.SIGNATURE)));
+            if (Locations.Contains(document.Get(DocumentKeys.SIGNATURE)))
+                IndexWriter.DeleteDocuments(new Term(DocumentKeys.SIGNATURE, document.Get(DocumentKeys.SIGNATURE)));
         }
         // Deletions made through the writer only reach the index when committed here.
         IndexWriter.Commit();
@@ -275,7 +275,7 @@ internal sealed class EmailIndex
         // Opens its own searcher on the stored path, so it works without an open EmailIndex; only
         // the first hit's signature is returned.
         IndexSearcher indexSearcher = new IndexSearcher(DirectoryReader.Open(FSDirectory.Open(indexPath)));
-        Term messageTerm = new Term(EL.MESSAGE_ID, sMessageID);
+        Term messageTerm = new Term(DocumentKeys.MESSAGE_ID, sMessageID);
         TermQuery messageQuery = new TermQuery(messageTerm);
 
         TopDocs hits = indexSearcher.Search(messageQuery, 1);
@@ -283,7 +283,7 @@ internal sealed class EmailIndex
         if (hitCount > 0)
         {
             Document document = indexSearcher.Doc(hits.ScoreDocs[0].Doc);
-            sSignature = document.Get(EL.SIGNATURE);
+            sSignature = document.Get(DocumentKeys.SIGNATURE);
         }
         indexSearcher.IndexReader.Dispose();
         return hitCount > 0;
@@ -300,7 +300,7 @@ internal sealed class EmailIndex
             // the same name in another subfolder stays.
             var fileName = Path.GetFileName(lstFilesToDelete[i]);
             aQueries[i] = new BooleanQuery();
-            aQueries[i].Add(new TermQuery(new Term(EL.SIGNATURE, fileName)), Occur.MUST);
+            aQueries[i].Add(new TermQuery(new Term(DocumentKeys.SIGNATURE, fileName)), Occur.MUST);
             aQueries[i].Add(new TermQuery(new Term(Keywords.sFilePath, Path.GetDirectoryName(lstFilesToDelete[i]))), Occur.MUST);
         }
 
