@@ -39,13 +39,13 @@ namespace LORRIRIA
                             string sKey = PopSyncQueue();
                             if ((!string.IsNullOrEmpty(sKey)) && (dicIndexes.ContainsKey(sKey)))
                             {
-                                EmailIndex lcm = dicIndexes[sKey];
-                                if (lcm.IsOpen())
+                                EmailIndex index = dicIndexes[sKey];
+                                if (index.IsOpen())
                                 {
                                     // SyncScan's result callback sets the event again when a scan
                                     // ends or fails. That is how the next queued index gets
                                     // processed.
-                                    lcm.Indexer.IndexMails(new EMailProgressCallback(lcm.CallbackHub.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
+                                    index.Indexer.IndexMails(new EMailProgressCallback(index.CallbackHub.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
                                     {
                                         switch (Stage)
                                         {
@@ -218,9 +218,9 @@ namespace LORRIRIA
                 dicSearchThreads.Clear();
 
                 // Iterates over a copy because DetachIndex removes entries from dicIndexes.
-                foreach (EmailIndex lcm in new List<EmailIndex>(dicIndexes.Values))
+                foreach (EmailIndex index in new List<EmailIndex>(dicIndexes.Values))
                 {
-                    DetachIndex(lcm.GetIndexId());
+                    DetachIndex(index.GetIndexId());
                 }
                 dicIndexes.Clear();
             }
@@ -259,10 +259,10 @@ namespace LORRIRIA
         /// </summary>
         public string AttachIndex(string sEMailLocation)
         {
-            foreach(EmailIndex lcm in dicIndexes.Values)
+            foreach(EmailIndex index in dicIndexes.Values)
             {
-                if (lcm.Location.ToLower().TrimEnd('\\') == sEMailLocation.ToLower().TrimEnd('\\'))
-                    return lcm.GetIndexId();
+                if (index.Location.ToLower().TrimEnd('\\') == sEMailLocation.ToLower().TrimEnd('\\'))
+                    return index.GetIndexId();
             }
 
             EmailIndex loc1 = new EmailIndex(sEMailLocation, ExProc);
@@ -294,11 +294,11 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(IndexId) == false) && (dicIndexes.ContainsKey(IndexId)))
             {
-                EmailIndex lcm = dicIndexes[IndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[IndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
                     Thread threadSearch = new Thread(new ThreadStart(delegate()
                     {
@@ -336,9 +336,9 @@ namespace LORRIRIA
                             
                             // commitLock keeps searches from overlapping with commits and
                             // deletions on the same index.
-                            lock(lcm.commitLock)
+                            lock(index.commitLock)
                             {
-                                lcm.Tracker.SearchWithFilters(sQuery, ssdFilter, sRes);
+                                index.Tracker.SearchWithFilters(sQuery, ssdFilter, sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -347,8 +347,8 @@ namespace LORRIRIA
                         }
                         catch (Exception ex)
                         {
-                            if (lcm.ExceptionHandler != null)
-                                lcm.ExceptionHandler(ex);
+                            if (index.ExceptionHandler != null)
+                                index.ExceptionHandler(ex);
                         }
                         finally
                         {
@@ -380,11 +380,11 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(IndexId) == false) && (dicIndexes.ContainsKey(IndexId)))
             {
-                EmailIndex lcm = dicIndexes[IndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[IndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
                     Thread threadSearch = new Thread(new ThreadStart(delegate()
                     {
@@ -417,9 +417,9 @@ namespace LORRIRIA
                                 dicSearchThreads.Add(IndexId, Thread.CurrentThread);
                             }
 
-                            lock (lcm.commitLock)
+                            lock (index.commitLock)
                             {
-                                lcm.Tracker.AddMatchingFolderResults(sRes);
+                                index.Tracker.AddMatchingFolderResults(sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -428,8 +428,8 @@ namespace LORRIRIA
                         }
                         catch (Exception ex)
                         {
-                            if (lcm.ExceptionHandler != null)
-                                lcm.ExceptionHandler(ex);
+                            if (index.ExceptionHandler != null)
+                                index.ExceptionHandler(ex);
                         }
                         finally
                         {
@@ -483,17 +483,17 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock (lcm.commitLock)
+                    lock (index.commitLock)
                     {
-                        lcm.DeleteDocumentsFor(cslMissedFiles);
+                        index.DeleteDocumentsFor(cslMissedFiles);
                         if (cslMissedFiles.Count > 0)
-                            lcm.Refresh();
+                            index.Refresh();
                     }
                 }
             }
@@ -507,15 +507,15 @@ namespace LORRIRIA
             ssdData = null;
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock (lcm.commitLock)
+                    lock (index.commitLock)
                     {
-                        lcm.Tracker.FindDocumentByPath(sFilename, out ssdData);
+                        index.Tracker.FindDocumentByPath(sFilename, out ssdData);
                     }
                 }
             }
@@ -529,15 +529,15 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                lcm.CallbackHub = callbackHub;
+                EmailIndex index = dicIndexes[sIndexId];
+                index.CallbackHub = callbackHub;
 
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock(lcm.commitLock)
+                    lock(index.commitLock)
                     {
                         SafePushSyncQueue(sIndexId, bPrior);
                     }
@@ -549,9 +549,9 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen())
-                    lcm.Refresh();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen())
+                    index.Refresh();
             }
         }
 
@@ -559,9 +559,9 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen())
-                    lcm.ClearIndex();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen())
+                    index.ClearIndex();
             }
         }
 
@@ -653,15 +653,15 @@ namespace LORRIRIA
         {
             if (dicIndexes.ContainsKey(sIndexId))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
+                EmailIndex index = dicIndexes[sIndexId];
                 try
                 {
-                    return LocationScanner.TryReadMessage(sFilename, lcm.ExceptionHandler);
+                    return LocationScanner.TryReadMessage(sFilename, index.ExceptionHandler);
                 }
                 catch (Exception exg)
                 {
-                    if (lcm.ExceptionHandler != null)
-                        lcm.ExceptionHandler(exg);
+                    if (index.ExceptionHandler != null)
+                        index.ExceptionHandler(exg);
                     return null;
                 }
             }
