@@ -19,8 +19,8 @@ namespace LORRIRIA
         {
             dicIndexes = new Dictionary<string, EmailIndex>();
             callbackHub = new EMailCallbackHub();
-            smpQueue = new Queue<string>();
-            slimAdded = new EventWaitHandle(false, EventResetMode.ManualReset);
+            syncQueue = new Queue<string>();
+            queueSignal = new EventWaitHandle(false, EventResetMode.ManualReset);
             // Sync loop: waits up to one second for a signal, takes one queued index id and runs
             // SyncScan on it. It checks bDone each round, so Destroy's Join can take up to a
             // second.
@@ -33,7 +33,7 @@ namespace LORRIRIA
                     {
                         // Manual-reset event; PopSyncQueue resets it, so later queue entries run
                         // only after something sets it again.
-                        bool bSignaled = slimAdded.WaitOne(1000);
+                        bool bSignaled = queueSignal.WaitOne(1000);
                         if (bSignaled)
                         {
                             string sKey = PopSyncQueue();
@@ -57,7 +57,7 @@ namespace LORRIRIA
                                                         EmailIndex locID = dicIndexes[sId];
                                                         callbackHub.RaiseResult(locID.GetIndexId(), Stage);
                                                     }
-                                                    slimAdded.Set();
+                                                    queueSignal.Set();
                                                     break;
                                                 }
                                             case LorririaStages.LocationInaccessible:
@@ -68,7 +68,7 @@ namespace LORRIRIA
                                                         EmailIndex locFolder = dicIndexes[sFolder];
                                                         callbackHub.RaiseResult(locFolder.Location, Stage);
                                                     }
-                                                    slimAdded.Set();
+                                                    queueSignal.Set();
                                                     break;
                                                 }
                                             case LorririaStages.Synchronization:
@@ -88,7 +88,7 @@ namespace LORRIRIA
                                                     // or push.
                                                     if (emscan.iFilesIncoming == 0)
                                                     {
-                                                        slimAdded.Set();
+                                                        queueSignal.Set();
                                                     }
                                                     break;
                                                 }
@@ -96,10 +96,10 @@ namespace LORRIRIA
                                     }));                                    
                                 }
                                 else if (SafeSyncLeft() > 0)
-                                    slimAdded.Set();
+                                    queueSignal.Set();
                             }
                             else if (SafeSyncLeft() > 0)
-                                slimAdded.Set();
+                                queueSignal.Set();
                         }
 
                     } while (bDone == false);
@@ -117,8 +117,8 @@ namespace LORRIRIA
         EMailCallbackHub callbackHub;
         object oSyncLock = new object();
         bool bDone;
-        Queue<string> smpQueue;
-        EventWaitHandle slimAdded;
+        Queue<string> syncQueue;
+        EventWaitHandle queueSignal;
         Thread continuousIndexing;
 
         Dictionary<string, Thread> dicSearchThreads = new Dictionary<string, Thread>();
@@ -571,7 +571,7 @@ namespace LORRIRIA
         public int SafeSyncLeft()
         {
             int iNum;
-            lock (oSyncLock) { iNum = smpQueue.Count; }
+            lock (oSyncLock) { iNum = syncQueue.Count; }
             return iNum;
         }
 
@@ -586,16 +586,16 @@ namespace LORRIRIA
                 {
                     if (bToFront)
                     {
-                        smpQueue = PushFront(smpQueue, sKey);
+                        syncQueue = PushFront(syncQueue, sKey);
                     }
                     else
                     {
-                        smpQueue.Enqueue(sKey);
+                        syncQueue.Enqueue(sKey);
                     }
                 }
-                if (smpQueue.Count > 0)
+                if (syncQueue.Count > 0)
                 {
-                    slimAdded.Set();
+                    queueSignal.Set();
                 }
             }
         }
@@ -622,11 +622,11 @@ namespace LORRIRIA
         /// </summary>
         string PopSyncQueue()
         {
-            slimAdded.Reset();
-            if (smpQueue.Count > 0)
+            queueSignal.Reset();
+            if (syncQueue.Count > 0)
             {
                 string str;
-                lock (oSyncLock) { str = smpQueue.Dequeue(); }
+                lock (oSyncLock) { str = syncQueue.Dequeue(); }
                 return str;
             }
             return null;
