@@ -201,12 +201,12 @@ internal sealed class LocationScanner
         try
         {
             if (Configuration.LocalInstance.bSearchSubfolders)
-                foreach (string gg in Directory.GetDirectories(sPath))
+                foreach (string sSubfolder in Directory.GetDirectories(sPath))
                 {
                     // Subfolders that are configured as locations themselves are skipped; they
                     // have their own index.
-                    if (!Configuration.LocalInstance.Locations.Contains(gg))
-                        RecScanning(gg, uiCallback, ref NewMessages, ref Statistics,
+                    if (!Configuration.LocalInstance.Locations.Contains(sSubfolder))
+                        RecScanning(sSubfolder, uiCallback, ref NewMessages, ref Statistics,
                            ref StartIndexes, ref IndexedEmails);
                 }
         }
@@ -355,7 +355,7 @@ internal sealed class LocationScanner
     /// Create a Message-Id for the given message file
     /// </summary>
     public static string TryReadMessage(string sFilepath,
-       LORRIRIA.ExceptionProcessor HandlerOfAssemblyDelegate)
+       LORRIRIA.ExceptionProcessor exceptionHandler)
     {
         try
         {
@@ -364,7 +364,7 @@ internal sealed class LocationScanner
                 Message aOutlookMail = new Message(sFilepath);
                 try
                 {
-                    string sSignature = GetSignature(aOutlookMail, HandlerOfAssemblyDelegate);
+                    string sSignature = GetSignature(aOutlookMail, exceptionHandler);
                     return sSignature;
                 }
                 finally
@@ -384,8 +384,8 @@ internal sealed class LocationScanner
         }
         catch (Exception x)
         {
-            if (HandlerOfAssemblyDelegate != null)
-                HandlerOfAssemblyDelegate(x);
+            if (exceptionHandler != null)
+                exceptionHandler(x);
             return null;
         }
     }
@@ -393,7 +393,7 @@ internal sealed class LocationScanner
     /// <summary>
     /// Create a Message-Id from the given parameters
     /// </summary>
-    static string GetSignature(Message M, LORRIRIA.ExceptionProcessor HandlerOfAssemblyDelegate)
+    static string GetSignature(Message M, LORRIRIA.ExceptionProcessor exceptionHandler)
     {
         try
         {
@@ -428,8 +428,8 @@ internal sealed class LocationScanner
         }
         catch (Exception x)
         {
-            if (HandlerOfAssemblyDelegate != null)
-                HandlerOfAssemblyDelegate(x);
+            if (exceptionHandler != null)
+                exceptionHandler(x);
             return null;
         }
     }
