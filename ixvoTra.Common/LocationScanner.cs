@@ -133,7 +133,7 @@ internal sealed class LocationScanner
         IntPtr hFindFile = FindFirstFileW(Path.Combine(sPath, "*"), out findFilesData);
         try
         {
-            bool NextIndex = false;
+            bool bStartIndexAdded = false;
             // If the first call fails, hasNext starts false and the loop body never runs.
             for (bool hasNext = (hFindFile != INVALID_HANDLE);
                hasNext; hasNext = FindNextFileW(hFindFile, out findFilesData))
@@ -161,14 +161,14 @@ internal sealed class LocationScanner
                     if (NativeMethods.StgIsStorageFile(sFilepath) == 0)
                     {
                         // Remember where the messages of this sub folder begin
-                        if (!NextIndex)
+                        if (!bStartIndexAdded)
                         {
                             // Records where each subfolder's new messages begin in NewMessages;
                             // the root folder gets no entry, and a subfolder only gets one if it
                             // has new messages.
                             if (sPath != sSharedLocation && StartIndexes != null)
                                 StartIndexes.Add(NewMessages.Count);
-                            NextIndex = true;
+                            bStartIndexAdded = true;
                         }
                         // Add this item to the list of messages to parse, and to the list of
                         // files to examine for missing files once the whole pass is complete
