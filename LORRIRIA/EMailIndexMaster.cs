@@ -637,12 +637,12 @@ namespace LORRIRIA
 
         #region GetMD5
         /// <summary>
-        /// Returns the message hash as TryReadMessage gives it, for a file outside any attached
+        /// Returns the message hash as GetFileSignature gives it, for a file outside any attached
         /// index.
         /// </summary>
         public static string GetMessageMD5(string sFilename, ExceptionProcessor ExProc)
         {
-            return LocationScanner.TryReadMessage(sFilename, ExProc);
+            return LocationScanner.GetFileSignature(sFilename, ExProc);
         }
 
         /// <summary>
@@ -656,7 +656,7 @@ namespace LORRIRIA
                 EmailIndex index = dicIndexes[sIndexId];
                 try
                 {
-                    return LocationScanner.TryReadMessage(sFilename, index.ExceptionHandler);
+                    return LocationScanner.GetFileSignature(sFilename, index.ExceptionHandler);
                 }
                 catch (Exception exg)
                 {

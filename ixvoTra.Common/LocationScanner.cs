@@ -354,7 +354,7 @@ internal sealed class LocationScanner
     /// <summary>
     /// Create a Message-Id for the given message file
     /// </summary>
-    public static string TryReadMessage(string sFilepath,
+    public static string GetFileSignature(string sFilepath,
        LORRIRIA.ExceptionProcessor exceptionHandler)
     {
         try
