@@ -29,7 +29,7 @@ internal sealed class MailIndexer
     /// The record file sits under the user's application-data folder, with
     /// Keywords.sUnreadableFilesFile added to that path by plain concatenation.
     /// </summary>
-    internal static readonly string IndexFilePath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Keywords.sUnreadableFilesFile;
+    internal static readonly string UnreadableFilesPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData) + Keywords.sUnreadableFilesFile;
     /// <summary>
     /// Loaded once per process when the type is first used; later changes to the file by other
     /// processes are not seen.
@@ -398,7 +398,7 @@ internal sealed class MailIndexer
         m_sProcessedFiles.Add(sFile);
         try
         {
-            File.AppendAllText(MailIndexer.IndexFilePath,
+            File.AppendAllText(MailIndexer.UnreadableFilesPath,
                     System.DateTime.Now + Keywords.sSpaceDash + sFile + Keywords.sSplitNewLine);
         }
         catch { }
@@ -426,7 +426,7 @@ internal sealed class MailIndexer
         try 
         { 
             unreadable.AddRange(
-             new List<string>(File.ReadAllLines(IndexFilePath))
+             new List<string>(File.ReadAllLines(UnreadableFilesPath))
                 .ConvertAll(delegate(string sTmp)
                 {
                     // A path that itself contains the separator is cut down to its last piece.
