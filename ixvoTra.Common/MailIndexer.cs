@@ -220,7 +220,7 @@ internal sealed class MailIndexer
     /// <param name="state">indexer that owns the queue</param>
     private void AddToIndex(object state)
     {
-        MailIndexer ih = state as MailIndexer;
+        MailIndexer indexer = state as MailIndexer;
 
         try
         {
@@ -234,25 +234,25 @@ internal sealed class MailIndexer
                     // add current file's keyword data to index
                     AddSingleFileToIndex(eml);
                     // handle progress callback for application
-                    int iNumFilesComplete, iFolderIndex;
+                    int iNumFilesComplete, iProgressStep;
                     lock (_syncObject)
                     {
                         // This is the count of files taken from the queue, not finished, so it can
                         // run ahead of the files actually written.
-                        iNumFilesComplete = ih.m_iCurrentIndex;
+                        iNumFilesComplete = indexer.m_iCurrentIndex;
                     }
                     // Progress is reported about every 1% of the queue; queues under 100 files
                     // report on every file.
-                    iFolderIndex = ih.m_FilesInQueue.Count / 100;
-                    if (iFolderIndex < 1)
-                        iFolderIndex = 1;
+                    iProgressStep = indexer.m_FilesInQueue.Count / 100;
+                    if (iProgressStep < 1)
+                        iProgressStep = 1;
                     // Refreshes when the file just taken ends a scanned folder or is the last in
                     // the queue, so results appear folder by folder.
                     if (m_iFoldersProcessed.Contains(iNumFilesComplete - 1) || iNumFilesComplete == m_FilesInQueue.Count)
                         m_Index.Refresh();
 
-                    if (iNumFilesComplete % iFolderIndex == 0 || iNumFilesComplete == ih.m_FilesInQueue.Count)
-                        ih.m_Index.CallbackHub.RaiseProgress(iNumFilesComplete, m_FilesInQueue.Count - 1, ih.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
+                    if (iNumFilesComplete % iProgressStep == 0 || iNumFilesComplete == indexer.m_FilesInQueue.Count)
+                        indexer.m_Index.CallbackHub.RaiseProgress(iNumFilesComplete, m_FilesInQueue.Count - 1, indexer.m_Index.GetIndexId(), LorririaStages.UpdatingIndex);
                 }
                 // wait for new signal on eventwaithandle regarding new file(s) in queue
                 bLoop = _updateEvent.WaitOne(100);
@@ -266,7 +266,7 @@ internal sealed class MailIndexer
         finally
         {
             // note - reaches this state when there is no additional work for this thread
-            HandleThreadProcessCompletion(ih);
+            HandleThreadProcessCompletion(indexer);
         }
     }
 
@@ -274,23 +274,23 @@ internal sealed class MailIndexer
     /// handles the calling of all waiting threads' callback method
     /// to indicate completion of the process
     /// </summary>
-    /// <param name="ih">determines which thread is indexed</param>
-    private static void HandleThreadProcessCompletion(MailIndexer ih)
+    /// <param name="indexer">determines which thread is indexed</param>
+    private static void HandleThreadProcessCompletion(MailIndexer indexer)
     {
         Tracer.LogInfo("INDEXER(" + Thread.CurrentThread.Name + ") THROW EVENT");
         int iIndex = -1;
         // A worker finds its own slot by thread identity; a thread not in the array signals
         // nothing.
-        for (int i = 0; i < ih._processorThreads.Length; i++)
+        for (int i = 0; i < indexer._processorThreads.Length; i++)
         {
-            if (ih._processorThreads[i] == Thread.CurrentThread)
+            if (indexer._processorThreads[i] == Thread.CurrentThread)
             {
                 iIndex = i;
                 break;
             }
         }
         if (iIndex != -1)
-            ih._processingCompletedEvents[iIndex].Set();
+            indexer._processingCompletedEvents[iIndex].Set();
     }
 
     /// <summary>
