@@ -191,7 +191,7 @@ internal sealed class DocumentSearcher
             #region set up local queries
 
             BooleanQuery boolQueryFromName = new BooleanQuery();
-            BooleanQuery boolQueryTitle = new BooleanQuery();
+            BooleanQuery boolQueryToName = new BooleanQuery();
             BooleanQuery boolQueryAttrName = new BooleanQuery();
             BooleanQuery boolQueryAttrIndex = new BooleanQuery();
             BooleanQuery boolQuerySubject = new BooleanQuery();
@@ -232,7 +232,7 @@ internal sealed class DocumentSearcher
                             // only.
                             boolQueryFromName.Add(new WildcardQuery(new Term(Keywords.sFromName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
                             boolQueryAttrName.Add(new WildcardQuery(new Term(Keywords.sAttachmentName, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
-                            boolQueryTitle.Add(new WildcardQuery(new Term(Keywords.sToName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
+                            boolQueryToName.Add(new WildcardQuery(new Term(Keywords.sToName, Keywords.sWildcard + lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
                             boolQuerySubject.Add(new WildcardQuery(new Term(Keywords.sSubject, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
                             boolQueryAttrIndex.Add(new WildcardQuery(new Term(Keywords.sAttachmentIndex, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
                             boolQueryCategory.Add(new WildcardQuery(new Term(Keywords.sCategory, lowerCaseQueryStr + Keywords.sWildcard)), Occur.SHOULD);
@@ -244,13 +244,13 @@ internal sealed class DocumentSearcher
                             // character.
                             TermQuery fromNameQry = new TermQuery(new Term(Keywords.sFromName, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery attrNameQry = new TermQuery(new Term(Keywords.sAttachmentName, lowerCaseQueryStr + Keywords.sWildcard));
-                            TermQuery titleQry = new TermQuery(new Term(Keywords.sToName, lowerCaseQueryStr + Keywords.sWildcard));
+                            TermQuery toNameQry = new TermQuery(new Term(Keywords.sToName, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery subjectQry = new TermQuery(new Term(Keywords.sSubject, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery attrIndexQry = new TermQuery(new Term(Keywords.sAttachmentIndex, lowerCaseQueryStr + Keywords.sWildcard));
                             TermQuery categoryQry = new TermQuery(new Term(Keywords.sCategory, lowerCaseQueryStr + Keywords.sWildcard));
                             boolQueryFromName.Add(fromNameQry, Occur.SHOULD);
                             boolQueryAttrName.Add(attrNameQry, Occur.SHOULD);
-                            boolQueryTitle.Add(titleQry, Occur.SHOULD);
+                            boolQueryToName.Add(toNameQry, Occur.SHOULD);
                             boolQuerySubject.Add(subjectQry, Occur.SHOULD);
                             boolQueryAttrIndex.Add(attrIndexQry, Occur.SHOULD);
                             boolQueryCategory.Add(categoryQry, Occur.SHOULD);
@@ -262,7 +262,7 @@ internal sealed class DocumentSearcher
                 // clause, so free text narrows whatever the dictionary filters allow.
                 localQuery.Add(boolQueryFromName, Occur.SHOULD);
                 localQuery.Add(boolQueryAttrName, Occur.SHOULD);
-                localQuery.Add(boolQueryTitle, Occur.SHOULD);
+                localQuery.Add(boolQueryToName, Occur.SHOULD);
                 localQuery.Add(boolQuerySubject, Occur.SHOULD);
                 localQuery.Add(boolQueryAttrIndex, Occur.SHOULD);
                 localQuery.Add(boolQueryCategory, Occur.SHOULD);
