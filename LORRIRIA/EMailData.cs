@@ -176,8 +176,7 @@ namespace LORRIRIA
         /// </summary>
         public static string PackSender(EMailContact Sender)
         {
-            string sresult = Sender.sName + "|" + Sender.sAddress;
-            return sresult;
+            return Sender.sName + "|" + Sender.sAddress;
         }
 
         public static EMailContact UnpackSender(string sPackedSender)

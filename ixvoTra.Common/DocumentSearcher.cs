@@ -394,10 +394,8 @@ internal sealed class DocumentSearcher
     {
         // Matches every document and keeps those that pass TermContainsFilter for the term,
         // instead of scoring the term directly.
-        FilteredQuery query =
-             new FilteredQuery(new MatchAllDocsQuery(),
+        return new FilteredQuery(new MatchAllDocsQuery(),
                                 new TermContainsFilter(
                                 new Term(sField, text)));
-        return query;
     }
 }

@@ -73,8 +73,7 @@ internal sealed class EmailIndex
     {
         byte[] palinBinary = Encoding.UTF8.GetBytes(sPath);
         byte[] ID = MD5.Create().ComputeHash(palinBinary);
-        string sHash = BitConverter.ToString(ID).Replace("-", string.Empty);
-        return sHash;
+        return BitConverter.ToString(ID).Replace("-", string.Empty);
     }
 
     public void Open()

@@ -364,8 +364,7 @@ internal sealed class LocationScanner
                 Message aOutlookMail = new Message(sFilepath);
                 try
                 {
-                    string sSignature = GetSignature(aOutlookMail, exceptionHandler);
-                    return sSignature;
+                    return GetSignature(aOutlookMail, exceptionHandler);
                 }
                 finally
                 {
@@ -418,8 +417,7 @@ internal sealed class LocationScanner
                M.FromEmail + " - " + M.Subject;
             byte[] binaryHash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(sUnhashedSignature));
             // Gives 32 uppercase hex digits, e.g. the 16 hash bytes 0A-1B-... become "0A1B...".
-            string sHash = BitConverter.ToString(binaryHash).Replace("-", string.Empty);
-            return sHash;
+            return BitConverter.ToString(binaryHash).Replace("-", string.Empty);
         }
         catch (System.Runtime.InteropServices.COMException cx)
         {

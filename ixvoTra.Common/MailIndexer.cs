@@ -131,8 +131,7 @@ internal sealed class MailIndexer
             // no message is returned.
             if (string.IsNullOrEmpty(sThreadSafeFilePath) || !System.IO.File.Exists(sThreadSafeFilePath))
                 return null;
-            EMailData eml = m_Scanner.ReadMessage(sThreadSafeFilePath);
-            return eml;
+            return m_Scanner.ReadMessage(sThreadSafeFilePath);
         }
         catch (Exception ex)
         {
@@ -431,8 +430,7 @@ internal sealed class MailIndexer
                 {
                     // A path that itself contains the separator is cut down to its last piece.
                     string[] sArr = sTmp.Split(new string[] { Keywords.sSpaceDash }, StringSplitOptions.RemoveEmptyEntries);
-                    string file = sArr[sArr.Length - 1];
-                    return file;
+                    return sArr[sArr.Length - 1];
                 }));
         } 
         catch { }
