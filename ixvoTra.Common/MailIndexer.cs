@@ -411,7 +411,7 @@ internal sealed class MailIndexer
     public static bool IsProcessed(string sFile)
     {
         // Linear, case-sensitive search over every recorded path.
-        return m_sProcessedFiles.Find(delegate(string sTmp) { return sTmp == sFile; }) != null ? true : false;
+        return m_sProcessedFiles.Find(delegate(string sTmp) { return sTmp == sFile; }) != null;
     }
 
     /// <summary>
