@@ -1,8 +1,8 @@
 namespace LORRIRIA
 {
     /// <summary>
-    /// Placeholder for the hidden-string decoder: its data is not in the first commit, so it
-    /// returns the id as decimal text.
+    /// Placeholder for the hidden-string decoder: its data is not here, so it returns the id as
+    /// decimal text.
     /// </summary>
     internal static class ResourceStringDecoder
     {
