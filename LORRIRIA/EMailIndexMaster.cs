@@ -265,11 +265,11 @@ namespace LORRIRIA
                     return index.GetIndexId();
             }
 
-            EmailIndex loc1 = new EmailIndex(sEMailLocation, ExProc);
-            dicIndexes.Add(loc1.GetIndexId(), loc1);
-            loc1.Open();
+            EmailIndex newIndex = new EmailIndex(sEMailLocation, ExProc);
+            dicIndexes.Add(newIndex.GetIndexId(), newIndex);
+            newIndex.Open();
 
-            return loc1.GetIndexId();
+            return newIndex.GetIndexId();
         }
 
         public void DetachIndex(string sIndexId)
