@@ -18,9 +18,9 @@ namespace LORRIRIA
         private EMailIndexMaster()
         {
             dicIndexes = new Dictionary<string, EmailIndex>();
-            emis = new EMailCallbackHub();
-            smpQueue = new Queue<string>();
-            slimAdded = new EventWaitHandle(false, EventResetMode.ManualReset);
+            callbackHub = new EMailCallbackHub();
+            syncQueue = new Queue<string>();
+            queueSignal = new EventWaitHandle(false, EventResetMode.ManualReset);
             // Sync loop: waits up to one second for a signal, takes one queued index id and runs
             // SyncScan on it. It checks bDone each round, so Destroy's Join can take up to a
             // second.
@@ -33,19 +33,19 @@ namespace LORRIRIA
                     {
                         // Manual-reset event; PopSyncQueue resets it, so later queue entries run
                         // only after something sets it again.
-                        bool bSignaled = slimAdded.WaitOne(1000);
+                        bool bSignaled = queueSignal.WaitOne(1000);
                         if (bSignaled)
                         {
                             string sKey = PopSyncQueue();
                             if ((!string.IsNullOrEmpty(sKey)) && (dicIndexes.ContainsKey(sKey)))
                             {
-                                EmailIndex lcm = dicIndexes[sKey];
-                                if (lcm.IsOpen())
+                                EmailIndex index = dicIndexes[sKey];
+                                if (index.IsOpen())
                                 {
                                     // SyncScan's result callback sets the event again when a scan
                                     // ends or fails. That is how the next queued index gets
                                     // processed.
-                                    lcm.Indexer.IndexMails(new EMailProgressCallback(lcm.Settings.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
+                                    index.Indexer.IndexMails(new EMailProgressCallback(index.CallbackHub.RaiseProgress), new EMailResultCallback(delegate(object sender, LorririaStages Stage)
                                     {
                                         switch (Stage)
                                         {
@@ -55,9 +55,9 @@ namespace LORRIRIA
                                                     if ((string.IsNullOrEmpty(sId) == false) && (dicIndexes.ContainsKey(sId)))
                                                     {
                                                         EmailIndex locID = dicIndexes[sId];
-                                                        emis.RaiseResult(locID.GetIndexId(), Stage);
+                                                        callbackHub.RaiseResult(locID.GetIndexId(), Stage);
                                                     }
-                                                    slimAdded.Set();
+                                                    queueSignal.Set();
                                                     break;
                                                 }
                                             case LorririaStages.LocationInaccessible:
@@ -66,9 +66,9 @@ namespace LORRIRIA
                                                     if ((string.IsNullOrEmpty(sFolder) == false) && (dicIndexes.ContainsKey(sFolder)))
                                                     {
                                                         EmailIndex locFolder = dicIndexes[sFolder];
-                                                        emis.RaiseResult(locFolder.Location, Stage);
+                                                        callbackHub.RaiseResult(locFolder.Location, Stage);
                                                     }
-                                                    slimAdded.Set();
+                                                    queueSignal.Set();
                                                     break;
                                                 }
                                             case LorririaStages.Synchronization:
@@ -82,13 +82,13 @@ namespace LORRIRIA
                                                     {
                                                         loc.RemoveFiles(emscan.cslMissedFiles);
                                                     }
-                                                    emis.RaiseResult(sender, Stage);
+                                                    callbackHub.RaiseResult(sender, Stage);
                                                     // Only wakes the loop when no incoming files remain;
                                                     // otherwise the next pass waits for another signal
                                                     // or push.
                                                     if (emscan.iFilesIncoming == 0)
                                                     {
-                                                        slimAdded.Set();
+                                                        queueSignal.Set();
                                                     }
                                                     break;
                                                 }
@@ -96,10 +96,10 @@ namespace LORRIRIA
                                     }));                                    
                                 }
                                 else if (SafeSyncLeft() > 0)
-                                    slimAdded.Set();
+                                    queueSignal.Set();
                             }
                             else if (SafeSyncLeft() > 0)
-                                slimAdded.Set();
+                                queueSignal.Set();
                         }
 
                     } while (bDone == false);
@@ -114,11 +114,11 @@ namespace LORRIRIA
         }
 
         Dictionary<string, EmailIndex> dicIndexes;
-        EMailCallbackHub emis;
+        EMailCallbackHub callbackHub;
         object oSyncLock = new object();
         bool bDone;
-        Queue<string> smpQueue;
-        EventWaitHandle slimAdded;
+        Queue<string> syncQueue;
+        EventWaitHandle queueSignal;
         Thread continuousIndexing;
 
         Dictionary<string, Thread> dicSearchThreads = new Dictionary<string, Thread>();
@@ -218,9 +218,9 @@ namespace LORRIRIA
                 dicSearchThreads.Clear();
 
                 // Iterates over a copy because DetachIndex removes entries from dicIndexes.
-                foreach (EmailIndex lcm in new List<EmailIndex>(dicIndexes.Values))
+                foreach (EmailIndex index in new List<EmailIndex>(dicIndexes.Values))
                 {
-                    DetachIndex(lcm.GetIndexId());
+                    DetachIndex(index.GetIndexId());
                 }
                 dicIndexes.Clear();
             }
@@ -233,22 +233,22 @@ namespace LORRIRIA
         #region Signing Callbacks
         public void SignProgressCallback(EMailProgressCallback Progress)
         {
-            emis.SetProgressCallback(Progress);
+            callbackHub.SetProgressCallback(Progress);
         }
 
         public void SignResultCallback(EMailResultCallback Result)
         {
-            emis.SetResultCallback(Result);
+            callbackHub.SetResultCallback(Result);
         }
 
         public void UnsignProgressCallback(EMailProgressCallback Progress)
         {
-            emis.RemoveProgressCallback(Progress);
+            callbackHub.RemoveProgressCallback(Progress);
         }
 
         public void UnsignResultCallback(EMailResultCallback Result)
         {
-            emis.RemoveResultCallback(Result);
+            callbackHub.RemoveResultCallback(Result);
         }
         #endregion
 
@@ -259,17 +259,17 @@ namespace LORRIRIA
         /// </summary>
         public string AttachIndex(string sEMailLocation)
         {
-            foreach(EmailIndex lcm in dicIndexes.Values)
+            foreach(EmailIndex index in dicIndexes.Values)
             {
-                if (lcm.Location.ToLower().TrimEnd('\\') == sEMailLocation.ToLower().TrimEnd('\\'))
-                    return lcm.GetIndexId();
+                if (index.Location.ToLower().TrimEnd('\\') == sEMailLocation.ToLower().TrimEnd('\\'))
+                    return index.GetIndexId();
             }
 
-            EmailIndex loc1 = new EmailIndex(sEMailLocation, ExProc);
-            dicIndexes.Add(loc1.GetIndexId(), loc1);
-            loc1.Open();
+            EmailIndex newIndex = new EmailIndex(sEMailLocation, ExProc);
+            dicIndexes.Add(newIndex.GetIndexId(), newIndex);
+            newIndex.Open();
 
-            return loc1.GetIndexId();
+            return newIndex.GetIndexId();
         }
 
         public void DetachIndex(string sIndexId)
@@ -280,7 +280,7 @@ namespace LORRIRIA
             {
                 if (dicIndexes[sIndexId].IsOpen())
                 {
-                    dicIndexes[sIndexId].Close2();
+                    dicIndexes[sIndexId].Close();
                 }
                 dicIndexes.Remove(sIndexId);
             }
@@ -294,11 +294,11 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(IndexId) == false) && (dicIndexes.ContainsKey(IndexId)))
             {
-                EmailIndex lcm = dicIndexes[IndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[IndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
                     Thread threadSearch = new Thread(new ThreadStart(delegate()
                     {
@@ -336,9 +336,9 @@ namespace LORRIRIA
                             
                             // commitLock keeps searches from overlapping with commits and
                             // deletions on the same index.
-                            lock(lcm.commitLock)
+                            lock(index.commitLock)
                             {
-                                lcm.Tracker.SearchWithFilters(sQuery, ssdFilter, sRes);
+                                index.Tracker.SearchWithFilters(sQuery, ssdFilter, sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -347,8 +347,8 @@ namespace LORRIRIA
                         }
                         catch (Exception ex)
                         {
-                            if (lcm.ExceptionHandler != null)
-                                lcm.ExceptionHandler(ex);
+                            if (index.ExceptionHandler != null)
+                                index.ExceptionHandler(ex);
                         }
                         finally
                         {
@@ -380,11 +380,11 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(IndexId) == false) && (dicIndexes.ContainsKey(IndexId)))
             {
-                EmailIndex lcm = dicIndexes[IndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[IndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
                     Thread threadSearch = new Thread(new ThreadStart(delegate()
                     {
@@ -417,9 +417,9 @@ namespace LORRIRIA
                                 dicSearchThreads.Add(IndexId, Thread.CurrentThread);
                             }
 
-                            lock (lcm.commitLock)
+                            lock (index.commitLock)
                             {
-                                lcm.Tracker.AddMatchingFolderResults(sRes);
+                                index.Tracker.AddMatchingFolderResults(sRes);
                             }
                         }
                         catch (ThreadAbortException )
@@ -428,8 +428,8 @@ namespace LORRIRIA
                         }
                         catch (Exception ex)
                         {
-                            if (lcm.ExceptionHandler != null)
-                                lcm.ExceptionHandler(ex);
+                            if (index.ExceptionHandler != null)
+                                index.ExceptionHandler(ex);
                         }
                         finally
                         {
@@ -483,17 +483,17 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock (lcm.commitLock)
+                    lock (index.commitLock)
                     {
-                        lcm.DeleteDocumentsFor(cslMissedFiles);
+                        index.DeleteDocumentsFor(cslMissedFiles);
                         if (cslMissedFiles.Count > 0)
-                            lcm.Refresh();
+                            index.Refresh();
                     }
                 }
             }
@@ -507,15 +507,15 @@ namespace LORRIRIA
             ssdData = null;
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock (lcm.commitLock)
+                    lock (index.commitLock)
                     {
-                        lcm.Tracker.FindDocumentByPath(sFilename, out ssdData);
+                        index.Tracker.FindDocumentByPath(sFilename, out ssdData);
                     }
                 }
             }
@@ -529,15 +529,15 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                lcm.Settings = emis;
+                EmailIndex index = dicIndexes[sIndexId];
+                index.CallbackHub = callbackHub;
 
-                if (lcm.IsOpen() == false)
-                    lcm.Open();
+                if (index.IsOpen() == false)
+                    index.Open();
 
-                if (lcm.IsOpen())
+                if (index.IsOpen())
                 {
-                    lock(lcm.commitLock)
+                    lock(index.commitLock)
                     {
                         SafePushSyncQueue(sIndexId, bPrior);
                     }
@@ -549,9 +549,9 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen())
-                    lcm.Refresh();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen())
+                    index.Refresh();
             }
         }
 
@@ -559,9 +559,9 @@ namespace LORRIRIA
         {
             if ((string.IsNullOrEmpty(sIndexId) == false) && (dicIndexes.ContainsKey(sIndexId)))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
-                if (lcm.IsOpen())
-                    lcm.ClearIndex();
+                EmailIndex index = dicIndexes[sIndexId];
+                if (index.IsOpen())
+                    index.ClearIndex();
             }
         }
 
@@ -571,7 +571,7 @@ namespace LORRIRIA
         public int SafeSyncLeft()
         {
             int iNum;
-            lock (oSyncLock) { iNum = smpQueue.Count; }
+            lock (oSyncLock) { iNum = syncQueue.Count; }
             return iNum;
         }
 
@@ -586,16 +586,16 @@ namespace LORRIRIA
                 {
                     if (bToFront)
                     {
-                        smpQueue = PushFront(smpQueue, sKey);
+                        syncQueue = PushFront(syncQueue, sKey);
                     }
                     else
                     {
-                        smpQueue.Enqueue(sKey);
+                        syncQueue.Enqueue(sKey);
                     }
                 }
-                if (smpQueue.Count > 0)
+                if (syncQueue.Count > 0)
                 {
-                    slimAdded.Set();
+                    queueSignal.Set();
                 }
             }
         }
@@ -622,11 +622,11 @@ namespace LORRIRIA
         /// </summary>
         string PopSyncQueue()
         {
-            slimAdded.Reset();
-            if (smpQueue.Count > 0)
+            queueSignal.Reset();
+            if (syncQueue.Count > 0)
             {
                 string str;
-                lock (oSyncLock) { str = smpQueue.Dequeue(); }
+                lock (oSyncLock) { str = syncQueue.Dequeue(); }
                 return str;
             }
             return null;
@@ -637,12 +637,12 @@ namespace LORRIRIA
 
         #region GetMD5
         /// <summary>
-        /// Returns the message hash as TryReadMessage gives it, for a file outside any attached
+        /// Returns the message hash as GetFileSignature gives it, for a file outside any attached
         /// index.
         /// </summary>
         public static string GetMessageMD5(string sFilename, ExceptionProcessor ExProc)
         {
-            return LocationScanner.TryReadMessage(sFilename, ExProc);
+            return LocationScanner.GetFileSignature(sFilename, ExProc);
         }
 
         /// <summary>
@@ -653,15 +653,15 @@ namespace LORRIRIA
         {
             if (dicIndexes.ContainsKey(sIndexId))
             {
-                EmailIndex lcm = dicIndexes[sIndexId];
+                EmailIndex index = dicIndexes[sIndexId];
                 try
                 {
-                    return LocationScanner.TryReadMessage(sFilename, lcm.ExceptionHandler);
+                    return LocationScanner.GetFileSignature(sFilename, index.ExceptionHandler);
                 }
                 catch (Exception exg)
                 {
-                    if (lcm.ExceptionHandler != null)
-                        lcm.ExceptionHandler(exg);
+                    if (index.ExceptionHandler != null)
+                        index.ExceptionHandler(exg);
                     return null;
                 }
             }

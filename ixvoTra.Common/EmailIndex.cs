@@ -20,7 +20,7 @@ using LORRIRIA;
 /// </summary>
 internal sealed class EmailIndex
 {
-    public EMailCallbackHub Settings;
+    public EMailCallbackHub CallbackHub;
     public MailIndexer Indexer;
     public DocumentSearcher Tracker;
     public LocationScanner Scanner;
@@ -44,7 +44,7 @@ internal sealed class EmailIndex
         Location = sLocation;
         // The storage folder name is the folder name plus a lowercase MD5 of the path, so two
         // shared folders with the same name still get separate indexes.
-        IndexPath = CalcID(sLocation);
+        IndexPath = CalcIndexPath(sLocation);
         // Unlike IndexPath, this hash keeps the path as given, trailing backslash included, and
         // stays uppercase, so it is not the suffix of IndexPath.
         sIndexId = HashLocation(sLocation);
@@ -62,7 +62,7 @@ internal sealed class EmailIndex
     {
         lock (accessToInitialize)
         {
-            // All seven parts must be set; a half-finished Open or a Close2 reports the index as
+            // All seven parts must be set; a half-finished Open or a Close reports the index as
             // closed.
             return directory != null && Reader != null && Searcher != null && IndexWriter != null
                && Indexer != null && Scanner != null && Tracker != null;
@@ -73,8 +73,7 @@ internal sealed class EmailIndex
     {
         byte[] palinBinary = Encoding.UTF8.GetBytes(sPath);
         byte[] ID = MD5.Create().ComputeHash(palinBinary);
-        string sHash = BitConverter.ToString(ID).Replace("-", string.Empty);
-        return sHash;
+        return BitConverter.ToString(ID).Replace("-", string.Empty);
     }
 
     public void Open()
@@ -85,7 +84,7 @@ internal sealed class EmailIndex
         InitObject();
     }
 
-    public void Close2()
+    public void Close()
     {
         // Teardown runs in reverse of Open, dropping the users of the index before the Lucene
         // objects they point at.
@@ -182,8 +181,8 @@ internal sealed class EmailIndex
             if (liveDocs != null && !liveDocs.Get(i)) continue;
             Document document = Reader.Document(i);
             // If the document signature is contained in the deletion list, delete it.
-            if (Locations.Contains(document.Get(EL.SIGNATURE)))
-                IndexWriter.DeleteDocuments(new Term(EL.SIGNATURE, document.Get(EL.SIGNATURE)));
+            if (Locations.Contains(document.Get(DocumentKeys.SIGNATURE)))
+                IndexWriter.DeleteDocuments(new Term(DocumentKeys.SIGNATURE, document.Get(DocumentKeys.SIGNATURE)));
         }
         // Deletions made through the writer only reach the index when committed here.
         IndexWriter.Commit();
@@ -206,7 +205,7 @@ internal sealed class EmailIndex
     /// <summary>
     /// Create the KB ID
     /// </summary>
-    static string CalcID(string sSourcePath)
+    static string CalcIndexPath(string sSourcePath)
     {
         // Trimming the trailing backslash makes "C:\Mail\" and "C:\Mail" map to the same index
         // folder.
@@ -260,7 +259,7 @@ internal sealed class EmailIndex
     /// </summary>
     public static bool IndexExists(string sSourcePath)
     {
-        string indexPath = CalcID(sSourcePath);
+        string indexPath = CalcIndexPath(sSourcePath);
         return DirectoryReader.IndexExists(FSDirectory.Open(indexPath));
     }
 
@@ -270,12 +269,12 @@ internal sealed class EmailIndex
     public static bool TryFindIndexedFile(string sSourcePath, string sMessageID, out string sSignature)
     {
         sSignature = null;
-        string indexPath = CalcID(sSourcePath);
+        string indexPath = CalcIndexPath(sSourcePath);
 
         // Opens its own searcher on the stored path, so it works without an open EmailIndex; only
         // the first hit's signature is returned.
         IndexSearcher indexSearcher = new IndexSearcher(DirectoryReader.Open(FSDirectory.Open(indexPath)));
-        Term messageTerm = new Term(EL.MESSAGE_ID, sMessageID);
+        Term messageTerm = new Term(DocumentKeys.MESSAGE_ID, sMessageID);
         TermQuery messageQuery = new TermQuery(messageTerm);
 
         TopDocs hits = indexSearcher.Search(messageQuery, 1);
@@ -283,7 +282,7 @@ internal sealed class EmailIndex
         if (hitCount > 0)
         {
             Document document = indexSearcher.Doc(hits.ScoreDocs[0].Doc);
-            sSignature = document.Get(EL.SIGNATURE);
+            sSignature = document.Get(DocumentKeys.SIGNATURE);
         }
         indexSearcher.IndexReader.Dispose();
         return hitCount > 0;
@@ -300,7 +299,7 @@ internal sealed class EmailIndex
             // the same name in another subfolder stays.
             var fileName = Path.GetFileName(lstFilesToDelete[i]);
             aQueries[i] = new BooleanQuery();
-            aQueries[i].Add(new TermQuery(new Term(EL.SIGNATURE, fileName)), Occur.MUST);
+            aQueries[i].Add(new TermQuery(new Term(DocumentKeys.SIGNATURE, fileName)), Occur.MUST);
             aQueries[i].Add(new TermQuery(new Term(Keywords.sFilePath, Path.GetDirectoryName(lstFilesToDelete[i]))), Occur.MUST);
         }
 

@@ -133,7 +133,7 @@ internal sealed class LocationScanner
         IntPtr hFindFile = FindFirstFileW(Path.Combine(sPath, "*"), out findFilesData);
         try
         {
-            bool NextIndex = false;
+            bool bStartIndexAdded = false;
             // If the first call fails, hasNext starts false and the loop body never runs.
             for (bool hasNext = (hFindFile != INVALID_HANDLE);
                hasNext; hasNext = FindNextFileW(hFindFile, out findFilesData))
@@ -161,14 +161,14 @@ internal sealed class LocationScanner
                     if (NativeMethods.StgIsStorageFile(sFilepath) == 0)
                     {
                         // Remember where the messages of this sub folder begin
-                        if (!NextIndex)
+                        if (!bStartIndexAdded)
                         {
                             // Records where each subfolder's new messages begin in NewMessages;
                             // the root folder gets no entry, and a subfolder only gets one if it
                             // has new messages.
                             if (sPath != sSharedLocation && StartIndexes != null)
                                 StartIndexes.Add(NewMessages.Count);
-                            NextIndex = true;
+                            bStartIndexAdded = true;
                         }
                         // Add this item to the list of messages to parse, and to the list of
                         // files to examine for missing files once the whole pass is complete
@@ -201,12 +201,12 @@ internal sealed class LocationScanner
         try
         {
             if (Configuration.LocalInstance.bSearchSubfolders)
-                foreach (string gg in Directory.GetDirectories(sPath))
+                foreach (string sSubfolder in Directory.GetDirectories(sPath))
                 {
                     // Subfolders that are configured as locations themselves are skipped; they
                     // have their own index.
-                    if (!Configuration.LocalInstance.Locations.Contains(gg))
-                        RecScanning(gg, uiCallback, ref NewMessages, ref Statistics,
+                    if (!Configuration.LocalInstance.Locations.Contains(sSubfolder))
+                        RecScanning(sSubfolder, uiCallback, ref NewMessages, ref Statistics,
                            ref StartIndexes, ref IndexedEmails);
                 }
         }
@@ -354,8 +354,8 @@ internal sealed class LocationScanner
     /// <summary>
     /// Create a Message-Id for the given message file
     /// </summary>
-    public static string TryReadMessage(string sFilepath,
-       LORRIRIA.ExceptionProcessor HandlerOfAssemblyDelegate)
+    public static string GetFileSignature(string sFilepath,
+       LORRIRIA.ExceptionProcessor exceptionHandler)
     {
         try
         {
@@ -364,8 +364,7 @@ internal sealed class LocationScanner
                 Message aOutlookMail = new Message(sFilepath);
                 try
                 {
-                    string sSignature = GetSignature(aOutlookMail, HandlerOfAssemblyDelegate);
-                    return sSignature;
+                    return GetSignature(aOutlookMail, exceptionHandler);
                 }
                 finally
                 {
@@ -384,8 +383,8 @@ internal sealed class LocationScanner
         }
         catch (Exception x)
         {
-            if (HandlerOfAssemblyDelegate != null)
-                HandlerOfAssemblyDelegate(x);
+            if (exceptionHandler != null)
+                exceptionHandler(x);
             return null;
         }
     }
@@ -393,7 +392,7 @@ internal sealed class LocationScanner
     /// <summary>
     /// Create a Message-Id from the given parameters
     /// </summary>
-    static string GetSignature(Message M, LORRIRIA.ExceptionProcessor HandlerOfAssemblyDelegate)
+    static string GetSignature(Message M, LORRIRIA.ExceptionProcessor exceptionHandler)
     {
         try
         {
@@ -418,8 +417,7 @@ internal sealed class LocationScanner
                M.FromEmail + " - " + M.Subject;
             byte[] binaryHash = MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(sUnhashedSignature));
             // Gives 32 uppercase hex digits, e.g. the 16 hash bytes 0A-1B-... become "0A1B...".
-            string sHash = BitConverter.ToString(binaryHash).Replace("-", string.Empty);
-            return sHash;
+            return BitConverter.ToString(binaryHash).Replace("-", string.Empty);
         }
         catch (System.Runtime.InteropServices.COMException cx)
         {
@@ -428,8 +426,8 @@ internal sealed class LocationScanner
         }
         catch (Exception x)
         {
-            if (HandlerOfAssemblyDelegate != null)
-                HandlerOfAssemblyDelegate(x);
+            if (exceptionHandler != null)
+                exceptionHandler(x);
             return null;
         }
     }
