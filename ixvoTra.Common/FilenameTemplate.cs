@@ -5,8 +5,8 @@ using System.Xml.Serialization;
 namespace ixvoTra.Common
 {
     /// <summary>
-    /// Parts of a filed message's file name. 006 names the same values by what they carry; the
-    /// alias names are left out of the XML, so the file always holds the fntc* names.
+    /// Parts of a filed message's file name. The Outlook code names the same values by what they
+    /// carry; the alias names are left out of the XML, so the file always holds the fntc* names.
     /// </summary>
     public enum TemplateConstantType
     {

@@ -3,7 +3,7 @@ using System.Windows.Forms;
 namespace ixvoTra.Common
 {
     /// <summary>
-    /// The add-in's end of the channel to the search process (implemented by 006
+    /// The add-in's end of the channel to the search process (implemented by
     /// frmInterprocessAddin); frmSettings and frmSerial reach it through frmSettings.InterprocessComm.
     /// </summary>
     public interface IInterprocessAddinSide

@@ -3,8 +3,8 @@ using System.Xml.Serialization;
 namespace ixvoTra.Common
 {
     /// <summary>
-    /// Where a location comes from. 006 uses the ff* names for the same values; they are left out
-    /// of the XML, so the locations files always hold the first names.
+    /// Where a location comes from. The Outlook code uses the ff* names for the same values; they
+    /// are left out of the XML, so the locations files always hold the first names.
     /// </summary>
     public enum LocationKind
     {
