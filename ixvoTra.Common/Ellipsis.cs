@@ -197,7 +197,7 @@ namespace ixvoTra.Common
             int pos = toUseText.IndexOf( '\0' );
 
             if ( pos >= 0 ) {
-                toUseText = ( toUseText.Substring( 0, pos ) as string ).Clone() as string ;
+                toUseText = toUseText.Substring( 0, pos ).Clone() as string ;
             }
 
             return toUseText;
