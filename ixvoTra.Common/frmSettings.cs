@@ -333,33 +333,33 @@ namespace ixvoTra.Common
 			// The local configuration is refreshed first, so the editor starts from the latest
 			// saved layout.
 			Configuration.RefreshLocal();
-			string[] sui;
-			bool[] bui;
-			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, out sui, out bui);
+			string[] asNames;
+			bool[] abVisible;
+			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, out asNames, out abVisible);
 			// An empty unpack, or any null column name, means the stored layout cannot be used.
 			// The current columns are then requested from the other side. Without that side, the
 			// stored arrays are used as they are.
-			if ((sui.Length == 0 || bui.Length == 0) && InterprocessComm != null)
+			if ((asNames.Length == 0 || abVisible.Length == 0) && InterprocessComm != null)
 			{
-				ReloadCurrentColumns(out sui, out bui);
+				ReloadCurrentColumns(out asNames, out abVisible);
 			}
 			else
 			{
-				foreach (string sColumn in sui)
+				foreach (string sColumn in asNames)
 				{
 					if (sColumn == null && InterprocessComm != null)
 					{
-						ReloadCurrentColumns(out sui, out bui);
+						ReloadCurrentColumns(out asNames, out abVisible);
 						break;
 					}
 				}
 			}
 			// The result goes only into sOutlookColumns. It is written to the configuration when
 			// OK runs SaveSettings.
-			frmColumnEditor f = new frmColumnEditor(sui, bui);
+			frmColumnEditor f = new frmColumnEditor(asNames, abVisible);
 			if (f.ShowDialog(this) == DialogResult.OK)
 			{
-				sOutlookColumns = frmColumnEditor.PackColumnsInfo(sui, bui);
+				sOutlookColumns = frmColumnEditor.PackColumnsInfo(asNames, abVisible);
 			}
 		}
 
@@ -367,12 +367,12 @@ namespace ixvoTra.Common
 		/// The other side is asked to save its current columns, and the configuration is then
 		/// reread. sOutlookColumns takes that layout even if the editor is later cancelled.
 		/// </summary>
-		private void ReloadCurrentColumns(out string[] sui, out bool[] bui)
+		private void ReloadCurrentColumns(out string[] asNames, out bool[] abVisible)
 		{
 			InterprocessComm.SendSaveCurrentColumns();
 			Configuration.RefreshLocal();
 			sOutlookColumns = Configuration.LocalInstance.sColumnsByOrder.Clone() as string;
-			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, out sui, out bui);
+			frmColumnEditor.UnpackColumnsInfo(Configuration.LocalInstance.sColumnsByOrder ?? string.Empty, out asNames, out abVisible);
 		}
 
 		private void SaveColumnsSettings(Configuration cfg)
@@ -641,7 +641,7 @@ namespace ixvoTra.Common
 
 			// Modifier keys are read when the form is first shown. Ctrl+Shift picks the Version3
 			// caption, and Ctrl+Alt reveals the autosave controls.
-			bool bShowColumnsDialog = (ModifierKeys & Keys.Control) != 0 && (ModifierKeys & Keys.Shift) != 0;
+			bool bShowLongVersion = (ModifierKeys & Keys.Control) != 0 && (ModifierKeys & Keys.Shift) != 0;
 			_bShowDebugButton = (ModifierKeys & Keys.Control) != 0 && (ModifierKeys & Keys.Alt) != 0;
 
 			// The configuration is refreshed before loading, and locks are applied after the
@@ -677,7 +677,7 @@ namespace ixvoTra.Common
 				}
 			}
 
-			string s = bShowColumnsDialog ? AddinSettings.Version3 : AddinSettings.Version2;
+			string s = bShowLongVersion ? AddinSettings.Version3 : AddinSettings.Version2;
 			// An empty version string leaves the caption unchanged.
 			if (! string.IsNullOrEmpty(s))
 			{
