@@ -61,17 +61,17 @@ namespace ixvoTra.Common
                 DateTime FirstDate = First.slSuggestion.GetLastFiled(sSender);
                 DateTime SecondDate = Second.slSuggestion.GetLastFiled(sSender);
 
-                int Ran = 0;
+                int Result = 0;
 
                 if (bMemberContainsSender)
                     if (bOtherContainsSender)
-                        Ran = FirstDate.CompareTo(SecondDate) * (-1);
+                        Result = FirstDate.CompareTo(SecondDate) * (-1);
 
                 // Same last-filed time: location key decides, keeping the order stable.
-                if (Ran == 0)
-                    Ran = First.sLocation.CompareTo(Second.sLocation);
+                if (Result == 0)
+                    Result = First.sLocation.CompareTo(Second.sLocation);
 
-                return Ran;
+                return Result;
             }
             catch (Exception Ex)
             {
