@@ -20,7 +20,7 @@ namespace ixvoTra.Common
                 
         private System.ComponentModel.IContainer _oComponents;
 
-        private Label Container;
+        private Label lblText;
                 
         private PictureBox btnClose;
         private Label LeftSeparator;
@@ -36,7 +36,7 @@ namespace ixvoTra.Common
 
             this._iLabelId = iLabelId;
             this._sLabelFilter = Filter;
-            this.Container.Text = Text;
+            this.lblText.Text = Text;
 
             SetLeftComment( LeftComment );
             SetRightComment( RightComment );
@@ -94,7 +94,7 @@ namespace ixvoTra.Common
                 Id          = this._iLabelId,
                 sFilter  = this._sLabelFilter,
                 iType    = (int)Tag,
-                sText = Container.Text
+                sText = lblText.Text
             };
         }
 
@@ -108,22 +108,22 @@ namespace ixvoTra.Common
 
         private void InitializeComponent()
         {
-            Container = new Label();
+            lblText = new Label();
             btnClose = new PictureBox();
             LeftSeparator = new Label();
             RightSeparator = new Label();
             ( (ISupportInitialize)( btnClose ) ).BeginInit();
             this.SuspendLayout();
             
-            Container.AutoSize = true;
-            Container.Dock = DockStyle.Fill;
-            Container.Location = new Point( 2, 0 );
-            Container.MinimumSize = new Size( 0, 16 );
-            Container.Name = StringResources.GetString( 1690490745 );
-            Container.Size = new Size( 52, 16 );
-            Container.TabIndex = 0;
-            Container.Text = StringResources.GetString( 1690490728 );
-            Container.TextAlign = ContentAlignment.MiddleLeft;
+            lblText.AutoSize = true;
+            lblText.Dock = DockStyle.Fill;
+            lblText.Location = new Point( 2, 0 );
+            lblText.MinimumSize = new Size( 0, 16 );
+            lblText.Name = StringResources.GetString( 1690490745 );
+            lblText.Size = new Size( 52, 16 );
+            lblText.TabIndex = 0;
+            lblText.Text = StringResources.GetString( 1690490728 );
+            lblText.TextAlign = ContentAlignment.MiddleLeft;
              
             btnClose.Dock = DockStyle.Right;
             btnClose.Image = Common.Properties.Resources.Delete_x16;
@@ -172,7 +172,7 @@ namespace ixvoTra.Common
             AutoScaleMode = AutoScaleMode.Font;
             AutoSize = true;
             AutoSizeMode = AutoSizeMode.GrowAndShrink;
-            Controls.Add( Container );
+            Controls.Add( lblText );
             Controls.Add( btnClose );
             Controls.Add( LeftSeparator );
             Controls.Add( RightSeparator );
