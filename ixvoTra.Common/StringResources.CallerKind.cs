@@ -1,6 +1,5 @@
 /// <summary>
-/// The part of StringResources that Global.cs uses but does not declare: who first touched the
-/// class (recorded by its static constructor).
+/// Who first touched StringResources, recorded by its static constructor in Global.cs.
 /// </summary>
 internal static partial class StringResources
 {
