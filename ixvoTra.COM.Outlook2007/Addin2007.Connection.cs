@@ -37,7 +37,7 @@ namespace ixvoTra.COM.Outlook2007
           Tracer.MakeAddinLog();
           f_inspectors = olApplication.Inspectors;
           f_inspectors.NewInspector += new InspectorsEvents_NewInspectorEventHandler(Inspectors_NewInspector);
-          SetUserAccoutnts();
+          SetUserAccounts();
           AddinSettings.Initialize();
           OutlookAddin.Instance.Startup(olApplication, this);
         }

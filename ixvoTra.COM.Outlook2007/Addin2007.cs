@@ -233,7 +233,7 @@ namespace ixvoTra.COM.Outlook2007
 
     private Microsoft.Office.Interop.Outlook.Application olApplication;
     private object oInstance;
-    private void SetUserAccoutnts()
+    private void SetUserAccounts()
     {
       //  setup username field
       try
@@ -525,7 +525,7 @@ namespace ixvoTra.COM.Outlook2007
       }
     }
 
-    private void RunSetUserAccounts() { this.SetUserAccoutnts(); }
+    private void RunSetUserAccounts() { this.SetUserAccounts(); }
 
     public void Settings_OnAction(IRibbonControl control)
     {
