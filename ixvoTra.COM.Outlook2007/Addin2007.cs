@@ -652,7 +652,6 @@ namespace ixvoTra.COM.Outlook2007
     {
       try
       {
-        Assembly executingAssembly = Assembly.GetAssembly(typeof(frmAbout));
         // Images come from the common library's resources by name. A missing name or a failed
         // lookup returns null.
         return ixvoTra.Common.Properties.Resources.ResourceManager.GetObject(imageName) as Bitmap;
