@@ -534,7 +534,7 @@ namespace ixvoTra.COM.Outlook2010
 
 		public void Help_OnAction (IRibbonControl control)
 		{
-			var HelpFilePath = System.IO.Path.Combine(Common.Configuration.LocalInstance.sInstallationPath, Constants.g_strUserHelpFile3);
+			var HelpFilePath = System.IO.Path.Combine(Common.Configuration.LocalInstance.sInstallationPath, Constants.g_strUserHelpFile);
 			try
 			{
 				if (ProcessException.bMemoryOut)

@@ -41,6 +41,6 @@ namespace ixvoTra.COM.Outlook2010
 		/// <summary>
 		/// The user help, in the installation folder.
 		/// </summary>
-		public const string g_strUserHelpFile3 = "help.pdf";
+		public const string g_strUserHelpFile = "help.pdf";
 	}
 }
