@@ -126,7 +126,7 @@ namespace ixvoTra.COM.Outlook2010
 								}
 								break;
 							case OlAccountType.olExchange:
-								var b1 = false; //match to mailboxes
+								var bMailboxMatched = false; //match to mailboxes
 								Tracer.LogInfo("current Account.AccountType = OlAccountType.olExchangeMailbox");
 
 								if (_application.Session.AddressLists == null) Tracer.LogInfo("_application.Session.AddressLists == null");
@@ -135,8 +135,8 @@ namespace ixvoTra.COM.Outlook2010
 								// list scan below runs only when CurrentUser is null.
 								if (a.CurrentUser != null)
 								{
-									var m = a.CurrentUser;
-									if (m.AddressEntry == null)
+									var currentUser = a.CurrentUser;
+									if (currentUser.AddressEntry == null)
 									{
 										Tracer.LogInfo("Recipient.AddressEntry == null");
 										// This continue moves on to the next account, not just out
@@ -148,14 +148,14 @@ namespace ixvoTra.COM.Outlook2010
 
 									// An Exchange user entry adds PrimarySmtpAddress as returned.
 									// Any other entry type adds its Address lowercased.
-									if (m.AddressEntry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
+									if (currentUser.AddressEntry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
 									{
-										var exU = m.AddressEntry.GetExchangeUser();
+										var exU = currentUser.AddressEntry.GetExchangeUser();
 
 										if (exU == null)
 										{
-											Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null"+ m.AddressEntry.Address.ToLower());
-											OutlookUtility.cslUserEmails.Add(m.AddressEntry.Address.ToLower());
+											Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null"+ currentUser.AddressEntry.Address.ToLower());
+											OutlookUtility.cslUserEmails.Add(currentUser.AddressEntry.Address.ToLower());
 										}
 										else
 										{
@@ -165,8 +165,8 @@ namespace ixvoTra.COM.Outlook2010
 									}
 									else
 									{
-										Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null" + m.AddressEntry.Address.ToLower());
-										OutlookUtility.cslUserEmails.Add(m.AddressEntry.Address.ToLower());
+										Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null" + currentUser.AddressEntry.Address.ToLower());
+										OutlookUtility.cslUserEmails.Add(currentUser.AddressEntry.Address.ToLower());
 									}
 								}
 								else if (_application.Session.AddressLists == null)
@@ -194,9 +194,9 @@ namespace ixvoTra.COM.Outlook2010
 											continue;
 										}
 
-										foreach (AddressEntry m in adrL.AddressEntries)
+										foreach (AddressEntry entry in adrL.AddressEntries)
 										{
-											if (m == null)
+											if (entry == null)
 											{
 												Tracer.LogInfo("IAddressEntry == null");
 												// A null entry ends the scan of this list, not just
@@ -204,10 +204,10 @@ namespace ixvoTra.COM.Outlook2010
 												break;
 											}
 
-											if (m.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
+											if (entry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
 											{
 
-												var exUser = m.GetExchangeUser();
+												var exUser = entry.GetExchangeUser();
 
 												if (exUser.Alias == a.UserName || exUser.PrimarySmtpAddress == a.SmtpAddress)  //найдено точное совпадение с UserName
 												{
@@ -215,13 +215,13 @@ namespace ixvoTra.COM.Outlook2010
 													OutlookUtility.cslUserEmails.Add(exUser.PrimarySmtpAddress.ToLower());
 													Tracer.LogInfo("current ExchangeAccount.Address = " + exUser.Address.ToLower() + " will be added to user names list");
 													OutlookUtility.cslUserEmails.Add(exUser.Address.ToLower());
-													b1 = true;
+													bMailboxMatched = true;
 													break;
 												}
 											}
 										}
 
-										if (b1)
+										if (bMailboxMatched)
 										{
 											break;
 										}
@@ -235,10 +235,10 @@ namespace ixvoTra.COM.Outlook2010
 								// added only if not already present.
 								if (a.CurrentUser != null)
 								{
-									var m = a.CurrentUser;
+									var currentUser = a.CurrentUser;
 
-									var resolvedEmail = m.AddressEntry.Address.ToLower();
-									var resolvedUserName = m.Name;
+									var resolvedEmail = currentUser.AddressEntry.Address.ToLower();
+									var resolvedUserName = currentUser.Name;
 
 									Tracer.LogInfo("current Account.UserName = " + resolvedUserName + " will be added to user names list");
 									if (!OutlookUtility.cslUserNames.Contains(resolvedUserName))
