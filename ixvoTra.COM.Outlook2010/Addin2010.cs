@@ -394,12 +394,6 @@ namespace ixvoTra.COM.Outlook2010
 			// is returned whatever the item type.
 			if (FormRegionName == "CustomMailFormRegion1")
 			{
-				if (Item is MailItem)
-				{
-					var mailItem = Item as MailItem;
-					var messageClass = mailItem.MessageClass;
-				}
-
                 return new ByteArrayStream(Constants.g_strFormRegionOutlookXmlString);
 			}
 
@@ -577,8 +571,7 @@ namespace ixvoTra.COM.Outlook2010
 
 		public void Context_OnAction(IRibbonControl miSelected)
 		{
-			string selectedId = miSelected.Id;
-			switch (selectedId)
+			switch (miSelected.Id)
 			{
 				case "Context1":
 				case "Context2":
@@ -628,7 +621,6 @@ namespace ixvoTra.COM.Outlook2010
 		{
 			try
 			{
-                var asm = Assembly.GetAssembly(typeof (frmAbout));
                 // Images are looked up by name in ixvoTra.Common resources. A missing name, or a
                 // resource that is not a Bitmap, yields null.
                 return (System.Drawing.Bitmap)Resources.ResourceManager.GetObject(imageName);
