@@ -1284,7 +1284,7 @@ namespace ixvoTra.Rules
         }
 
         // Checks whether a rule with given name exists
-        internal static bool DoesRuleExist(string ruleName, string strExceptThisPath)
+        internal static bool DoesRuleExist(string ruleName, string strExceptThisName)
         {
             if (string.IsNullOrEmpty(ruleName))
                 return false;
@@ -1297,7 +1297,7 @@ namespace ixvoTra.Rules
 
                 Rules = GetRulesInterface();
 
-                return FindOurRuleInRulesArray(Rules, ruleName, ref nPos, strExceptThisPath);
+                return FindOurRuleInRulesArray(Rules, ruleName, ref nPos, strExceptThisName);
             }
             catch (Exception ex)
             {
@@ -1315,7 +1315,7 @@ namespace ixvoTra.Rules
         }
 
         // Finds our rule with given name in rules array
-        internal static bool FindOurRuleInRulesArray(Microsoft.Office.Interop.Outlook.Rules Rules, string ruleToMatchName, ref int ourRulePosition, string strExceptThisPath)
+        internal static bool FindOurRuleInRulesArray(Microsoft.Office.Interop.Outlook.Rules Rules, string ruleToMatchName, ref int ourRulePosition, string strExceptThisName)
         {
             try
             {
@@ -1327,8 +1327,8 @@ namespace ixvoTra.Rules
 
                     if (rule.Name == ruleToMatchName)
                     {
-                        // A match is skipped only when strExceptThisPath equals the rule's name.
-                        if (string.IsNullOrEmpty(strExceptThisPath) || strExceptThisPath != rule.Name)
+                        // A match is skipped only when strExceptThisName equals the rule's name.
+                        if (string.IsNullOrEmpty(strExceptThisName) || strExceptThisName != rule.Name)
                         {
                             ourRulePosition = i;
                             return true;
