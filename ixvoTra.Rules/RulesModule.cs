@@ -87,7 +87,7 @@ namespace ixvoTra.Rules
                     IsRuleOurManaged(rule, out isCommonRule);
 
                     if (isCommonRule)
-                        MoveRuleBottom(rule);
+                        MoveRuleToTop(rule);
                 }
 
                 bool bChanged = false;
@@ -881,7 +881,7 @@ namespace ixvoTra.Rules
         }
 
         // Moves rule to the first execution position.
-        internal static bool MoveRuleBottom(Rule rule)
+        internal static bool MoveRuleToTop(Rule rule)
         {
             try
             {
@@ -967,7 +967,7 @@ namespace ixvoTra.Rules
                         rlNew.Actions.Stop.Enabled = true;
 
                         if (bApplyAsCommon)
-                            MoveRuleBottom(rlNew);
+                            MoveRuleToTop(rlNew);
 
                         // The rules are saved after each rule so that earlier rules are kept if a
                         // later one throws.
