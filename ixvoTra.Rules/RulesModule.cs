@@ -133,7 +133,7 @@ namespace ixvoTra.Rules
 
             try
             {
-                Rules = ((NameSpace)OutlookUtility.Application.Session).DefaultStore.GetRules();
+                Rules = OutlookUtility.Application.Session.DefaultStore.GetRules();
             }
             catch (COMException ex)
             {
@@ -142,16 +142,16 @@ namespace ixvoTra.Rules
 
             try
             {
-                if (((NameSpace)OutlookUtility.Application.Session).Stores.Count > 0)
+                if (OutlookUtility.Application.Session.Stores.Count > 0)
                 {
                     // Stores is indexed from 1, so the zero-based loop counter is shifted by one
                     // on access.
-                    for (int i = 0; i < ((NameSpace)OutlookUtility.Application.Session).Stores.Count; i++)
+                    for (int i = 0; i < OutlookUtility.Application.Session.Stores.Count; i++)
                     {
                         Store store = null;
                         try
                         {
-                            store = ((NameSpace)OutlookUtility.Application.Session).Stores[i + 1];
+                            store = OutlookUtility.Application.Session.Stores[i + 1];
 
                             // Get Rules for that Email Account
                             Rules = store.GetRules();
@@ -215,7 +215,7 @@ namespace ixvoTra.Rules
         {
             try
             {
-                MAPIFolder maybeRootFolder = ((NameSpace)OutlookUtility.Application.Session).GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent as MAPIFolder;
+                MAPIFolder maybeRootFolder = OutlookUtility.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent as MAPIFolder;
 
                 bool RootFolderExists = false;
 
@@ -448,7 +448,7 @@ namespace ixvoTra.Rules
 
                 try
                 {
-                    rootfolder = ((NameSpace)OutlookUtility.Application.Session).GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+                    rootfolder = OutlookUtility.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
                 }
                 catch
                 {
