@@ -233,7 +233,7 @@ namespace ixvoTra.COM.Outlook2007
 
     private Microsoft.Office.Interop.Outlook.Application olApplication;
     private object oInstance;
-    private void SetUserAccoutnts()
+    private void SetUserAccounts()
     {
       //  setup username field
       try
@@ -525,7 +525,7 @@ namespace ixvoTra.COM.Outlook2007
       }
     }
 
-    private void RunSetUserAccounts() { this.SetUserAccoutnts(); }
+    private void RunSetUserAccounts() { this.SetUserAccounts(); }
 
     public void Settings_OnAction(IRibbonControl control)
     {
@@ -652,7 +652,6 @@ namespace ixvoTra.COM.Outlook2007
     {
       try
       {
-        Assembly executingAssembly = Assembly.GetAssembly(typeof(frmAbout));
         // Images come from the common library's resources by name. A missing name or a failed
         // lookup returns null.
         return ixvoTra.Common.Properties.Resources.ResourceManager.GetObject(imageName) as Bitmap;

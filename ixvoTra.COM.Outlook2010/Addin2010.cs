@@ -126,7 +126,7 @@ namespace ixvoTra.COM.Outlook2010
 								}
 								break;
 							case OlAccountType.olExchange:
-								var b1 = false; //match to mailboxes
+								var bMailboxMatched = false; //match to mailboxes
 								Tracer.LogInfo("current Account.AccountType = OlAccountType.olExchangeMailbox");
 
 								if (_application.Session.AddressLists == null) Tracer.LogInfo("_application.Session.AddressLists == null");
@@ -135,8 +135,8 @@ namespace ixvoTra.COM.Outlook2010
 								// list scan below runs only when CurrentUser is null.
 								if (a.CurrentUser != null)
 								{
-									var m = a.CurrentUser;
-									if (m.AddressEntry == null)
+									var currentUser = a.CurrentUser;
+									if (currentUser.AddressEntry == null)
 									{
 										Tracer.LogInfo("Recipient.AddressEntry == null");
 										// This continue moves on to the next account, not just out
@@ -148,14 +148,14 @@ namespace ixvoTra.COM.Outlook2010
 
 									// An Exchange user entry adds PrimarySmtpAddress as returned.
 									// Any other entry type adds its Address lowercased.
-									if (m.AddressEntry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
+									if (currentUser.AddressEntry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
 									{
-										var exU = m.AddressEntry.GetExchangeUser();
+										var exU = currentUser.AddressEntry.GetExchangeUser();
 
 										if (exU == null)
 										{
-											Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null"+ m.AddressEntry.Address.ToLower());
-											OutlookUtility.cslUserEmails.Add(m.AddressEntry.Address.ToLower());
+											Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null"+ currentUser.AddressEntry.Address.ToLower());
+											OutlookUtility.cslUserEmails.Add(currentUser.AddressEntry.Address.ToLower());
 										}
 										else
 										{
@@ -165,8 +165,8 @@ namespace ixvoTra.COM.Outlook2010
 									}
 									else
 									{
-										Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null" + m.AddressEntry.Address.ToLower());
-										OutlookUtility.cslUserEmails.Add(m.AddressEntry.Address.ToLower());
+										Tracer.LogInfo("Recipient.AddressEntry.GetExchangeUser() == null" + currentUser.AddressEntry.Address.ToLower());
+										OutlookUtility.cslUserEmails.Add(currentUser.AddressEntry.Address.ToLower());
 									}
 								}
 								else if (_application.Session.AddressLists == null)
@@ -194,9 +194,9 @@ namespace ixvoTra.COM.Outlook2010
 											continue;
 										}
 
-										foreach (AddressEntry m in adrL.AddressEntries)
+										foreach (AddressEntry entry in adrL.AddressEntries)
 										{
-											if (m == null)
+											if (entry == null)
 											{
 												Tracer.LogInfo("IAddressEntry == null");
 												// A null entry ends the scan of this list, not just
@@ -204,10 +204,10 @@ namespace ixvoTra.COM.Outlook2010
 												break;
 											}
 
-											if (m.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
+											if (entry.AddressEntryUserType == Microsoft.Office.Interop.Outlook.OlAddressEntryUserType.olExchangeUserAddressEntry)
 											{
 
-												var exUser = m.GetExchangeUser();
+												var exUser = entry.GetExchangeUser();
 
 												if (exUser.Alias == a.UserName || exUser.PrimarySmtpAddress == a.SmtpAddress)  //найдено точное совпадение с UserName
 												{
@@ -215,13 +215,13 @@ namespace ixvoTra.COM.Outlook2010
 													OutlookUtility.cslUserEmails.Add(exUser.PrimarySmtpAddress.ToLower());
 													Tracer.LogInfo("current ExchangeAccount.Address = " + exUser.Address.ToLower() + " will be added to user names list");
 													OutlookUtility.cslUserEmails.Add(exUser.Address.ToLower());
-													b1 = true;
+													bMailboxMatched = true;
 													break;
 												}
 											}
 										}
 
-										if (b1)
+										if (bMailboxMatched)
 										{
 											break;
 										}
@@ -235,10 +235,10 @@ namespace ixvoTra.COM.Outlook2010
 								// added only if not already present.
 								if (a.CurrentUser != null)
 								{
-									var m = a.CurrentUser;
+									var currentUser = a.CurrentUser;
 
-									var resolvedEmail = m.AddressEntry.Address.ToLower();
-									var resolvedUserName = m.Name;
+									var resolvedEmail = currentUser.AddressEntry.Address.ToLower();
+									var resolvedUserName = currentUser.Name;
 
 									Tracer.LogInfo("current Account.UserName = " + resolvedUserName + " will be added to user names list");
 									if (!OutlookUtility.cslUserNames.Contains(resolvedUserName))
@@ -394,12 +394,6 @@ namespace ixvoTra.COM.Outlook2010
 			// is returned whatever the item type.
 			if (FormRegionName == "CustomMailFormRegion1")
 			{
-				if (Item is MailItem)
-				{
-					var mailItem = Item as MailItem;
-					var messageClass = mailItem.MessageClass;
-				}
-
                 return new ByteArrayStream(Constants.g_strFormRegionOutlookXmlString);
 			}
 
@@ -534,7 +528,7 @@ namespace ixvoTra.COM.Outlook2010
 
 		public void Help_OnAction (IRibbonControl control)
 		{
-			var HelpFilePath = System.IO.Path.Combine(Common.Configuration.LocalInstance.sInstallationPath, Constants.g_strUserHelpFile3);
+			var HelpFilePath = System.IO.Path.Combine(Common.Configuration.LocalInstance.sInstallationPath, Constants.g_strUserHelpFile);
 			try
 			{
 				if (ProcessException.bMemoryOut)
@@ -577,8 +571,7 @@ namespace ixvoTra.COM.Outlook2010
 
 		public void Context_OnAction(IRibbonControl miSelected)
 		{
-			string selectedId = miSelected.Id;
-			switch (selectedId)
+			switch (miSelected.Id)
 			{
 				case "Context1":
 				case "Context2":
@@ -628,7 +621,6 @@ namespace ixvoTra.COM.Outlook2010
 		{
 			try
 			{
-                var asm = Assembly.GetAssembly(typeof (frmAbout));
                 // Images are looked up by name in ixvoTra.Common resources. A missing name, or a
                 // resource that is not a Bitmap, yields null.
                 return (System.Drawing.Bitmap)Resources.ResourceManager.GetObject(imageName);

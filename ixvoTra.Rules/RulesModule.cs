@@ -87,7 +87,7 @@ namespace ixvoTra.Rules
                     IsRuleOurManaged(rule, out isCommonRule);
 
                     if (isCommonRule)
-                        MoveRuleBottom(rule);
+                        MoveRuleToTop(rule);
                 }
 
                 bool bChanged = false;
@@ -133,7 +133,7 @@ namespace ixvoTra.Rules
 
             try
             {
-                Rules = ((NameSpace)OutlookUtility.Application.Session).DefaultStore.GetRules();
+                Rules = OutlookUtility.Application.Session.DefaultStore.GetRules();
             }
             catch (COMException ex)
             {
@@ -142,16 +142,16 @@ namespace ixvoTra.Rules
 
             try
             {
-                if (((NameSpace)OutlookUtility.Application.Session).Stores.Count > 0)
+                if (OutlookUtility.Application.Session.Stores.Count > 0)
                 {
                     // Stores is indexed from 1, so the zero-based loop counter is shifted by one
                     // on access.
-                    for (int i = 0; i < ((NameSpace)OutlookUtility.Application.Session).Stores.Count; i++)
+                    for (int i = 0; i < OutlookUtility.Application.Session.Stores.Count; i++)
                     {
                         Store store = null;
                         try
                         {
-                            store = ((NameSpace)OutlookUtility.Application.Session).Stores[i + 1];
+                            store = OutlookUtility.Application.Session.Stores[i + 1];
 
                             // Get Rules for that Email Account
                             Rules = store.GetRules();
@@ -215,7 +215,7 @@ namespace ixvoTra.Rules
         {
             try
             {
-                MAPIFolder maybeRootFolder = ((NameSpace)OutlookUtility.Application.Session).GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent as MAPIFolder;
+                MAPIFolder maybeRootFolder = OutlookUtility.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox).Parent as MAPIFolder;
 
                 bool RootFolderExists = false;
 
@@ -448,7 +448,7 @@ namespace ixvoTra.Rules
 
                 try
                 {
-                    rootfolder = ((NameSpace)OutlookUtility.Application.Session).GetDefaultFolder(OlDefaultFolders.olFolderInbox);
+                    rootfolder = OutlookUtility.Application.Session.GetDefaultFolder(OlDefaultFolders.olFolderInbox);
                 }
                 catch
                 {
@@ -881,7 +881,7 @@ namespace ixvoTra.Rules
         }
 
         // Moves rule to the first execution position.
-        internal static bool MoveRuleBottom(Rule rule)
+        internal static bool MoveRuleToTop(Rule rule)
         {
             try
             {
@@ -967,7 +967,7 @@ namespace ixvoTra.Rules
                         rlNew.Actions.Stop.Enabled = true;
 
                         if (bApplyAsCommon)
-                            MoveRuleBottom(rlNew);
+                            MoveRuleToTop(rlNew);
 
                         // The rules are saved after each rule so that earlier rules are kept if a
                         // later one throws.
@@ -1284,7 +1284,7 @@ namespace ixvoTra.Rules
         }
 
         // Checks whether a rule with given name exists
-        internal static bool DoesRuleExist(string ruleName, string strExceptThisPath)
+        internal static bool DoesRuleExist(string ruleName, string strExceptThisName)
         {
             if (string.IsNullOrEmpty(ruleName))
                 return false;
@@ -1297,7 +1297,7 @@ namespace ixvoTra.Rules
 
                 Rules = GetRulesInterface();
 
-                return FindOurRuleInRulesArray(Rules, ruleName, ref nPos, strExceptThisPath);
+                return FindOurRuleInRulesArray(Rules, ruleName, ref nPos, strExceptThisName);
             }
             catch (Exception ex)
             {
@@ -1315,7 +1315,7 @@ namespace ixvoTra.Rules
         }
 
         // Finds our rule with given name in rules array
-        internal static bool FindOurRuleInRulesArray(Microsoft.Office.Interop.Outlook.Rules Rules, string ruleToMatchName, ref int ourRulePosition, string strExceptThisPath)
+        internal static bool FindOurRuleInRulesArray(Microsoft.Office.Interop.Outlook.Rules Rules, string ruleToMatchName, ref int ourRulePosition, string strExceptThisName)
         {
             try
             {
@@ -1327,8 +1327,8 @@ namespace ixvoTra.Rules
 
                     if (rule.Name == ruleToMatchName)
                     {
-                        // A match is skipped only when strExceptThisPath equals the rule's name.
-                        if (string.IsNullOrEmpty(strExceptThisPath) || strExceptThisPath != rule.Name)
+                        // A match is skipped only when strExceptThisName equals the rule's name.
+                        if (string.IsNullOrEmpty(strExceptThisName) || strExceptThisName != rule.Name)
                         {
                             ourRulePosition = i;
                             return true;
