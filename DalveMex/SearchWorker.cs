@@ -48,7 +48,7 @@ internal sealed class SearchWorker
         set { locations = value; }
     }
 
-    private SearchResult mSearchResuthVariable
+    private SearchResult CurrentSearchResult
     {
         get { return mSearchResult; }
         set { mSearchResult = value; }
@@ -155,8 +155,8 @@ internal sealed class SearchWorker
         {
             if (mSearchThread.ThreadState == ThreadState.Running)
                 mSearchThread.Abort();
-            if (mSearchResuthVariable != null)
-                mSearchResuthVariable.Clear();
+            if (CurrentSearchResult != null)
+                CurrentSearchResult.Clear();
         }
         catch (Exception ex)
         {
@@ -174,8 +174,8 @@ internal sealed class SearchWorker
         try
         {
             IsSearching = true;
-            var lPblArray = aParam as IndexSettings;
-            if(lPblArray == null)
+            var settings = aParam as IndexSettings;
+            if(settings == null)
                 return;
         }
         catch (ThreadAbortException)
