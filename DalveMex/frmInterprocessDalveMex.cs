@@ -100,8 +100,8 @@ namespace DalveMex
 		            else if (m.WParam == (IntPtr)5)
 		            {
 		                WinApi.WinApiProvider.COPYDATASTRUCT cdata = (WinApi.WinApiProvider.COPYDATASTRUCT)m.GetLParam(typeof(WinApi.WinApiProvider.COPYDATASTRUCT));
-		                string url = cdata.lpData;
-		                SearchProgressForm.SetPendingPath(url);
+		                string sPath = cdata.lpData;
+		                SearchProgressForm.SetPendingPath(sPath);
 		            }
 		            else if (m.WParam == (IntPtr)7)//Add location to queue
 		            {
@@ -221,27 +221,27 @@ namespace DalveMex
 		        while (qqLocationsToAdd.Count > 0)
 		        {
 		
-		            string file = qqLocationsToAdd.Dequeue();
-		            if (!ixvoTra.Common.Configuration.LocalInstance.Locations.Contains(file))
+		            string sLocation = qqLocationsToAdd.Dequeue();
+		            if (!ixvoTra.Common.Configuration.LocalInstance.Locations.Contains(sLocation))
 		            {
 		
 		                // Tags come from the last three path parts. Example: "C:\Root\Cap\Inst"
 		                // gives "Root", "Cap" and "Inst". For "C:\X", GetDirectoryName("C:\")
 		                // returns null, so that tag is null.
 		                ixvoTra.Common.ClonableStringList cslLocationTags = new ixvoTra.Common.ClonableStringList() { 
-		            Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(file))), //es
-		            Path.GetFileName(Path.GetDirectoryName(file)),   //caption
-		            Path.GetFileName(file) //instance name
+		            Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(sLocation))), //es
+		            Path.GetFileName(Path.GetDirectoryName(sLocation)),   //caption
+		            Path.GetFileName(sLocation) //instance name
 		            };
 		
 		                // Drops the null or empty tags left by short paths.
 		                cslLocationTags.RemoveAll(string.IsNullOrEmpty);
-		                ixvoTra.Common.Configuration.LocalInstance.Locations.Add(new ixvoTra.Common.LocationInfo() { sPath = file, bDefault = false, dtLastUsed = DateTime.Now, cslLocationTags = cslLocationTags });
+		                ixvoTra.Common.Configuration.LocalInstance.Locations.Add(new ixvoTra.Common.LocationInfo() { sPath = sLocation, bDefault = false, dtLastUsed = DateTime.Now, cslLocationTags = cslLocationTags });
 		                Initialize();
 		                // Save before telling the add-in, so that when it syncs on the message
 		                // below it reads a configuration that already contains the new location.
 		                ixvoTra.Common.Configuration.LocalInstance.Save();
-		                SendSelectFilingLocation(file);
+		                SendSelectFilingLocation(sLocation);
 		                SendSyncConfig();
 		
 		            }
