@@ -279,13 +279,10 @@ namespace DalveMex
 		
 		        // cbData counts the bytes in the Default encoding plus one for the terminating
 		        // zero.
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		
 		        // WParam 1 tells the add-in the payload is a list of several files. Single files
 		        // use 2, mails use 0.
@@ -299,13 +296,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilename);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilename;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilename).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint single file*/2, ref data);
 		    }
 		
@@ -316,13 +310,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint mails*/0, ref data);
 		
 		    }
@@ -355,13 +346,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sCfilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sCfilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sCfilenames).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint files*/0, ref data);// sending files  and enable filing Active buttons
 		
 		
@@ -392,7 +380,7 @@ namespace DalveMex
 		        {
 		            // PostMessage returns without waiting for the add-in. The index form handle is
 		            // passed as the owner of the About window.
-		            WinApi.WinApiProvider.PostMessage(OutlookServerHWnd, 1027/*m_bShowAbout*/, f.Handle.ToInt32(), 0); ;
+		            WinApi.WinApiProvider.PostMessage(OutlookServerHWnd, 1027/*m_bShowAbout*/, f.Handle.ToInt32(), 0);
 		        }
 		    }
 		
@@ -441,13 +429,10 @@ namespace DalveMex
 		        stringwriterLocations.Close();
 		        sFilenames = stringwriterFilenmames.ToString() + "|" + stringwriterLocations.ToString();
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		        ixvoTra.Common.Tracer.LogInfo("SendAttachment string:  " + sFilenames);
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: Send as Attachment*/4, ref data); // send two lists of files
 		
