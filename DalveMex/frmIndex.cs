@@ -75,7 +75,7 @@ namespace DalveMex
 				// System.Timers.Timer fires on a pool thread, so the timer is stopped while the
 				// status is refreshed and started again afterwards. This keeps ticks from piling
 				// up when UpdateStatus is slow.
-				_tmrStatus.Elapsed += new ElapsedEventHandler((object sRet, ElapsedEventArgs e) => {
+				_tmrStatus.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) => {
 					_tmrStatus.Stop();
 					UpdateStatus();
 					_tmrStatus.Start();
@@ -87,7 +87,7 @@ namespace DalveMex
 				// fires once, so a busy form does not queue one search per interval.
 				_tmrSearch.SynchronizingObject = this;
 				_tmrSearch.AutoReset = false;
-				_tmrSearch.Elapsed += new ElapsedEventHandler((object e, ElapsedEventArgs m) =>
+				_tmrSearch.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) =>
 				{
 					_tmrSearch.Stop();
 					StartSearch();
@@ -778,9 +778,9 @@ namespace DalveMex
 		/// <summary>
 		/// Periodically updates the table bound to the DataGridView.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void tmrRefreshTable_Tick(object sRet, EventArgs e)
+		void tmrRefreshTable_Tick(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1206,20 +1206,20 @@ namespace DalveMex
 		/// the header of the preview panel to
 		/// adjust when the window is resized.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void pnMetaContainer_Resize(object sRet, EventArgs e)
+		void pnMetaContainer_Resize(object sender, EventArgs e)
 		{
 			rtbSubject.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 			rtbMetaInfo1.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 		}
 
-		void frmIndex_Resize(object sRet, EventArgs e)
+		void frmIndex_Resize(object sender, EventArgs e)
 		{
-			pnMetaContainer_Resize(sRet, e);
+			pnMetaContainer_Resize(sender, e);
 		}
 
-		void dgvLetters_DoubleClick(object sRet, EventArgs e)
+		void dgvLetters_DoubleClick(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1274,7 +1274,7 @@ namespace DalveMex
 		}
 
 
-		void btnAttachmentFilter_Click(object sRet, EventArgs e)
+		void btnAttachmentFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1305,7 +1305,7 @@ namespace DalveMex
 		}
 
 
-		void btnFromFilter_Click(object sRet, EventArgs e)
+		void btnFromFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1335,9 +1335,9 @@ namespace DalveMex
 		/// <summary>
 		/// Dialog to hand over date range to search with.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void btnDateFilter_Click(object sRet, EventArgs e)
+		void btnDateFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1524,7 +1524,7 @@ namespace DalveMex
 		}
 
 		#region filetabs etc
-		void rtbSearch_TextChanged(object sRet, EventArgs e)
+		void rtbSearch_TextChanged(object sender, EventArgs e)
 		{
 			if (_bHighlighting)
 			{
@@ -1566,7 +1566,7 @@ namespace DalveMex
 		}
 
 		#region tools menu
-		void btnPreview_CheckedChanged(object sRet, EventArgs e)
+		void btnPreview_CheckedChanged(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1576,7 +1576,7 @@ namespace DalveMex
 				{
 					if (dgvLetters.SelectedRows.Count > 0)
 					{
-						dgvLetters_SelectionChanged(sRet, e);
+						dgvLetters_SelectionChanged(sender, e);
 					}
 				}
 				else
@@ -1870,7 +1870,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnAddLocation_Click(object sRet, EventArgs e)
+		void btnAddLocation_Click(object sender, EventArgs e)
 		{
 			FolderBrowserDialog fbd = new FolderBrowserDialog();
 
@@ -1896,7 +1896,7 @@ namespace DalveMex
 			}
 		}
 
-		void dgvLetters_CellPainting(object sRet, DataGridViewCellPaintingEventArgs e)
+		void dgvLetters_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
 		{
 			try
 			{
@@ -1961,7 +1961,7 @@ namespace DalveMex
 			}
 		}
 
-		void dgvLetters_SelectionChanged(object sRet, EventArgs e)
+		void dgvLetters_SelectionChanged(object sender, EventArgs e)
 		{
 			Tracer.LogInfo("Selection changed");
 			if (dgvLetters.SelectedRows.Count == 0)
@@ -2119,7 +2119,7 @@ namespace DalveMex
 			return lsKeywords;
 		}
 
-		void ccboLocations_SelectedIndexChanged(object sRet, EventArgs e)
+		void ccboLocations_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2199,7 +2199,7 @@ namespace DalveMex
 			}
 		}
 
-		void frmIndex_Shown(object sRet, EventArgs e)
+		void frmIndex_Shown(object sender, EventArgs e)
 		{
 			// After restoring labels, the next Shown event is skipped once, so the restored state
 			// is not overwritten.
@@ -2222,7 +2222,7 @@ namespace DalveMex
 		#endregion
 
 		#region PrintFunctions
-		void tsmiPrint_Click(object sRet, EventArgs e)
+		void tsmiPrint_Click(object sender, EventArgs e)
 		{
 			if (rtbLabelMessageBody.Visible)
 			{
@@ -2242,7 +2242,7 @@ namespace DalveMex
 			}
 		}
 
-		void PrintDocument_PrintPage(object sRet, PrintPageEventArgs e)
+		void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
 		{
 			// Each page prints from the last position reached. Pages keep coming until the whole
 			// text is printed.
@@ -2251,17 +2251,17 @@ namespace DalveMex
 		}
 		#endregion
 
-		void tsmiSelectAll_Click(object sRet, EventArgs e)
+		void tsmiSelectAll_Click(object sender, EventArgs e)
 		{
 			dgvLetters.SelectAll();
 		}
 
-		void btnAbout_Click(object sRet, EventArgs e)
+		void btnAbout_Click(object sender, EventArgs e)
 		{
 			frmInterprocessDalveMex.Instance.SendShowAbout();
 		}
 
-		void btnDateTextFilter_Click(object sRet, EventArgs e)
+		void btnDateTextFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2289,7 +2289,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnSettings_Click(object sRet, EventArgs e)
+		void btnSettings_Click(object sender, EventArgs e)
 		{
 			bool bUseRules = Configuration.LocalInstance.bUseRules;
 
@@ -2308,12 +2308,12 @@ namespace DalveMex
 			}
 		}
 
-		void btnLocations_Click(object sRet, EventArgs e)
+		void btnLocations_Click(object sender, EventArgs e)
 		{
 			frmInterprocessDalveMex.Instance.SendShowLocationsForm(Handle, true);
 		}
 
-		void btnFiledLink_Click(object sRet, EventArgs e)
+		void btnFiledLink_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2410,7 +2410,7 @@ namespace DalveMex
 		#endregion
 
 		#region meta labels
-		void rtbMetaInfo1_SizeChanged(object sRet, EventArgs e)
+		void rtbMetaInfo1_SizeChanged(object sender, EventArgs e)
 		{
 			Graphics g = rtbMetaInfo1.CreateGraphics();
 			SizeF sObject = g.MeasureString(rtbMetaInfo1.Text, rtbMetaInfo1.Font, rtbMetaInfo1.Width);
@@ -2418,20 +2418,20 @@ namespace DalveMex
 			rtbMetaInfo1.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
-		void rtbSubject_SizeChanged(object sRet, EventArgs e)
+		void rtbSubject_SizeChanged(object sender, EventArgs e)
 		{
 			Graphics g = rtbSubject.CreateGraphics();
 			SizeF sObject = g.MeasureString(rtbSubject.Text, rtbSubject.Font, rtbSubject.Width);
 			rtbSubject.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
-		void spMain_SplitterMoved(Object sRet, SplitterEventArgs e)
+		void spMain_SplitterMoved(Object sender, SplitterEventArgs e)
 		{
-			rtbSubject_SizeChanged(sRet, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sRet, EventArgs.Empty);
+			rtbSubject_SizeChanged(sender, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sender, EventArgs.Empty);
 		}
 		#endregion
 
-		void btnRescan_Click(object sRet, EventArgs e)
+		void btnRescan_Click(object sender, EventArgs e)
 		{
 			LocationInfo li = ccboLocations.SelectedItem as LocationInfo;
 			if (li == null)
@@ -2457,7 +2457,7 @@ namespace DalveMex
 			MessageBox.Show(this, DalveMex.Resources.mid000335 + s + DalveMex.Resources.mid000361, DalveMex.Resources.mid000329, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
-		void btnClearFilters_Click(object sRet, EventArgs e)
+		void btnClearFilters_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2492,7 +2492,7 @@ namespace DalveMex
 			rtbSearch.Text = string.Empty;
 		}
 
-		void btnBodyFilter_Click(object sRet, EventArgs e)
+		void btnBodyFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2520,7 +2520,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnSubjectFilter_Click(object sRet, EventArgs e)
+		void btnSubjectFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2548,12 +2548,12 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiRefresh_Click(object sRet, EventArgs e)
+		void tsmiRefresh_Click(object sender, EventArgs e)
 		{
-			btnClearFilters_Click(sRet, EventArgs.Empty);
+			btnClearFilters_Click(sender, EventArgs.Empty);
 		}
 
-		void tsmiShowInFolder_Click(object sRet, EventArgs e)
+		void tsmiShowInFolder_Click(object sender, EventArgs e)
 		{
 			if (dgvLetters.SelectedRows.Count > 0)
 			{
@@ -2570,12 +2570,12 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiFiledLink_Click(object sRet, EventArgs e)
+		void tsmiFiledLink_Click(object sender, EventArgs e)
 		{
-			btnFiledLink_Click(sRet, EventArgs.Empty);
+			btnFiledLink_Click(sender, EventArgs.Empty);
 		}
 
-		void tsmiExport_Click(object sRet, EventArgs e)
+		void tsmiExport_Click(object sender, EventArgs e)
 		{
 			if (dgvLetters.SelectedRows.Count == 0)
 				return;
@@ -2609,7 +2609,7 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiOpen_Click(object sRet, EventArgs e)
+		void tsmiOpen_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2670,7 +2670,7 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiSendAsAttachments_Click(object sRet, EventArgs e)
+		void tsmiSendAsAttachments_Click(object sender, EventArgs e)
 		{
 			Tracer.LogInfo("Sending selected files as attachments");
 			try
@@ -2864,7 +2864,7 @@ namespace DalveMex
 		#endregion
 
 		#region Contextual menu for row selection
-		void dgvLetters_ColumnSortModeChanged(object sRet, DataGridViewColumnEventArgs e)
+		void dgvLetters_ColumnSortModeChanged(object sender, DataGridViewColumnEventArgs e)
 		{
 			try
 			{
@@ -2881,7 +2881,7 @@ namespace DalveMex
 
 		#endregion
 
-		void ccboLocations_Hover(object sRet, ixvoTra.Common.HoverEventArgs e)
+		void ccboLocations_Hover(object sender, ixvoTra.Common.HoverEventArgs e)
 		{
 			if (e.itemIndex > 0)
 			{
@@ -2913,9 +2913,9 @@ namespace DalveMex
 		/// <summary>
 		/// Draws the locations with their search state.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void ccboLocations_DrawItem(object sRet, DrawItemEventArgs e)
+		void ccboLocations_DrawItem(object sender, DrawItemEventArgs e)
 		{
 			// An item shows as checked when "all" is selected and the location is search-enabled,
 			// or when it is the selected item. The "all" entry itself is never checked.
@@ -2937,7 +2937,7 @@ namespace DalveMex
 			}
 			e.Graphics.DrawString(s, e.Font, SystemBrushes.WindowText, e.Bounds.X + 3, e.Bounds.Y + e.Bounds.Height / 2 - e.Font.Height / 2);
 		}
-		void dgvLetters_ColumnWidthChanged(Object sRet, DataGridViewColumnEventArgs e)
+		void dgvLetters_ColumnWidthChanged(Object sender, DataGridViewColumnEventArgs e)
 		{
 			try
 			{
@@ -2955,14 +2955,14 @@ namespace DalveMex
 			}
 		}
 
-		private void dgvLetters_ScrolledToEnd(object sRet, EventArgs e)
+		private void dgvLetters_ScrolledToEnd(object sender, EventArgs e)
 		{
 			// Reaching the end of the grid marks results pending, so the next refresh tick adds
 			// the next batch.
 			_bResultsPending = true;
 		}
 
-		private void bsLetters_DataError(object sRet, BindingManagerDataErrorEventArgs e)
+		private void bsLetters_DataError(object sender, BindingManagerDataErrorEventArgs e)
 		{
 			try
 			{
@@ -2974,7 +2974,7 @@ namespace DalveMex
 			}
 		}
 
-		private void dgvLetters_DataError(object sRet, DataGridViewDataErrorEventArgs e)
+		private void dgvLetters_DataError(object sender, DataGridViewDataErrorEventArgs e)
 		{
 			try
 			{
@@ -2991,9 +2991,9 @@ namespace DalveMex
 		/// <summary>
 		/// Hides the current location from the copy menu.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void cmsResults_Opening(Object sRet, CancelEventArgs e)
+		void cmsResults_Opening(Object sender, CancelEventArgs e)
 		{
 			LocationInfo li = ccboLocations.SelectedItem as LocationInfo;
 			if (li == null)
