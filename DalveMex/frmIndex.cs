@@ -516,9 +516,9 @@ namespace DalveMex
 			StrStrDic d = new StrStrDic();
 
 			List<string> lsFrom = new List<string>();
+			List<string> lsAttachments = new List<string>();
+			List<string> lsBody = new List<string>();
 			List<string> lsSubject = new List<string>();
-			List<string> lsMeta1 = new List<string>();
-			List<string> lsMeta2 = new List<string>();
 			List<string> lsDate = new List<string>();
 
 			// Tags are grouped by the id stored in Tag (412 sender, 413 attachment, 417 content,
@@ -537,13 +537,13 @@ namespace DalveMex
 							break;
 
 						case 413:
-							lsSubject.Add(ctl.LabelFilter);
+							lsAttachments.Add(ctl.LabelFilter);
 							break;
 						case 417:
-							lsMeta1.Add(ctl.LabelFilter);
+							lsBody.Add(ctl.LabelFilter);
 							break;
 						case 418:
-							lsMeta2.Add(ctl.LabelFilter);
+							lsSubject.Add(ctl.LabelFilter);
 							break;
 						case 419:
 							lsDate.Add(ctl.LabelFilter);
@@ -557,19 +557,19 @@ namespace DalveMex
 				d.Add(DalveMex.Resources.mid000527, String.Join(", ", lsFrom.ToArray()));
 			}
 
+			if (lsAttachments.Count > 0)
+			{
+				d.Add(DalveMex.Resources.mid000535, String.Join(", ", lsAttachments.ToArray()));
+			}
+
+			if (lsBody.Count > 0)
+			{
+				d.Add(DalveMex.Resources.mid000548, String.Join(", ", lsBody.ToArray()));
+			}
+
 			if (lsSubject.Count > 0)
 			{
-				d.Add(DalveMex.Resources.mid000535, String.Join(", ", lsSubject.ToArray()));
-			}
-
-			if (lsMeta1.Count > 0)
-			{
-				d.Add(DalveMex.Resources.mid000548, String.Join(", ", lsMeta1.ToArray()));
-			}
-
-			if (lsMeta2.Count > 0)
-			{
-				d.Add(DalveMex.Resources.mid000549, String.Join(", ", lsMeta2.ToArray()));
+				d.Add(DalveMex.Resources.mid000549, String.Join(", ", lsSubject.ToArray()));
 			}
 
 			if (lsDate.Count > 0)
