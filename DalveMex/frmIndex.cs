@@ -482,16 +482,16 @@ namespace DalveMex
 			}
 		}
 
-		void AddParentsPending(LocationInfo e)
+		void AddParentsPending(LocationInfo li)
 		{
 			// Walks up to the root, adding each ancestor's index once. Ids already in the list are
 			// not added again.
-			if (e.Parent != null)
+			if (li.Parent != null)
 			{
-				string sIndexId = _IndexMaster.AttachIndex(e.Parent.sPath);
+				string sIndexId = _IndexMaster.AttachIndex(li.Parent.sPath);
 				if (!_lsPendingIndexIds.Contains(sIndexId))
 					_lsPendingIndexIds.Add(sIndexId);
-				AddParentsPending(e.Parent);
+				AddParentsPending(li.Parent);
 			}
 		}
 		/// <summary>
@@ -987,13 +987,13 @@ namespace DalveMex
 			_iResultCount = 0;
 		}
 
-		void ShowMessageBody(string sFilename)
+		void ShowMessageBody(string sBody)
 		{
 			try
 			{
 				// A null body shows as empty. The whole text is then set to the form font and the
 				// caret is put back at the start.
-				rtbLabelMessageBody.Text = sFilename ?? string.Empty;
+				rtbLabelMessageBody.Text = sBody ?? string.Empty;
 
 				rtbLabelMessageBody.SelectAll();
 				rtbLabelMessageBody.SelectionFont = Font;
@@ -1278,14 +1278,14 @@ namespace DalveMex
 		{
 			try
 			{
-				string sFrom = string.Empty;
+				string sAttachment = string.Empty;
 				ixvoTra.Common.frmInputText dlg = new ixvoTra.Common.frmInputText(DalveMex.Resources.mid000516, DalveMex.Resources.mid000524, false);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
-					sFrom = dlg.TypedText;
+					sAttachment = dlg.TypedText;
 					// A joiner word is shown only when other tags are already present. _iTagIndex
 					// gives each tag a unique id, used later by RemoveFilterTag.
-					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sFrom, DalveMex.Resources.mid000553 + sFrom,
+					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sAttachment, DalveMex.Resources.mid000553 + sAttachment,
 						_lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
 					ctl.ClosedCallback += new LabelClosedCallback(RemoveFilterTag);
 					ctl.Parent = ccbFilters;
@@ -2386,11 +2386,11 @@ namespace DalveMex
 					{
 						// Parses the "fromTicks<sep>toTicks" form written by btnDateFilter_Click.
 						// Ticks are counted from DateTime.MinValue, whose tick count is zero.
-						string[] ldtTicks = i.sFilter.Split(DalveMex.Resources.mid000564.ToCharArray());
-						long dtFrom = Convert.ToInt64(ldtTicks[0]);
-						long dtTo = Convert.ToInt64(ldtTicks[1]);
-						_dtFilterFrom = DateTime.MinValue.AddTicks(dtFrom);
-						_dtFilterTo = DateTime.MinValue.AddTicks(dtTo);
+						string[] arTicks = i.sFilter.Split(DalveMex.Resources.mid000564.ToCharArray());
+						long lFromTicks = Convert.ToInt64(arTicks[0]);
+						long lToTicks = Convert.ToInt64(arTicks[1]);
+						_dtFilterFrom = DateTime.MinValue.AddTicks(lFromTicks);
+						_dtFilterTo = DateTime.MinValue.AddTicks(lToTicks);
 						_DateFilterTag = ctl;
 					}
 					else
@@ -2465,10 +2465,10 @@ namespace DalveMex
 				bsLetters.Sort = string.Empty;
 				_Locations.ForEach(locationInfo =>
 					{
-						string sDBLocation = _IndexMaster.AttachIndex( locationInfo.sPath );
-						if ( _lsCommittedIndexIds.Contains( sDBLocation ) )
+						string sIndexId = _IndexMaster.AttachIndex( locationInfo.sPath );
+						if ( _lsCommittedIndexIds.Contains( sIndexId ) )
 						{
-							_lsCommittedIndexIds.Remove( sDBLocation );
+							_lsCommittedIndexIds.Remove( sIndexId );
 						}
 					}
 				);
@@ -2496,12 +2496,12 @@ namespace DalveMex
 		{
 			try
 			{
-				string sSubject = string.Empty;
+				string sBody = string.Empty;
 				ixvoTra.Common.frmInputText dlg = new ixvoTra.Common.frmInputText(DalveMex.Resources.mid000207, DalveMex.Resources.mid000208, false);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
-					sSubject = dlg.TypedText;
-					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sSubject, DalveMex.Resources.mid000289 + sSubject,
+					sBody = dlg.TypedText;
+					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sBody, DalveMex.Resources.mid000289 + sBody,
 						_lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
 					ctl.ClosedCallback += new LabelClosedCallback(RemoveFilterTag);
 					ctl.Parent = ccbFilters;
@@ -2579,33 +2579,33 @@ namespace DalveMex
 		{
 			if (dgvLetters.SelectedRows.Count == 0)
 				return;
-			string sLocation = string.Empty;
-			SaveFileDialog dlgDlg = new SaveFileDialog();
-			dlgDlg.Filter = DalveMex.Resources.mid000180;
-			if (dlgDlg.ShowDialog() == DialogResult.OK)
+			string sExport = string.Empty;
+			SaveFileDialog dlgSave = new SaveFileDialog();
+			dlgSave.Filter = DalveMex.Resources.mid000180;
+			if (dlgSave.ShowDialog() == DialogResult.OK)
 			{
 				foreach (DataGridViewColumn dgvc in dgvLetters.Columns)
 				{
 					// Headers and values have ';' replaced with ',' so they cannot split a field.
 					if (dgvc.Visible)
-						sLocation += dgvc.HeaderText.Replace(';', ',') + DalveMex.Resources.mid000537;
+						sExport += dgvc.HeaderText.Replace(';', ',') + DalveMex.Resources.mid000537;
 				}
-				sLocation += DalveMex.Resources.mid000160;
+				sExport += DalveMex.Resources.mid000160;
 				foreach (DataGridViewRow dr in dgvLetters.SelectedRows)
 				{
 					foreach (DataGridViewCell dc in dr.Cells)
 					{
 						if (dc.Visible)
-							sLocation += dc.Value.ToString().Replace(';', ',') + DalveMex.Resources.mid000537;
+							sExport += dc.Value.ToString().Replace(';', ',') + DalveMex.Resources.mid000537;
 					}
-					sLocation = sLocation.TrimEnd(' ').TrimEnd(';');
+					sExport = sExport.TrimEnd(' ').TrimEnd(';');
 					// A line break is added after every row except one that is the last row of the
 					// grid.
 					if (dgvLetters.Rows.Count - 1 > dr.Index)
-						sLocation += DalveMex.Resources.mid000160;
+						sExport += DalveMex.Resources.mid000160;
 				}
-				sLocation = sLocation.TrimEnd('\n').TrimEnd('\r');
-				File.WriteAllText(dlgDlg.FileName, sLocation);
+				sExport = sExport.TrimEnd('\n').TrimEnd('\r');
+				File.WriteAllText(dlgSave.FileName, sExport);
 			}
 		}
 
