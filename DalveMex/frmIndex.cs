@@ -811,11 +811,11 @@ namespace DalveMex
 			{
 				// Waits, pumping messages, until any build already in progress finishes. Two
 				// builds therefore never run on the table at once.
-				while (_BuildingTable)
+				while (IsBuildingTable)
 				{
 					Application.DoEvents();
 				}
-				_BuildingTable = true;
+				IsBuildingTable = true;
 
 				Tracer.LogInfo("Building LETTERS table with " + iRows + " rows to display");
 
@@ -976,7 +976,7 @@ namespace DalveMex
 			}
 			finally
 			{
-				_BuildingTable = false;
+				IsBuildingTable = false;
 				Tracer.LogInfo("Finished table with " + iRowCount + " rows");
 			}
 		}
@@ -3006,7 +3006,7 @@ namespace DalveMex
 			}
 		}
 
-		public bool _BuildingTable
+		public bool IsBuildingTable
 		{
 			get
 			{
