@@ -640,10 +640,8 @@ namespace DalveMex
 			}
 		}
 
-		void SearchLocation(LocationInfo a, string s, StrStrDic ssdFilter)
+		void SearchLocation(LocationInfo a, string sText, StrStrDic ssdFilter)
 		{
-			string sText = s;
-			StrStrDic ssdFilteric = ssdFilter;
 			string sIndexId = _IndexMaster.AttachIndex(a.sPath);
 
 			Tracer.LogInfo("Search in location");
@@ -656,7 +654,7 @@ namespace DalveMex
 				a.ChildLocations.ForEach(childLocationInfo =>
 				{
 					string sChildIndexId = _IndexMaster.GetLocationId(childLocationInfo.sPath);
-					_IndexMaster.Search(sChildIndexId, sText, ssdFilteric);
+					_IndexMaster.Search(sChildIndexId, sText, ssdFilter);
 				});
 			}
 			Tracer.LogInfo("Search completed");
@@ -1036,7 +1034,7 @@ namespace DalveMex
 					// Colours cycle through the 14-entry palette, so the fifteenth keyword reuses
 					// the first colour.
 					int iColor = i % _arHighlightColors.Length;
-					string sKeyword = (lsKeywords[i].Clone() as string);
+					string sKeyword = lsKeywords[i];
 					// A leading '+' is a query marker and is stripped before matching. A lone "+"
 					// is kept as it is.
 					if (sKeyword.StartsWith("+") && sKeyword.Length > 1)
