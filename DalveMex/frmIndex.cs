@@ -215,7 +215,7 @@ namespace DalveMex
 				_lsFilterTags = new List<ctlLabelTag>();
 				// The sender and attachment boxes are capped at the panel width with no height
 				// limit, so their text wraps instead of widening the panel.
-				rtbSubject.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
+				rtbFrom.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 				rtbMetaInfo1.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 				UpdateColumns();
 
@@ -238,7 +238,7 @@ namespace DalveMex
 		void frmIndex_SizeChanged(object sender, EventArgs e)
 		{
 			ccboLocations.Refresh();
-			rtbSubject_SizeChanged(sender, e);
+			rtbFrom_SizeChanged(sender, e);
 			rtbMetaInfo1_SizeChanged(sender, e);
 		}
 
@@ -1009,7 +1009,7 @@ namespace DalveMex
 		{
 			rtbLabelMessageBody.Clear();
 			rtbLabelMessageBody.Rtf = string.Empty;
-			rtbSubject.Text = DalveMex.Resources.mid000530;
+			rtbFrom.Text = DalveMex.Resources.mid000530;
 			rtbMetaInfo1.Text = DalveMex.Resources.mid000553;
 		}
 
@@ -1087,25 +1087,25 @@ namespace DalveMex
 					// Search starts at offset 6 so the fixed label prefix of this box is never
 					// highlighted. The later boxes do the same with offsets 4 and 13. A text
 					// shorter than its offset is searched from its end.
-					iStart = rtbSubject.Find(sKeyword, Math.Min(6, rtbSubject.TextLength),
+					iStart = rtbFrom.Find(sKeyword, Math.Min(6, rtbFrom.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
-					while (iStart >= 6 && iKeywordLength + iStart <= rtbSubject.TextLength)
+					while (iStart >= 6 && iKeywordLength + iStart <= rtbFrom.TextLength)
 					{
-						rtbSubject.Select(iStart, iKeywordLength);
-						rtbSubject.SelectionBackColor = _arHighlightColors[iColor];
+						rtbFrom.Select(iStart, iKeywordLength);
+						rtbFrom.SelectionBackColor = _arHighlightColors[iColor];
 
-						if (iStart + iKeywordLength >= rtbSubject.TextLength)
+						if (iStart + iKeywordLength >= rtbFrom.TextLength)
 						{
 							iStart = -1;
 						}
 						else
 						{
-							iStart = rtbSubject.Find(sKeyword, iStart + iKeywordLength,
+							iStart = rtbFrom.Find(sKeyword, iStart + iKeywordLength,
 								sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
 						}
 					}
 
-					rtbSubject.DeselectAll();
+					rtbFrom.DeselectAll();
 
 					iStart = rtbMetaInfo1.Find(sKeyword, Math.Min(4, rtbMetaInfo1.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
@@ -1208,7 +1208,7 @@ namespace DalveMex
 		/// <param name="e"></param>
 		void pnMetaContainer_Resize(object sender, EventArgs e)
 		{
-			rtbSubject.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
+			rtbFrom.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 			rtbMetaInfo1.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 		}
 
@@ -2017,7 +2017,7 @@ namespace DalveMex
 				// ShowMessageBody.
 				rtbLabelMessageBody.Hide();
 				ShowMessageBody( sBody );
-				rtbSubject.Text = DalveMex.Resources.mid000530 + sFrom;
+				rtbFrom.Text = DalveMex.Resources.mid000530 + sFrom;
 
 				if (sAtts != null)
 				{
@@ -2416,16 +2416,16 @@ namespace DalveMex
 			rtbMetaInfo1.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
-		void rtbSubject_SizeChanged(object sender, EventArgs e)
+		void rtbFrom_SizeChanged(object sender, EventArgs e)
 		{
-			Graphics g = rtbSubject.CreateGraphics();
-			SizeF sObject = g.MeasureString(rtbSubject.Text, rtbSubject.Font, rtbSubject.Width);
-			rtbSubject.Height = Convert.ToInt32(sObject.Height + 1);
+			Graphics g = rtbFrom.CreateGraphics();
+			SizeF sObject = g.MeasureString(rtbFrom.Text, rtbFrom.Font, rtbFrom.Width);
+			rtbFrom.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
 		void spMain_SplitterMoved(Object sender, SplitterEventArgs e)
 		{
-			rtbSubject_SizeChanged(sender, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sender, EventArgs.Empty);
+			rtbFrom_SizeChanged(sender, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sender, EventArgs.Empty);
 		}
 		#endregion
 
@@ -3041,7 +3041,7 @@ namespace DalveMex
 		private System.Windows.Forms.RichTextBox rtbSearch;
 		private LettersDS dsEmailIndex;
 		private System.Windows.Forms.ToolStripStatusLabel tsslMessageCount;
-		private System.Windows.Forms.RichTextBox rtbSubject;
+		private System.Windows.Forms.RichTextBox rtbFrom;
 		private System.Windows.Forms.RichTextBox rtbMetaInfo1;
 		private System.Windows.Forms.DataGridViewImageColumn dgColImage;
 		private System.Windows.Forms.Button btnClearFilters;
@@ -3146,7 +3146,7 @@ namespace DalveMex
 			this.rtbMetaInfo2 = new System.Windows.Forms.RichTextBox();
 			this.pnMetaContainer = new System.Windows.Forms.Panel();
 			this.rtbMetaInfo1 = new System.Windows.Forms.RichTextBox();
-			this.rtbSubject = new System.Windows.Forms.RichTextBox();
+			this.rtbFrom = new System.Windows.Forms.RichTextBox();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
 			this.printDialog = new System.Windows.Forms.PrintDialog();
 			this.dgColImage = new System.Windows.Forms.DataGridViewImageColumn();
@@ -3799,7 +3799,7 @@ namespace DalveMex
 			this.pnMetaContainer.AutoSize = true;
 			this.pnMetaContainer.BackColor = System.Drawing.SystemColors.Control;
 			this.pnMetaContainer.Controls.Add(this.rtbMetaInfo1);
-			this.pnMetaContainer.Controls.Add(this.rtbSubject);
+			this.pnMetaContainer.Controls.Add(this.rtbFrom);
 			this.pnMetaContainer.Dock = System.Windows.Forms.DockStyle.Top;
 			this.pnMetaContainer.Location = new System.Drawing.Point(0, 0);
 			this.pnMetaContainer.MinimumSize = new System.Drawing.Size(0, 28);
@@ -3824,20 +3824,20 @@ namespace DalveMex
 			this.rtbMetaInfo1.SizeChanged += new System.EventHandler(this.rtbMetaInfo1_SizeChanged);
 			this.rtbMetaInfo1.TextChanged += new System.EventHandler(this.rtbMetaInfo1_SizeChanged);
 			// 
-			// rtbSubject
+			// rtbFrom
 			// 
-			this.rtbSubject.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			this.rtbSubject.Dock = System.Windows.Forms.DockStyle.Top;
-			this.rtbSubject.Location = new System.Drawing.Point(0, 0);
-			this.rtbSubject.Name = "rtbSubject";
-			this.rtbSubject.ReadOnly = true;
-			this.rtbSubject.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
-			this.rtbSubject.Size = new System.Drawing.Size(290, 14);
-			this.rtbSubject.TabIndex = 4;
-			this.rtbSubject.Text = "From:";
-			this.toolTip.SetToolTip(this.rtbSubject, "Sender");
-			this.rtbSubject.SizeChanged += new System.EventHandler(this.rtbSubject_SizeChanged);
-			this.rtbSubject.TextChanged += new System.EventHandler(this.rtbSubject_SizeChanged);
+			this.rtbFrom.BorderStyle = System.Windows.Forms.BorderStyle.None;
+			this.rtbFrom.Dock = System.Windows.Forms.DockStyle.Top;
+			this.rtbFrom.Location = new System.Drawing.Point(0, 0);
+			this.rtbFrom.Name = "rtbFrom";
+			this.rtbFrom.ReadOnly = true;
+			this.rtbFrom.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
+			this.rtbFrom.Size = new System.Drawing.Size(290, 14);
+			this.rtbFrom.TabIndex = 4;
+			this.rtbFrom.Text = "From:";
+			this.toolTip.SetToolTip(this.rtbFrom, "Sender");
+			this.rtbFrom.SizeChanged += new System.EventHandler(this.rtbFrom_SizeChanged);
+			this.rtbFrom.TextChanged += new System.EventHandler(this.rtbFrom_SizeChanged);
 			// 
 			// printDialog
 			// 
