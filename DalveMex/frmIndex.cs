@@ -75,7 +75,7 @@ namespace DalveMex
 				// System.Timers.Timer fires on a pool thread, so the timer is stopped while the
 				// status is refreshed and started again afterwards. This keeps ticks from piling
 				// up when UpdateStatus is slow.
-				_tmrStatus.Elapsed += new ElapsedEventHandler((object sRet, ElapsedEventArgs e) => {
+				_tmrStatus.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) => {
 					_tmrStatus.Stop();
 					UpdateStatus();
 					_tmrStatus.Start();
@@ -87,7 +87,7 @@ namespace DalveMex
 				// fires once, so a busy form does not queue one search per interval.
 				_tmrSearch.SynchronizingObject = this;
 				_tmrSearch.AutoReset = false;
-				_tmrSearch.Elapsed += new ElapsedEventHandler((object e, ElapsedEventArgs m) =>
+				_tmrSearch.Elapsed += new ElapsedEventHandler((object sender, ElapsedEventArgs e) =>
 				{
 					_tmrSearch.Stop();
 					StartSearch();
@@ -215,7 +215,7 @@ namespace DalveMex
 				_lsFilterTags = new List<ctlLabelTag>();
 				// The sender and attachment boxes are capped at the panel width with no height
 				// limit, so their text wraps instead of widening the panel.
-				rtbSubject.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
+				rtbFrom.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 				rtbMetaInfo1.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 				UpdateColumns();
 
@@ -238,7 +238,7 @@ namespace DalveMex
 		void frmIndex_SizeChanged(object sender, EventArgs e)
 		{
 			ccboLocations.Refresh();
-			rtbSubject_SizeChanged(sender, e);
+			rtbFrom_SizeChanged(sender, e);
 			rtbMetaInfo1_SizeChanged(sender, e);
 		}
 
@@ -482,16 +482,16 @@ namespace DalveMex
 			}
 		}
 
-		void AddParentsPending(LocationInfo e)
+		void AddParentsPending(LocationInfo li)
 		{
 			// Walks up to the root, adding each ancestor's index once. Ids already in the list are
 			// not added again.
-			if (e.Parent != null)
+			if (li.Parent != null)
 			{
-				string sIndexId = _IndexMaster.AttachIndex(e.Parent.sPath);
+				string sIndexId = _IndexMaster.AttachIndex(li.Parent.sPath);
 				if (!_lsPendingIndexIds.Contains(sIndexId))
 					_lsPendingIndexIds.Add(sIndexId);
-				AddParentsPending(e.Parent);
+				AddParentsPending(li.Parent);
 			}
 		}
 		/// <summary>
@@ -516,9 +516,9 @@ namespace DalveMex
 			StrStrDic d = new StrStrDic();
 
 			List<string> lsFrom = new List<string>();
+			List<string> lsAttachments = new List<string>();
+			List<string> lsBody = new List<string>();
 			List<string> lsSubject = new List<string>();
-			List<string> lsMeta1 = new List<string>();
-			List<string> lsMeta2 = new List<string>();
 			List<string> lsDate = new List<string>();
 
 			// Tags are grouped by the id stored in Tag (412 sender, 413 attachment, 417 content,
@@ -537,13 +537,13 @@ namespace DalveMex
 							break;
 
 						case 413:
-							lsSubject.Add(ctl.LabelFilter);
+							lsAttachments.Add(ctl.LabelFilter);
 							break;
 						case 417:
-							lsMeta1.Add(ctl.LabelFilter);
+							lsBody.Add(ctl.LabelFilter);
 							break;
 						case 418:
-							lsMeta2.Add(ctl.LabelFilter);
+							lsSubject.Add(ctl.LabelFilter);
 							break;
 						case 419:
 							lsDate.Add(ctl.LabelFilter);
@@ -557,19 +557,19 @@ namespace DalveMex
 				d.Add(DalveMex.Resources.mid000527, String.Join(", ", lsFrom.ToArray()));
 			}
 
+			if (lsAttachments.Count > 0)
+			{
+				d.Add(DalveMex.Resources.mid000535, String.Join(", ", lsAttachments.ToArray()));
+			}
+
+			if (lsBody.Count > 0)
+			{
+				d.Add(DalveMex.Resources.mid000548, String.Join(", ", lsBody.ToArray()));
+			}
+
 			if (lsSubject.Count > 0)
 			{
-				d.Add(DalveMex.Resources.mid000535, String.Join(", ", lsSubject.ToArray()));
-			}
-
-			if (lsMeta1.Count > 0)
-			{
-				d.Add(DalveMex.Resources.mid000548, String.Join(", ", lsMeta1.ToArray()));
-			}
-
-			if (lsMeta2.Count > 0)
-			{
-				d.Add(DalveMex.Resources.mid000549, String.Join(", ", lsMeta2.ToArray()));
+				d.Add(DalveMex.Resources.mid000549, String.Join(", ", lsSubject.ToArray()));
 			}
 
 			if (lsDate.Count > 0)
@@ -640,10 +640,8 @@ namespace DalveMex
 			}
 		}
 
-		void SearchLocation(LocationInfo a, string s, StrStrDic ssdFilter)
+		void SearchLocation(LocationInfo a, string sText, StrStrDic ssdFilter)
 		{
-			string sText = s;
-			StrStrDic ssdFilteric = ssdFilter;
 			string sIndexId = _IndexMaster.AttachIndex(a.sPath);
 
 			Tracer.LogInfo("Search in location");
@@ -656,7 +654,7 @@ namespace DalveMex
 				a.ChildLocations.ForEach(childLocationInfo =>
 				{
 					string sChildIndexId = _IndexMaster.GetLocationId(childLocationInfo.sPath);
-					_IndexMaster.Search(sChildIndexId, sText, ssdFilteric);
+					_IndexMaster.Search(sChildIndexId, sText, ssdFilter);
 				});
 			}
 			Tracer.LogInfo("Search completed");
@@ -778,9 +776,9 @@ namespace DalveMex
 		/// <summary>
 		/// Periodically updates the table bound to the DataGridView.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void tmrRefreshTable_Tick(object sRet, EventArgs e)
+		void tmrRefreshTable_Tick(object sender, EventArgs e)
 		{
 			try
 			{
@@ -811,11 +809,11 @@ namespace DalveMex
 			{
 				// Waits, pumping messages, until any build already in progress finishes. Two
 				// builds therefore never run on the table at once.
-				while (_BuildingTable)
+				while (IsBuildingTable)
 				{
 					Application.DoEvents();
 				}
-				_BuildingTable = true;
+				IsBuildingTable = true;
 
 				Tracer.LogInfo("Building LETTERS table with " + iRows + " rows to display");
 
@@ -976,7 +974,7 @@ namespace DalveMex
 			}
 			finally
 			{
-				_BuildingTable = false;
+				IsBuildingTable = false;
 				Tracer.LogInfo("Finished table with " + iRowCount + " rows");
 			}
 		}
@@ -987,13 +985,13 @@ namespace DalveMex
 			_iResultCount = 0;
 		}
 
-		void ShowMessageBody(string sFilename)
+		void ShowMessageBody(string sBody)
 		{
 			try
 			{
 				// A null body shows as empty. The whole text is then set to the form font and the
 				// caret is put back at the start.
-				rtbLabelMessageBody.Text = sFilename ?? string.Empty;
+				rtbLabelMessageBody.Text = sBody ?? string.Empty;
 
 				rtbLabelMessageBody.SelectAll();
 				rtbLabelMessageBody.SelectionFont = Font;
@@ -1011,7 +1009,7 @@ namespace DalveMex
 		{
 			rtbLabelMessageBody.Clear();
 			rtbLabelMessageBody.Rtf = string.Empty;
-			rtbSubject.Text = DalveMex.Resources.mid000530;
+			rtbFrom.Text = DalveMex.Resources.mid000530;
 			rtbMetaInfo1.Text = DalveMex.Resources.mid000553;
 		}
 
@@ -1036,7 +1034,7 @@ namespace DalveMex
 					// Colours cycle through the 14-entry palette, so the fifteenth keyword reuses
 					// the first colour.
 					int iColor = i % _arHighlightColors.Length;
-					string sKeyword = (lsKeywords[i].Clone() as string);
+					string sKeyword = lsKeywords[i];
 					// A leading '+' is a query marker and is stripped before matching. A lone "+"
 					// is kept as it is.
 					if (sKeyword.StartsWith("+") && sKeyword.Length > 1)
@@ -1089,25 +1087,25 @@ namespace DalveMex
 					// Search starts at offset 6 so the fixed label prefix of this box is never
 					// highlighted. The later boxes do the same with offsets 4 and 13. A text
 					// shorter than its offset is searched from its end.
-					iStart = rtbSubject.Find(sKeyword, Math.Min(6, rtbSubject.TextLength),
+					iStart = rtbFrom.Find(sKeyword, Math.Min(6, rtbFrom.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
-					while (iStart >= 6 && iKeywordLength + iStart <= rtbSubject.TextLength)
+					while (iStart >= 6 && iKeywordLength + iStart <= rtbFrom.TextLength)
 					{
-						rtbSubject.Select(iStart, iKeywordLength);
-						rtbSubject.SelectionBackColor = _arHighlightColors[iColor];
+						rtbFrom.Select(iStart, iKeywordLength);
+						rtbFrom.SelectionBackColor = _arHighlightColors[iColor];
 
-						if (iStart + iKeywordLength >= rtbSubject.TextLength)
+						if (iStart + iKeywordLength >= rtbFrom.TextLength)
 						{
 							iStart = -1;
 						}
 						else
 						{
-							iStart = rtbSubject.Find(sKeyword, iStart + iKeywordLength,
+							iStart = rtbFrom.Find(sKeyword, iStart + iKeywordLength,
 								sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
 						}
 					}
 
-					rtbSubject.DeselectAll();
+					rtbFrom.DeselectAll();
 
 					iStart = rtbMetaInfo1.Find(sKeyword, Math.Min(4, rtbMetaInfo1.TextLength),
 						sKeyword.Length == 1 ? RichTextBoxFinds.WholeWord : RichTextBoxFinds.None);
@@ -1206,20 +1204,20 @@ namespace DalveMex
 		/// the header of the preview panel to
 		/// adjust when the window is resized.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void pnMetaContainer_Resize(object sRet, EventArgs e)
+		void pnMetaContainer_Resize(object sender, EventArgs e)
 		{
-			rtbSubject.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
+			rtbFrom.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 			rtbMetaInfo1.MaximumSize = new Size(pnMetaContainer.ClientSize.Width, 0);
 		}
 
-		void frmIndex_Resize(object sRet, EventArgs e)
+		void frmIndex_Resize(object sender, EventArgs e)
 		{
-			pnMetaContainer_Resize(sRet, e);
+			pnMetaContainer_Resize(sender, e);
 		}
 
-		void dgvLetters_DoubleClick(object sRet, EventArgs e)
+		void dgvLetters_DoubleClick(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1274,18 +1272,18 @@ namespace DalveMex
 		}
 
 
-		void btnAttachmentFilter_Click(object sRet, EventArgs e)
+		void btnAttachmentFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
-				string sFrom = string.Empty;
+				string sAttachment = string.Empty;
 				ixvoTra.Common.frmInputText dlg = new ixvoTra.Common.frmInputText(DalveMex.Resources.mid000516, DalveMex.Resources.mid000524, false);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
-					sFrom = dlg.TypedText;
+					sAttachment = dlg.TypedText;
 					// A joiner word is shown only when other tags are already present. _iTagIndex
 					// gives each tag a unique id, used later by RemoveFilterTag.
-					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sFrom, DalveMex.Resources.mid000553 + sFrom,
+					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sAttachment, DalveMex.Resources.mid000553 + sAttachment,
 						_lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
 					ctl.ClosedCallback += new LabelClosedCallback(RemoveFilterTag);
 					ctl.Parent = ccbFilters;
@@ -1305,7 +1303,7 @@ namespace DalveMex
 		}
 
 
-		void btnFromFilter_Click(object sRet, EventArgs e)
+		void btnFromFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1335,9 +1333,9 @@ namespace DalveMex
 		/// <summary>
 		/// Dialog to hand over date range to search with.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void btnDateFilter_Click(object sRet, EventArgs e)
+		void btnDateFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1524,7 +1522,7 @@ namespace DalveMex
 		}
 
 		#region filetabs etc
-		void rtbSearch_TextChanged(object sRet, EventArgs e)
+		void rtbSearch_TextChanged(object sender, EventArgs e)
 		{
 			if (_bHighlighting)
 			{
@@ -1566,7 +1564,7 @@ namespace DalveMex
 		}
 
 		#region tools menu
-		void btnPreview_CheckedChanged(object sRet, EventArgs e)
+		void btnPreview_CheckedChanged(object sender, EventArgs e)
 		{
 			try
 			{
@@ -1576,7 +1574,7 @@ namespace DalveMex
 				{
 					if (dgvLetters.SelectedRows.Count > 0)
 					{
-						dgvLetters_SelectionChanged(sRet, e);
+						dgvLetters_SelectionChanged(sender, e);
 					}
 				}
 				else
@@ -1870,7 +1868,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnAddLocation_Click(object sRet, EventArgs e)
+		void btnAddLocation_Click(object sender, EventArgs e)
 		{
 			FolderBrowserDialog fbd = new FolderBrowserDialog();
 
@@ -1896,7 +1894,7 @@ namespace DalveMex
 			}
 		}
 
-		void dgvLetters_CellPainting(object sRet, DataGridViewCellPaintingEventArgs e)
+		void dgvLetters_CellPainting(object sender, DataGridViewCellPaintingEventArgs e)
 		{
 			try
 			{
@@ -1961,7 +1959,7 @@ namespace DalveMex
 			}
 		}
 
-		void dgvLetters_SelectionChanged(object sRet, EventArgs e)
+		void dgvLetters_SelectionChanged(object sender, EventArgs e)
 		{
 			Tracer.LogInfo("Selection changed");
 			if (dgvLetters.SelectedRows.Count == 0)
@@ -2019,7 +2017,7 @@ namespace DalveMex
 				// ShowMessageBody.
 				rtbLabelMessageBody.Hide();
 				ShowMessageBody( sBody );
-				rtbSubject.Text = DalveMex.Resources.mid000530 + sFrom;
+				rtbFrom.Text = DalveMex.Resources.mid000530 + sFrom;
 
 				if (sAtts != null)
 				{
@@ -2119,7 +2117,7 @@ namespace DalveMex
 			return lsKeywords;
 		}
 
-		void ccboLocations_SelectedIndexChanged(object sRet, EventArgs e)
+		void ccboLocations_SelectedIndexChanged(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2199,7 +2197,7 @@ namespace DalveMex
 			}
 		}
 
-		void frmIndex_Shown(object sRet, EventArgs e)
+		void frmIndex_Shown(object sender, EventArgs e)
 		{
 			// After restoring labels, the next Shown event is skipped once, so the restored state
 			// is not overwritten.
@@ -2222,7 +2220,7 @@ namespace DalveMex
 		#endregion
 
 		#region PrintFunctions
-		void tsmiPrint_Click(object sRet, EventArgs e)
+		void tsmiPrint_Click(object sender, EventArgs e)
 		{
 			if (rtbLabelMessageBody.Visible)
 			{
@@ -2242,7 +2240,7 @@ namespace DalveMex
 			}
 		}
 
-		void PrintDocument_PrintPage(object sRet, PrintPageEventArgs e)
+		void PrintDocument_PrintPage(object sender, PrintPageEventArgs e)
 		{
 			// Each page prints from the last position reached. Pages keep coming until the whole
 			// text is printed.
@@ -2251,17 +2249,17 @@ namespace DalveMex
 		}
 		#endregion
 
-		void tsmiSelectAll_Click(object sRet, EventArgs e)
+		void tsmiSelectAll_Click(object sender, EventArgs e)
 		{
 			dgvLetters.SelectAll();
 		}
 
-		void btnAbout_Click(object sRet, EventArgs e)
+		void btnAbout_Click(object sender, EventArgs e)
 		{
 			frmInterprocessDalveMex.Instance.SendShowAbout();
 		}
 
-		void btnDateTextFilter_Click(object sRet, EventArgs e)
+		void btnDateTextFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2289,7 +2287,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnSettings_Click(object sRet, EventArgs e)
+		void btnSettings_Click(object sender, EventArgs e)
 		{
 			bool bUseRules = Configuration.LocalInstance.bUseRules;
 
@@ -2308,12 +2306,12 @@ namespace DalveMex
 			}
 		}
 
-		void btnLocations_Click(object sRet, EventArgs e)
+		void btnLocations_Click(object sender, EventArgs e)
 		{
 			frmInterprocessDalveMex.Instance.SendShowLocationsForm(Handle, true);
 		}
 
-		void btnFiledLink_Click(object sRet, EventArgs e)
+		void btnFiledLink_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2386,11 +2384,11 @@ namespace DalveMex
 					{
 						// Parses the "fromTicks<sep>toTicks" form written by btnDateFilter_Click.
 						// Ticks are counted from DateTime.MinValue, whose tick count is zero.
-						string[] ldtTicks = i.sFilter.Split(DalveMex.Resources.mid000564.ToCharArray());
-						long dtFrom = Convert.ToInt64(ldtTicks[0]);
-						long dtTo = Convert.ToInt64(ldtTicks[1]);
-						_dtFilterFrom = DateTime.MinValue.AddTicks(dtFrom);
-						_dtFilterTo = DateTime.MinValue.AddTicks(dtTo);
+						string[] arTicks = i.sFilter.Split(DalveMex.Resources.mid000564.ToCharArray());
+						long lFromTicks = Convert.ToInt64(arTicks[0]);
+						long lToTicks = Convert.ToInt64(arTicks[1]);
+						_dtFilterFrom = DateTime.MinValue.AddTicks(lFromTicks);
+						_dtFilterTo = DateTime.MinValue.AddTicks(lToTicks);
 						_DateFilterTag = ctl;
 					}
 					else
@@ -2410,7 +2408,7 @@ namespace DalveMex
 		#endregion
 
 		#region meta labels
-		void rtbMetaInfo1_SizeChanged(object sRet, EventArgs e)
+		void rtbMetaInfo1_SizeChanged(object sender, EventArgs e)
 		{
 			Graphics g = rtbMetaInfo1.CreateGraphics();
 			SizeF sObject = g.MeasureString(rtbMetaInfo1.Text, rtbMetaInfo1.Font, rtbMetaInfo1.Width);
@@ -2418,20 +2416,20 @@ namespace DalveMex
 			rtbMetaInfo1.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
-		void rtbSubject_SizeChanged(object sRet, EventArgs e)
+		void rtbFrom_SizeChanged(object sender, EventArgs e)
 		{
-			Graphics g = rtbSubject.CreateGraphics();
-			SizeF sObject = g.MeasureString(rtbSubject.Text, rtbSubject.Font, rtbSubject.Width);
-			rtbSubject.Height = Convert.ToInt32(sObject.Height + 1);
+			Graphics g = rtbFrom.CreateGraphics();
+			SizeF sObject = g.MeasureString(rtbFrom.Text, rtbFrom.Font, rtbFrom.Width);
+			rtbFrom.Height = Convert.ToInt32(sObject.Height + 1);
 		}
 
-		void spMain_SplitterMoved(Object sRet, SplitterEventArgs e)
+		void spMain_SplitterMoved(Object sender, SplitterEventArgs e)
 		{
-			rtbSubject_SizeChanged(sRet, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sRet, EventArgs.Empty);
+			rtbFrom_SizeChanged(sender, EventArgs.Empty); rtbMetaInfo1_SizeChanged(sender, EventArgs.Empty);
 		}
 		#endregion
 
-		void btnRescan_Click(object sRet, EventArgs e)
+		void btnRescan_Click(object sender, EventArgs e)
 		{
 			LocationInfo li = ccboLocations.SelectedItem as LocationInfo;
 			if (li == null)
@@ -2457,7 +2455,7 @@ namespace DalveMex
 			MessageBox.Show(this, DalveMex.Resources.mid000335 + s + DalveMex.Resources.mid000361, DalveMex.Resources.mid000329, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 		}
 
-		void btnClearFilters_Click(object sRet, EventArgs e)
+		void btnClearFilters_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2465,10 +2463,10 @@ namespace DalveMex
 				bsLetters.Sort = string.Empty;
 				_Locations.ForEach(locationInfo =>
 					{
-						string sDBLocation = _IndexMaster.AttachIndex( locationInfo.sPath );
-						if ( _lsCommittedIndexIds.Contains( sDBLocation ) )
+						string sIndexId = _IndexMaster.AttachIndex( locationInfo.sPath );
+						if ( _lsCommittedIndexIds.Contains( sIndexId ) )
 						{
-							_lsCommittedIndexIds.Remove( sDBLocation );
+							_lsCommittedIndexIds.Remove( sIndexId );
 						}
 					}
 				);
@@ -2492,16 +2490,16 @@ namespace DalveMex
 			rtbSearch.Text = string.Empty;
 		}
 
-		void btnBodyFilter_Click(object sRet, EventArgs e)
+		void btnBodyFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
-				string sSubject = string.Empty;
+				string sBody = string.Empty;
 				ixvoTra.Common.frmInputText dlg = new ixvoTra.Common.frmInputText(DalveMex.Resources.mid000207, DalveMex.Resources.mid000208, false);
 				if (dlg.ShowDialog(this) == DialogResult.OK)
 				{
-					sSubject = dlg.TypedText;
-					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sSubject, DalveMex.Resources.mid000289 + sSubject,
+					sBody = dlg.TypedText;
+					ctlLabelTag ctl = new ctlLabelTag(_iTagIndex, sBody, DalveMex.Resources.mid000289 + sBody,
 						_lsFilterTags.Count > 0 ? DalveMex.Resources.mid000559 : string.Empty, null);
 					ctl.ClosedCallback += new LabelClosedCallback(RemoveFilterTag);
 					ctl.Parent = ccbFilters;
@@ -2520,7 +2518,7 @@ namespace DalveMex
 			}
 		}
 
-		void btnSubjectFilter_Click(object sRet, EventArgs e)
+		void btnSubjectFilter_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2548,12 +2546,12 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiRefresh_Click(object sRet, EventArgs e)
+		void tsmiRefresh_Click(object sender, EventArgs e)
 		{
-			btnClearFilters_Click(sRet, EventArgs.Empty);
+			btnClearFilters_Click(sender, EventArgs.Empty);
 		}
 
-		void tsmiShowInFolder_Click(object sRet, EventArgs e)
+		void tsmiShowInFolder_Click(object sender, EventArgs e)
 		{
 			if (dgvLetters.SelectedRows.Count > 0)
 			{
@@ -2570,46 +2568,46 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiFiledLink_Click(object sRet, EventArgs e)
+		void tsmiFiledLink_Click(object sender, EventArgs e)
 		{
-			btnFiledLink_Click(sRet, EventArgs.Empty);
+			btnFiledLink_Click(sender, EventArgs.Empty);
 		}
 
-		void tsmiExport_Click(object sRet, EventArgs e)
+		void tsmiExport_Click(object sender, EventArgs e)
 		{
 			if (dgvLetters.SelectedRows.Count == 0)
 				return;
-			string sLocation = string.Empty;
-			SaveFileDialog dlgDlg = new SaveFileDialog();
-			dlgDlg.Filter = DalveMex.Resources.mid000180;
-			if (dlgDlg.ShowDialog() == DialogResult.OK)
+			string sExport = string.Empty;
+			SaveFileDialog dlgSave = new SaveFileDialog();
+			dlgSave.Filter = DalveMex.Resources.mid000180;
+			if (dlgSave.ShowDialog() == DialogResult.OK)
 			{
 				foreach (DataGridViewColumn dgvc in dgvLetters.Columns)
 				{
 					// Headers and values have ';' replaced with ',' so they cannot split a field.
 					if (dgvc.Visible)
-						sLocation += dgvc.HeaderText.Replace(';', ',') + DalveMex.Resources.mid000537;
+						sExport += dgvc.HeaderText.Replace(';', ',') + DalveMex.Resources.mid000537;
 				}
-				sLocation += DalveMex.Resources.mid000160;
+				sExport += DalveMex.Resources.mid000160;
 				foreach (DataGridViewRow dr in dgvLetters.SelectedRows)
 				{
 					foreach (DataGridViewCell dc in dr.Cells)
 					{
 						if (dc.Visible)
-							sLocation += dc.Value.ToString().Replace(';', ',') + DalveMex.Resources.mid000537;
+							sExport += dc.Value.ToString().Replace(';', ',') + DalveMex.Resources.mid000537;
 					}
-					sLocation = sLocation.TrimEnd(' ').TrimEnd(';');
+					sExport = sExport.TrimEnd(' ').TrimEnd(';');
 					// A line break is added after every row except one that is the last row of the
 					// grid.
 					if (dgvLetters.Rows.Count - 1 > dr.Index)
-						sLocation += DalveMex.Resources.mid000160;
+						sExport += DalveMex.Resources.mid000160;
 				}
-				sLocation = sLocation.TrimEnd('\n').TrimEnd('\r');
-				File.WriteAllText(dlgDlg.FileName, sLocation);
+				sExport = sExport.TrimEnd('\n').TrimEnd('\r');
+				File.WriteAllText(dlgSave.FileName, sExport);
 			}
 		}
 
-		void tsmiOpen_Click(object sRet, EventArgs e)
+		void tsmiOpen_Click(object sender, EventArgs e)
 		{
 			try
 			{
@@ -2670,7 +2668,7 @@ namespace DalveMex
 			}
 		}
 
-		void tsmiSendAsAttachments_Click(object sRet, EventArgs e)
+		void tsmiSendAsAttachments_Click(object sender, EventArgs e)
 		{
 			Tracer.LogInfo("Sending selected files as attachments");
 			try
@@ -2864,7 +2862,7 @@ namespace DalveMex
 		#endregion
 
 		#region Contextual menu for row selection
-		void dgvLetters_ColumnSortModeChanged(object sRet, DataGridViewColumnEventArgs e)
+		void dgvLetters_ColumnSortModeChanged(object sender, DataGridViewColumnEventArgs e)
 		{
 			try
 			{
@@ -2881,7 +2879,7 @@ namespace DalveMex
 
 		#endregion
 
-		void ccboLocations_Hover(object sRet, ixvoTra.Common.HoverEventArgs e)
+		void ccboLocations_Hover(object sender, ixvoTra.Common.HoverEventArgs e)
 		{
 			if (e.itemIndex > 0)
 			{
@@ -2913,9 +2911,9 @@ namespace DalveMex
 		/// <summary>
 		/// Draws the locations with their search state.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void ccboLocations_DrawItem(object sRet, DrawItemEventArgs e)
+		void ccboLocations_DrawItem(object sender, DrawItemEventArgs e)
 		{
 			// An item shows as checked when "all" is selected and the location is search-enabled,
 			// or when it is the selected item. The "all" entry itself is never checked.
@@ -2937,7 +2935,7 @@ namespace DalveMex
 			}
 			e.Graphics.DrawString(s, e.Font, SystemBrushes.WindowText, e.Bounds.X + 3, e.Bounds.Y + e.Bounds.Height / 2 - e.Font.Height / 2);
 		}
-		void dgvLetters_ColumnWidthChanged(Object sRet, DataGridViewColumnEventArgs e)
+		void dgvLetters_ColumnWidthChanged(Object sender, DataGridViewColumnEventArgs e)
 		{
 			try
 			{
@@ -2955,14 +2953,14 @@ namespace DalveMex
 			}
 		}
 
-		private void dgvLetters_ScrolledToEnd(object sRet, EventArgs e)
+		private void dgvLetters_ScrolledToEnd(object sender, EventArgs e)
 		{
 			// Reaching the end of the grid marks results pending, so the next refresh tick adds
 			// the next batch.
 			_bResultsPending = true;
 		}
 
-		private void bsLetters_DataError(object sRet, BindingManagerDataErrorEventArgs e)
+		private void bsLetters_DataError(object sender, BindingManagerDataErrorEventArgs e)
 		{
 			try
 			{
@@ -2974,7 +2972,7 @@ namespace DalveMex
 			}
 		}
 
-		private void dgvLetters_DataError(object sRet, DataGridViewDataErrorEventArgs e)
+		private void dgvLetters_DataError(object sender, DataGridViewDataErrorEventArgs e)
 		{
 			try
 			{
@@ -2991,9 +2989,9 @@ namespace DalveMex
 		/// <summary>
 		/// Hides the current location from the copy menu.
 		/// </summary>
-		/// <param name="sRet"></param>
+		/// <param name="sender"></param>
 		/// <param name="e"></param>
-		void cmsResults_Opening(Object sRet, CancelEventArgs e)
+		void cmsResults_Opening(Object sender, CancelEventArgs e)
 		{
 			LocationInfo li = ccboLocations.SelectedItem as LocationInfo;
 			if (li == null)
@@ -3006,7 +3004,7 @@ namespace DalveMex
 			}
 		}
 
-		public bool _BuildingTable
+		public bool IsBuildingTable
 		{
 			get
 			{
@@ -3043,7 +3041,7 @@ namespace DalveMex
 		private System.Windows.Forms.RichTextBox rtbSearch;
 		private LettersDS dsEmailIndex;
 		private System.Windows.Forms.ToolStripStatusLabel tsslMessageCount;
-		private System.Windows.Forms.RichTextBox rtbSubject;
+		private System.Windows.Forms.RichTextBox rtbFrom;
 		private System.Windows.Forms.RichTextBox rtbMetaInfo1;
 		private System.Windows.Forms.DataGridViewImageColumn dgColImage;
 		private System.Windows.Forms.Button btnClearFilters;
@@ -3148,7 +3146,7 @@ namespace DalveMex
 			this.rtbMetaInfo2 = new System.Windows.Forms.RichTextBox();
 			this.pnMetaContainer = new System.Windows.Forms.Panel();
 			this.rtbMetaInfo1 = new System.Windows.Forms.RichTextBox();
-			this.rtbSubject = new System.Windows.Forms.RichTextBox();
+			this.rtbFrom = new System.Windows.Forms.RichTextBox();
 			this.toolTip = new System.Windows.Forms.ToolTip(this.components);
 			this.printDialog = new System.Windows.Forms.PrintDialog();
 			this.dgColImage = new System.Windows.Forms.DataGridViewImageColumn();
@@ -3801,7 +3799,7 @@ namespace DalveMex
 			this.pnMetaContainer.AutoSize = true;
 			this.pnMetaContainer.BackColor = System.Drawing.SystemColors.Control;
 			this.pnMetaContainer.Controls.Add(this.rtbMetaInfo1);
-			this.pnMetaContainer.Controls.Add(this.rtbSubject);
+			this.pnMetaContainer.Controls.Add(this.rtbFrom);
 			this.pnMetaContainer.Dock = System.Windows.Forms.DockStyle.Top;
 			this.pnMetaContainer.Location = new System.Drawing.Point(0, 0);
 			this.pnMetaContainer.MinimumSize = new System.Drawing.Size(0, 28);
@@ -3826,20 +3824,20 @@ namespace DalveMex
 			this.rtbMetaInfo1.SizeChanged += new System.EventHandler(this.rtbMetaInfo1_SizeChanged);
 			this.rtbMetaInfo1.TextChanged += new System.EventHandler(this.rtbMetaInfo1_SizeChanged);
 			// 
-			// rtbSubject
+			// rtbFrom
 			// 
-			this.rtbSubject.BorderStyle = System.Windows.Forms.BorderStyle.None;
-			this.rtbSubject.Dock = System.Windows.Forms.DockStyle.Top;
-			this.rtbSubject.Location = new System.Drawing.Point(0, 0);
-			this.rtbSubject.Name = "rtbSubject";
-			this.rtbSubject.ReadOnly = true;
-			this.rtbSubject.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
-			this.rtbSubject.Size = new System.Drawing.Size(290, 14);
-			this.rtbSubject.TabIndex = 4;
-			this.rtbSubject.Text = "From:";
-			this.toolTip.SetToolTip(this.rtbSubject, "Sender");
-			this.rtbSubject.SizeChanged += new System.EventHandler(this.rtbSubject_SizeChanged);
-			this.rtbSubject.TextChanged += new System.EventHandler(this.rtbSubject_SizeChanged);
+			this.rtbFrom.BorderStyle = System.Windows.Forms.BorderStyle.None;
+			this.rtbFrom.Dock = System.Windows.Forms.DockStyle.Top;
+			this.rtbFrom.Location = new System.Drawing.Point(0, 0);
+			this.rtbFrom.Name = "rtbFrom";
+			this.rtbFrom.ReadOnly = true;
+			this.rtbFrom.ScrollBars = System.Windows.Forms.RichTextBoxScrollBars.None;
+			this.rtbFrom.Size = new System.Drawing.Size(290, 14);
+			this.rtbFrom.TabIndex = 4;
+			this.rtbFrom.Text = "From:";
+			this.toolTip.SetToolTip(this.rtbFrom, "Sender");
+			this.rtbFrom.SizeChanged += new System.EventHandler(this.rtbFrom_SizeChanged);
+			this.rtbFrom.TextChanged += new System.EventHandler(this.rtbFrom_SizeChanged);
 			// 
 			// printDialog
 			// 

@@ -100,8 +100,8 @@ namespace DalveMex
 		            else if (m.WParam == (IntPtr)5)
 		            {
 		                WinApi.WinApiProvider.COPYDATASTRUCT cdata = (WinApi.WinApiProvider.COPYDATASTRUCT)m.GetLParam(typeof(WinApi.WinApiProvider.COPYDATASTRUCT));
-		                string url = cdata.lpData;
-		                SearchProgressForm.SetPendingPath(url);
+		                string sPath = cdata.lpData;
+		                SearchProgressForm.SetPendingPath(sPath);
 		            }
 		            else if (m.WParam == (IntPtr)7)//Add location to queue
 		            {
@@ -221,27 +221,27 @@ namespace DalveMex
 		        while (qqLocationsToAdd.Count > 0)
 		        {
 		
-		            string file = qqLocationsToAdd.Dequeue();
-		            if (!ixvoTra.Common.Configuration.LocalInstance.Locations.Contains(file))
+		            string sLocation = qqLocationsToAdd.Dequeue();
+		            if (!ixvoTra.Common.Configuration.LocalInstance.Locations.Contains(sLocation))
 		            {
 		
 		                // Tags come from the last three path parts. Example: "C:\Root\Cap\Inst"
 		                // gives "Root", "Cap" and "Inst". For "C:\X", GetDirectoryName("C:\")
 		                // returns null, so that tag is null.
 		                ixvoTra.Common.ClonableStringList cslLocationTags = new ixvoTra.Common.ClonableStringList() { 
-		            Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(file))), //es
-		            Path.GetFileName(Path.GetDirectoryName(file)),   //caption
-		            Path.GetFileName(file) //instance name
+		            Path.GetFileName(Path.GetDirectoryName(Path.GetDirectoryName(sLocation))), //es
+		            Path.GetFileName(Path.GetDirectoryName(sLocation)),   //caption
+		            Path.GetFileName(sLocation) //instance name
 		            };
 		
 		                // Drops the null or empty tags left by short paths.
 		                cslLocationTags.RemoveAll(string.IsNullOrEmpty);
-		                ixvoTra.Common.Configuration.LocalInstance.Locations.Add(new ixvoTra.Common.LocationInfo() { sPath = file, bDefault = false, dtLastUsed = DateTime.Now, cslLocationTags = cslLocationTags });
+		                ixvoTra.Common.Configuration.LocalInstance.Locations.Add(new ixvoTra.Common.LocationInfo() { sPath = sLocation, bDefault = false, dtLastUsed = DateTime.Now, cslLocationTags = cslLocationTags });
 		                Initialize();
 		                // Save before telling the add-in, so that when it syncs on the message
 		                // below it reads a configuration that already contains the new location.
 		                ixvoTra.Common.Configuration.LocalInstance.Save();
-		                SendSelectFilingLocation(file);
+		                SendSelectFilingLocation(sLocation);
 		                SendSyncConfig();
 		
 		            }
@@ -279,13 +279,10 @@ namespace DalveMex
 		
 		        // cbData counts the bytes in the Default encoding plus one for the terminating
 		        // zero.
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		
 		        // WParam 1 tells the add-in the payload is a list of several files. Single files
 		        // use 2, mails use 0.
@@ -299,13 +296,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilename);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilename;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilename).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint single file*/2, ref data);
 		    }
 		
@@ -316,13 +310,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint mails*/0, ref data);
 		
 		    }
@@ -355,13 +346,10 @@ namespace DalveMex
 		            Initialize();
 		        }
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sCfilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sCfilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sCfilenames).Length + 1;
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: recieving clint files*/0, ref data);// sending files  and enable filing Active buttons
 		
 		
@@ -392,7 +380,7 @@ namespace DalveMex
 		        {
 		            // PostMessage returns without waiting for the add-in. The index form handle is
 		            // passed as the owner of the About window.
-		            WinApi.WinApiProvider.PostMessage(OutlookServerHWnd, 1027/*m_bShowAbout*/, f.Handle.ToInt32(), 0); ;
+		            WinApi.WinApiProvider.PostMessage(OutlookServerHWnd, 1027/*m_bShowAbout*/, f.Handle.ToInt32(), 0);
 		        }
 		    }
 		
@@ -441,13 +429,10 @@ namespace DalveMex
 		        stringwriterLocations.Close();
 		        sFilenames = stringwriterFilenmames.ToString() + "|" + stringwriterLocations.ToString();
 		
-		        byte[] Buffer = System.Text.Encoding.Default.GetBytes(sFilenames);
-		        int length = Buffer.Length;
-		
 		        WinApi.WinApiProvider.COPYDATASTRUCT data;
 		        data.dwData = (IntPtr)0x64;
 		        data.lpData = sFilenames;
-		        data.cbData = length + 1;
+		        data.cbData = System.Text.Encoding.Default.GetBytes(sFilenames).Length + 1;
 		        ixvoTra.Common.Tracer.LogInfo("SendAttachment string:  " + sFilenames);
 		        WinApi.WinApiProvider.SendMessage(OutlookServerHWnd, 0x4A, /*Signature: Send as Attachment*/4, ref data); // send two lists of files
 		
